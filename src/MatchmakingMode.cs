@@ -1,0 +1,9 @@
+/// <summary>
+/// Stored as a byte; FillRoom is the default.
+/// </summary>
+public enum MatchmakingMode : byte
+{
+	FillRoom,
+	SerialMatching,
+	RandomMatching
+}

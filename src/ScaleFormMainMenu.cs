@@ -1,0 +1,3298 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using Scaleform;
+using Scaleform.GFx;
+using UnityEngine;
+
+public class ScaleFormMainMenu : Movie
+{
+	private Movie TestMovie;
+	
+	private Value TextfieldRef;
+	
+	private bool KeyboardActive;
+	
+	[HideInInspector]
+	public WWW m_pCheckRwardRewardHttp;
+	
+	[HideInInspector]
+	public int m_iRewardShoudGet;
+	
+	[HideInInspector]
+	public int m_iRewardResultSend;
+	
+	[HideInInspector]
+	public WWW m_pGetRwardRewardHttp;
+	
+	[HideInInspector]
+	public EResultType m_eGameOverResult;
+	
+	[HideInInspector]
+	public Hashtable m_pPropTable;
+	
+	[HideInInspector]
+	public Hashtable m_pUISoundTable;
+	
+	[HideInInspector]
+	public Hashtable m_pIAPTable;
+	
+	[HideInInspector]
+	public Hashtable m_pNonCumsumableIAPTable;
+	
+	[HideInInspector]
+	public Hashtable m_pResearchTable;
+	
+	[HideInInspector]
+	public Hashtable m_pLeaderboardTable;
+	
+	[HideInInspector]
+	public static bool m_bGameCenterBombLoverSend;
+	
+	[HideInInspector]
+	public static bool m_bGameCenterFatCatSend;
+	
+	[HideInInspector]
+	public ELeaderBoard m_eBoard = ELeaderBoard.ELB_Max;
+	
+	[HideInInspector]
+	public float m_fRestoreCountDown = 2f;
+	
+	[HideInInspector]
+	public OOpenBoxManager m_pOpenRoller;
+	
+	protected Texture2D m_pHeadPic;
+	
+	private Value theMovie;
+	
+	public WWW m_pLeaderboard;
+	
+	public int m_iLeaderboardState;
+	
+	public WWW m_pGameOverLeaderboard;
+	
+	public int m_iGameOverLeaderboardState;
+	
+	public int m_iTotalSpend;
+	
+	public int[] m_iBombBought;
+	
+	protected float m_fUpdateTime = 0.08f;
+	
+	protected WWW m_pReporter;
+	
+	protected bool m_bInCalibrate;
+	
+	protected string m_sIAPLast = string.Empty;
+	
+	private ESocialType m_eShareScoreType = ESocialType.EST_Sina;
+	
+	protected ETrainningState m_eOldState;
+	
+	protected int m_iLastSubStep;
+	
+	public Vector2 m_v2XMasPos = new Vector2(0.05f, 0.83f);
+	
+	public Vector2 m_v2CoinPos = new Vector2(0.7f, 0.9f);
+	
+	public ESocialType m_eSocialType;
+	
+	protected bool m_bSendAxis;
+	
+	public ScaleFormMainMenu(SFManager sfmgr, SFMovieCreationParams cp) : base(sfmgr, cp)
+	{
+		base.SFMgr = sfmgr;
+		base.SetFocus(true);
+		m_pSharedMenu = this;
+		m_pPropTable = new Hashtable();
+		for (int i = 0; i < 24; i++)
+		{
+			EPropType ePropType = (EPropType)(byte)i;
+			m_pPropTable.Add(ePropType.ToString(), ePropType);
+		}
+		m_pUISoundTable = new Hashtable();
+		for (int j = 0; j < 30; j++)
+		{
+			EUISound eUISound = (EUISound)(byte)j;
+			m_pUISoundTable.Add(eUISound.ToString(), eUISound);
+		}
+		m_pIAPTable = new Hashtable();
+		for (int k = 0; k < 26; k++)
+		{
+			EIAPType eIAPType = (EIAPType)(byte)k;
+			m_pIAPTable.Add(eIAPType.ToString(), eIAPType);
+		}
+		m_pNonCumsumableIAPTable = new Hashtable();
+		for (int l = 0; l < 1; l++)
+		{
+			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)l;
+			m_pNonCumsumableIAPTable.Add(eNonConsumableIAP.ToString(), eNonConsumableIAP);
+		}
+		m_pResearchTable = new Hashtable();
+		for (int m = 0; m < 11; m++)
+		{
+			ECollectionType eCollectionType = (ECollectionType)(byte)m;
+			m_pResearchTable.Add(eCollectionType.ToString(), eCollectionType);
+		}
+		m_pLeaderboardTable = new Hashtable();
+		for (int n = 0; n < 5; n++)
+		{
+			ELeaderBoard eLeaderBoard = (ELeaderBoard)(byte)n;
+			m_pLeaderboardTable.Add(eLeaderBoard.ToString(), eLeaderBoard);
+		}
+		m_iBombBought = new int[24];
+		m_pOpenRoller = new OOpenBoxManager();
+		m_pOpenRoller.Initail();
+		EnterSound(1);
+	}
+	
+	private static ScaleFormMainMenu m_pSharedMenu;
+	
+	public static ScaleFormMainMenu GetMenu()
+	{
+		return m_pSharedMenu;
+	}
+	
+	public void OnRegisterSWFCallback(Value movieRef)
+	{
+		Debug.Log("============register callback==============");
+		theMovie = movieRef;
+	}
+	
+	public override void Update()
+	{
+		if (m_pCheckRwardRewardHttp != null && m_pCheckRwardRewardHttp.isDone && m_iRewardResultSend == 0)
+		{
+			m_iRewardResultSend = 1;
+			int num = 0;
+			if (m_pCheckRwardRewardHttp.error == null)
+			{
+				if (!int.TryParse(m_pCheckRwardRewardHttp.text, out num))
+				{
+					num = -1;
+				}
+				else if (num == 1)
+				{
+					num = 1;
+				}
+				else if (num == 2)
+				{
+					int @int = PlayerPrefs.GetInt("reward_last", 0);
+					@int++;
+					if (@int > 3)
+					{
+						@int = 0;
+					}
+					num = @int + 1;
+				}
+				else if (num == 3)
+				{
+					num = 0;
+				}
+				else
+				{
+					num = -1;
+				}
+				m_pCheckRwardRewardHttp = null;
+			}
+			else
+			{
+				num = -1;
+			}
+			m_iRewardShoudGet = num;
+			if (num > 0)
+			{
+				CallFlashI1("updateBonus", "1," + num.ToString(CultureInfo.InvariantCulture));
+			}
+			else
+			{
+				CallFlashI1("updateBonus", num.ToString(CultureInfo.InvariantCulture));
+				StaticInfo.m_pNews.FetchNews();
+			}
+		}
+		if (m_pGetRwardRewardHttp != null && m_pGetRwardRewardHttp.isDone)
+		{
+			if (m_pGetRwardRewardHttp.error != null)
+			{
+				m_iRewardShoudGet = -1;
+			}
+			if (m_iRewardShoudGet == -1)
+			{
+				UpdateBonusResult(-1);
+				Jumpmaster_Flurry.Jumpmaster_Reward("Failed");
+			}
+			else if (m_iRewardShoudGet == 0)
+			{
+				UpdateBonusResult(0);
+			}
+			else if (m_iRewardShoudGet == 1)
+			{
+				UpdateBonusResult(1);
+				ODataManager.m_iTotalCoin += 100;
+				ODataManager.AddCoin(100);
+				PlayerPrefs.SetInt("reward_last", 0);
+				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				Jumpmaster_Flurry.Jumpmaster_Reward("500coins");
+				DateTime now = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", now.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				PlayerPrefs.SetInt("get_reward_push", 2);
+				PlayerPrefs.Save();
+			}
+			else if (m_iRewardShoudGet == 2)
+			{
+				UpdateBonusResult(2);
+				PlayerPrefs.SetInt("reward_last", 1);
+				Jumpmaster_Flurry.Jumpmaster_Reward("SupplyCrate");
+				DateTime now2 = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", now2.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				PlayerPrefs.SetInt("get_reward_push", 3);
+				PlayerPrefs.Save();
+			}
+			else if (m_iRewardShoudGet == 3)
+			{
+				UpdateBonusResult(3);
+				PlayerPrefs.SetInt("reward_last", 2);
+				StaticInfo.m_pPropManager.m_pAllProps[14].AddNumber(1);
+				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				Jumpmaster_Flurry.Jumpmaster_Reward("paradisebird");
+				DateTime now3 = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", now3.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				PlayerPrefs.SetInt("get_reward_push", 4);
+				PlayerPrefs.Save();
+			}
+			else if (m_iRewardShoudGet == 4)
+			{
+				UpdateBonusResult(4);
+				ODataManager.m_iTotalCoin += 5000;
+				ODataManager.AddCoin(5000);
+				PlayerPrefs.SetInt("reward_last", 3);
+				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				Jumpmaster_Flurry.Jumpmaster_Reward("5000coins");
+				DateTime now4 = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", now4.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				PlayerPrefs.SetInt("get_reward_push", 1);
+				PlayerPrefs.Save();
+			}
+			m_pGetRwardRewardHttp = null;
+		}
+		if (m_iLeaderboardState == 1 && m_pLeaderboard != null && m_pLeaderboard.isDone)
+		{
+			m_iLeaderboardState = 0;
+			if (string.IsNullOrEmpty(m_pLeaderboard.error))
+			{
+				ParseLeaderBoard(m_pLeaderboard.text);
+			}
+			else
+			{
+				Debug.Log(m_pLeaderboard.error);
+				LeaderBoardReturnError();
+			}
+		}
+		if (m_iGameOverLeaderboardState == 1 && m_pGameOverLeaderboard != null && m_pGameOverLeaderboard.isDone)
+		{
+			m_iGameOverLeaderboardState = 0;
+			if (string.IsNullOrEmpty(m_pGameOverLeaderboard.error))
+			{
+				GameOverParseLeaderBoard(m_pGameOverLeaderboard.text);
+			}
+			else
+			{
+				GameOverLeaderBoardReturnError();
+			}
+		}
+		m_fUpdateTime -= Time.deltaTime;
+		if (m_fUpdateTime <= 0f)
+		{
+			m_fUpdateTime = 0.1f;
+			if (StaticInfo.m_pGame.m_bNativeDeul && null != StaticInfo.m_pGame.m_pOpPlayer && StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming)
+			{
+				CallFlashF4("updatePlayAgainstInfo", StaticInfo.m_pGame.m_pPlayer.GetHp(), StaticInfo.m_pGame.m_pPlayer.m_fPower, StaticInfo.m_pGame.m_pOpPlayer.GetHp(), StaticInfo.m_pGame.m_pOpPlayer.m_fPower);
+			}
+			else
+			{
+				int[] array = new int[10];
+				if (null != StaticInfo.m_pGame && null != StaticInfo.m_pGame.m_pPlayer && StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming)
+				{
+					if (ODataManager.m_iUseJoyStick == 0)
+					{
+						array[5] = -1;
+						array[6] = 0;
+						array[7] = 0;
+						array[8] = 0;
+						array[9] = 0;
+					}
+					else if (!StaticInfo.m_pInput.m_bHasJoyStickTouch)
+					{
+						array[5] = 0;
+						array[6] = 0;
+						array[7] = 0;
+						array[8] = 0;
+						array[9] = 0;
+					}
+					else
+					{
+						Vector2 vector = new Vector2(StaticInfo.m_pInput.m_vJoyStickAnche.x, StaticInfo.m_pInput.m_vJoyStickAnche.y);
+						Vector2 vector2 = new Vector2(StaticInfo.m_pInput.m_vJoyStickMid.x, StaticInfo.m_pInput.m_vJoyStickMid.y);
+						array[5] = 1;
+						array[6] = Mathf.RoundToInt(vector.x * 100f);
+						array[7] = Mathf.RoundToInt(vector.y * 100f);
+						array[8] = Mathf.RoundToInt(vector2.x * 100f);
+						array[9] = Mathf.RoundToInt(vector2.y * 100f);
+					}
+					array[0] = StaticInfo.m_pGame.m_pPlayer.GetHp();
+					array[1] = StaticInfo.m_pGame.m_iXmasBoxCount;
+					array[2] = Mathf.RoundToInt(StaticInfo.m_pGame.m_pPlayer.m_fPower * 100f);
+					array[3] = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
+					array[4] = StaticInfo.m_pGame.GetGainCoin();
+					CallFlashI10("updateInGameStatus", array);
+				}
+			}
+			if (m_bInCalibrate)
+			{
+				Vector2 vector3 = StaticInfo.m_pInput.m_v2ArrawAxe / 3f;
+				if (vector3.sqrMagnitude > 1f)
+				{
+					vector3.Normalize();
+				}
+				CallFlashI2("updatePoint", Mathf.RoundToInt(vector3.x * 100f), Mathf.RoundToInt(vector3.y * 100f));
+			}
+			if (m_bSendAxis && null != StaticInfo.m_pGame && StaticInfo.m_pGame.GetState() != EGameState.EGS_Gaming)
+			{
+				UpdateAxis();
+			}
+		}
+	}
+	
+	protected void CallFlash0(string sFunc)
+	{
+		if (theMovie != null)
+		{
+			theMovie.Invoke(sFunc);
+		}
+	}
+	
+	protected void CallFlashI1(string sFunc, string sParam)
+	{
+		if (theMovie != null)
+		{
+			theMovie.Invoke(sFunc, sParam);
+		}
+	}
+	
+	protected void CallFlashI2(string sFunc, int iParam1, int iParam2)
+	{
+		if (theMovie != null)
+		{
+			theMovie.Invoke(sFunc, iParam1, iParam2);
+		}
+	}
+	
+	protected void CallFlashI10(string sFunc, int[] iParams)
+	{
+		if (theMovie != null && iParams.Length == 10)
+		{
+			theMovie.Invoke(sFunc, iParams[0], iParams[1], iParams[2], iParams[3], iParams[4], iParams[5], iParams[6], iParams[7], iParams[8], iParams[9]);
+		}
+	}
+	
+	protected void CallFlashF2(string sFunc, float f1, float f2)
+	{
+		if (theMovie != null)
+		{
+			theMovie.Invoke(sFunc, (double)f1, (double)f2);
+		}
+	}
+	
+	protected void CallFlashF4(string sFunc, float f1, float f2, float f3, float f4)
+	{
+		if (theMovie != null)
+		{
+			theMovie.Invoke(sFunc, (double)f1, (double)f2, (double)f3, (double)f4);
+		}
+	}
+	
+	public void ConsloeKey(string sKey)
+	{
+		if (string.IsNullOrEmpty(sKey))
+		{
+			return;
+		}
+		CallFlashI1("onPressButton", sKey);
+	}
+	
+	public void GoGame()
+	{
+		EnterSound(4);
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			CallFlashI1("changePage", "gamingLocal");
+		}
+		else
+		{
+			CallFlashI1("changePage", "gamingTest");
+			JumpToGameCombineUpdate();
+		}
+	}
+	
+	public void playSound(string sSound)
+	{
+		string[] array = sSound.Split(',');
+		if (array.Length == 2 && m_pUISoundTable.ContainsKey(array[1]))
+		{
+			EUISound eUISound = (EUISound)(byte)m_pUISoundTable[array[1]];
+			if ((byte)eUISound < 30)
+			{
+				int result = 0;
+				int.TryParse(array[0], out result);
+				if (result >= 0 && result <= 1)
+				{
+					StaticInfo.m_pSound.PlayerUISound(eUISound, result);
+				}
+			}
+		}
+	}
+	
+	public void EnterSound(int iMode)
+	{
+		if (null == StaticInfo.m_pSound)
+		{
+			return;
+		}
+		if (iMode == 1)
+		{
+			StaticInfo.m_pSound.SwitchState(EAmbiState.EAS_MainMenu);
+		}
+		else if (iMode == 2)
+		{
+			StaticInfo.m_pSound.SwitchState(EAmbiState.EAS_MainMenuSlowMusic);
+		}
+		else if (iMode == 3)
+		{
+			StaticInfo.m_pSound.SwitchState(EAmbiState.EAS_InPlane);
+		}
+		else if (iMode == 4)
+		{
+			StaticInfo.m_pSound.SwitchState(EAmbiState.EAS_OutPlane);
+		}
+	}
+	
+	public void changeMusic(string sParams)
+	{
+		int result = 0;
+		int.TryParse(sParams, out result);
+		if (result == 0)
+		{
+			EnterSound(1);
+		}
+		else if (result == 1)
+		{
+			EnterSound(2);
+		}
+		else if (result == 2)
+		{
+			EnterSound(4);
+		}
+		else if (result == 3)
+		{
+			EnterSound(3);
+		}
+	}
+	
+	public void BackPressed()
+	{
+		if (StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming)
+		{
+			GamePressButtonIdentified(EGameButton.EGB_Pause);
+		}
+		else
+		{
+			CallFlash0("onPressBack");
+		}
+	}
+	
+	public void ConsolePausePress()
+	{
+		if (StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming)
+		{
+			GamePressButtonIdentified(EGameButton.EGB_Pause);
+		}
+	}
+	
+	public void androidExit()
+	{
+		ODataManager.Save();
+		StaticInfo.m_pPropManager.Save();
+		StaticInfo.m_pCollect.SaveCollectionData();
+		AndroidWarper.Quit();
+	}
+	
+	public void getVersion()
+	{
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			CallFlashI1("updateVersion", "1.3,1,2,1");
+		}
+		else
+		{
+			CallFlashI1("updateVersion", "1.3,2,2,1");
+		}
+	}
+	
+	public void getHasInternetConnection()
+	{
+		CallFlashI1("updateHasInternetConnection", (Application.internetReachability != NetworkReachability.NotReachable) ? "1" : "0");
+	}
+	
+	public void getHidenIntegralWallList()
+	{
+		string text = "EIAPT_DOMOB,EIAPT_LIME";
+		CallFlashI1("updateHidenIntegralWallList", text);
+	}
+	
+	public void getAndroidVersion()
+	{
+		CallFlashI1("updateAndroidVersion", AInitializer.m_sChannelID);
+	}
+	
+	public void getRankAndroid(string sLeaderBoard)
+	{
+		if (m_pLeaderboardTable.ContainsKey(sLeaderBoard))
+		{
+			ELeaderBoard eLeaderBoard = (ELeaderBoard)(byte)m_pLeaderboardTable[sLeaderBoard];
+			m_iLeaderboardState = 1;
+			m_eBoard = eLeaderBoard;
+			string url = "http://rank.example/rank/showrank.php?nameid=" + StaticInfo.m_pGameCenter.m_sUserID + "&rank=" + StaticInfo.EscapeURL(eLeaderBoard.ToString()) + "&start=0&end=99";
+			m_pLeaderboard = new WWW(url);
+		}
+		else
+		{
+			LeaderBoardReturnError();
+		}
+	}
+	
+	public void ParseLeaderBoard(string sText)
+	{
+		int num = sText.IndexOf("</sep>", StringComparison.Ordinal);
+		if (num < 1)
+		{
+			Debug.Log("1");
+			LeaderBoardReturnError();
+			return;
+		}
+		string sText2 = sText.Substring(0, num + 1);
+		string sText3 = sText.Substring(num);
+		string[] array = StaticInfo.XmlReader(sText2, "rnk");
+		string[] array2 = StaticInfo.XmlReader(sText2, "name");
+		string[] array3 = StaticInfo.XmlReader(sText2, "id");
+		string[] array4 = StaticInfo.XmlReader(sText2, "score");
+		string text = string.Empty;
+		if (array.Length > 0 && array.Length == array2.Length && array.Length == array4.Length && array.Length == array3.Length)
+		{
+			for (int i = 0; i < array.Length; i++)
+			{
+				text = text + array[i] + ",";
+				text = text + WWW.UnEscapeURL(array2[i]) + ",";
+				if (array3[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				{
+					text += "1,";
+				}
+				else
+				{
+					text += "0,";
+				}
+				text = text + array4[i] + ";";
+			}
+		}
+		else
+		{
+			Debug.Log("2");
+			LeaderBoardReturnError();
+			return;
+		}
+		string[] array5 = StaticInfo.XmlReader(sText3, "rnk");
+		string[] array6 = StaticInfo.XmlReader(sText3, "name");
+		string[] array7 = StaticInfo.XmlReader(sText3, "id");
+		string[] array8 = StaticInfo.XmlReader(sText3, "score");
+		string text2 = string.Empty;
+		bool flag = false;
+		if (array5.Length > 0 && array5.Length == array6.Length && array5.Length == array7.Length && array5.Length == array8.Length)
+		{
+			for (int j = 0; j < array5.Length; j++)
+			{
+				text2 = text2 + array5[j] + ",";
+				text2 = text2 + WWW.UnEscapeURL(array6[j]) + ",";
+				if (array7[j].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				{
+					text2 += "1,";
+					int result = 0;
+					int.TryParse(array8[j], out result);
+					if (result > 0)
+					{
+						flag = true;
+					}
+				}
+				else
+				{
+					text2 += "0,";
+				}
+				text2 = text2 + array8[j] + ";";
+			}
+		}
+		if (!flag)
+		{
+			CallFlashI1("updateRankAndroid", text + "&&");
+		}
+		else
+		{
+			CallFlashI1("updateRankAndroid", text + "&&" + text2);
+		}
+	}
+	
+	public void LeaderBoardReturnError()
+	{
+		CallFlashI1("updateRankAndroid", string.Empty);
+	}
+	
+	public void GameOverRankAndroid(ELeaderBoard eLeaderBoard)
+	{
+		m_iGameOverLeaderboardState = 1;
+		string url = "http://rank.example/rank/showrank.php?rank=" + StaticInfo.EscapeURL(eLeaderBoard.ToString()) + "&start=0&end=4";
+		m_pGameOverLeaderboard = new WWW(url);
+	}
+	
+	public void GameOverParseLeaderBoard(string sText)
+	{
+		string[] array = StaticInfo.XmlReader(sText, "rnk");
+		string[] array2 = StaticInfo.XmlReader(sText, "name");
+		string[] array3 = StaticInfo.XmlReader(sText, "id");
+		string[] array4 = StaticInfo.XmlReader(sText, "score");
+		string text = string.Empty;
+		if (array.Length > 0 && array.Length == array2.Length && array.Length == array4.Length && array.Length == array3.Length)
+		{
+			for (int i = 0; i < array.Length; i++)
+			{
+				text = text + array[i] + ",";
+				text = text + WWW.UnEscapeURL(array2[i]) + ",";
+				text = text + array4[i] + ",";
+				if (array3[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				{
+					text += "1;";
+				}
+				else
+				{
+					text += "0;";
+				}
+			}
+			CallFlashI1("updateLeaderBoard", text);
+		}
+		else
+		{
+			GameOverLeaderBoardReturnError();
+		}
+	}
+	
+	public void GameOverLeaderBoardReturnError()
+	{
+		CallFlashI1("updateLeaderBoard", string.Empty);
+	}
+	
+	public void OnAchievement(EArchievmentsType eArch)
+	{
+		CallFlashI1("onGetAchievement", eArch.ToString());
+	}
+	
+	public void OnNameChanged(string sName, string sEmail)
+	{
+		CallFlashI1("onChangeName", sName);
+	}
+	
+	public void changeName()
+	{
+		AndroidWarper.CallChangeName(StaticInfo.m_pGameCenter.m_sUserName, StaticInfo.m_pGameCenter.m_sUserEmail, StaticInfo.m_pGameCenter.m_bNameSet);
+	}
+	
+	public void wb(string sMsg)
+	{
+		if (sMsg.Equals("sina"))
+		{
+			StaticInfo.ShowURL("http://weibo.cn/example_studio");
+		}
+		else if (sMsg.Equals("twitter"))
+		{
+			StaticInfo.ShowURL("http://twitter.com/ExampleGame");
+		}
+		else if (sMsg.Equals("facebook"))
+		{
+			StaticInfo.ShowURL("http://www.facebook.com/examplegames");
+		}
+	}
+	
+	public void startBtnPushed()
+	{
+		StaticInfo.m_pWeather.OnGameEnd();
+		EnterSound(3);
+		int @int = PlayerPrefs.GetInt("TrainningFirstIn", 0);
+		if (@int == 0)
+		{
+			StaticInfo.m_pSound.PlayerUISound((EUISound)1);
+			StaticInfo.m_pGame.m_bTrainningMode = true;
+			StaticInfo.m_pGame.m_fBeforeTrainTime = 0.5f;
+			StaticInfo.m_pGame.m_bShouldTrainOverEndGame = false;
+			StaticInfo.m_pGame.RestartGameTrain();
+			PropBase[] array = StaticInfo.m_pPropManager.ListAllEquipable();
+			foreach (PropBase propBase in array)
+			{
+				if (propBase.m_eType == EPropType.EIPT_Grenede_Fire)
+				{
+					propBase.m_iEquiptedGird = 0;
+					if (propBase.GetNumber() < 20)
+					{
+						propBase.SetNumber(20);
+					}
+				}
+				else if (propBase.m_eType == EPropType.EIPT_Grenede_Ice)
+				{
+					propBase.m_iEquiptedGird = 1;
+					if (propBase.GetNumber() < 20)
+					{
+						propBase.SetNumber(20);
+					}
+				}
+				else if (propBase.m_eType == EPropType.EIPT_Grenede_Confuse)
+				{
+					if (propBase.GetNumber() < 20)
+					{
+						propBase.SetNumber(20);
+					}
+					propBase.m_iEquiptedGird = -1;
+				}
+				else if (propBase.m_eType == EPropType.EIPT_Grenede_Flash)
+				{
+					if (propBase.GetNumber() < 20)
+					{
+						propBase.SetNumber(20);
+					}
+					propBase.m_iEquiptedGird = -1;
+				}
+				else if (propBase.m_eType == EPropType.EIPT_Grenede_Poison)
+				{
+					if (propBase.GetNumber() < 20)
+					{
+						propBase.SetNumber(20);
+					}
+					propBase.m_iEquiptedGird = -1;
+				}
+				else if (propBase.m_eType == EPropType.EIPT_Grenede_Stum)
+				{
+					if (propBase.GetNumber() < 20)
+					{
+						propBase.SetNumber(20);
+					}
+					propBase.m_iEquiptedGird = -1;
+				}
+				else if (propBase.m_eType == EPropType.EIPT_ParidiseBird)
+				{
+					if (propBase.GetNumber() < 5)
+					{
+						propBase.SetNumber(5);
+					}
+					propBase.m_iEquiptedGird = -1;
+				}
+				else if (propBase.m_eType == EPropType.EIPT_SupperNature)
+				{
+					if (propBase.GetNumber() < 2)
+					{
+						propBase.SetNumber(2);
+					}
+					propBase.m_iEquiptedGird = -1;
+				}
+				else
+				{
+					propBase.m_iEquiptedGird = -1;
+				}
+			}
+			StaticInfo.m_pPropManager.Save();
+		}
+		else
+		{
+			int int2 = PlayerPrefs.GetInt("first_in_equip1", 0);
+			if (int2 == 0)
+			{
+				PlayerPrefs.SetInt("first_in_equip1", 1);
+				PlayerPrefs.Save();
+			}
+			StaticInfo.m_pGame.m_bTrainningMode = false;
+			StaticInfo.m_pGame.m_fBeforeTrainTime = -1f;
+			StaticInfo.m_pGame.RestartGame(false, true);
+			CallFlash0("player");
+		}
+	}
+	
+	public void achievement()
+	{
+		if (StaticInfo.m_pGameCenter.m_bGameCenterConnected)
+		{
+			StaticInfo.m_pGameCenter.ShowAchievments();
+		}
+		else
+		{
+			if (Application.platform == RuntimePlatform.IPhonePlayer)
+			{
+				CallFlash0("noGameCenter");
+			}
+			StaticInfo.m_pGameCenter.LogIn();
+		}
+	}
+	
+	public void rank()
+	{
+		if (StaticInfo.m_pGameCenter.m_bGameCenterConnected)
+		{
+			StaticInfo.m_pGameCenter.ShowLeaderBoard();
+		}
+		else
+		{
+			if (Application.platform == RuntimePlatform.IPhonePlayer)
+			{
+				CallFlash0("noGameCenter");
+			}
+			StaticInfo.m_pGameCenter.LogIn();
+		}
+	}
+	
+	public void getRank()
+	{
+		if (StaticInfo.m_pGameCenter.m_bGameCenterConnected)
+		{
+			StaticInfo.m_pGameCenter.ShowLeaderBoard();
+		}
+		else
+		{
+			StaticInfo.m_pGameCenter.LogIn();
+		}
+	}
+	
+	public void CallShowNews(SNewsContent[] pNews)
+	{
+		if (pNews == null || pNews.Length < 1)
+		{
+			return;
+		}
+		string text = string.Empty;
+		for (int i = 0; i < pNews.Length; i++)
+		{
+			if (pNews[i].m_bNativePush)
+			{
+				if (ALocalNotificationAndNews.IsNewsEverShow(pNews[i].m_iNewsID) != 0 || !(pNews[i].m_dtShowTime.CompareTo(DateTime.Now) < 0))
+				{
+					continue;
+				}
+				text = text + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
+				text += ((!pNews[i].m_bWithURL) ? "0," : "1,");
+				if (ODataManager.m_iLaunguage == 1)
+				{
+					text = text + pNews[i].m_sTitleCN + ",";
+					text = text + pNews[i].m_sContentCN + ",";
+				}
+				else
+				{
+					text = text + pNews[i].m_sTitleEN + ",";
+					text = text + pNews[i].m_sContentEN + ",";
+				}
+				text = text + pNews[i].m_sURL + ";";
+			}
+			else if (ALocalNotificationAndNews.IsNewsEverShow(pNews[i].m_iNewsID) == 0)
+			{
+				text = text + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
+				text += ((!pNews[i].m_bWithURL) ? "0," : "1,");
+				if (ODataManager.m_iLaunguage == 1)
+				{
+					text = text + pNews[i].m_sContentCN + ",";
+				}
+				else
+				{
+					text = text + pNews[i].m_sContentEN + ",";
+				}
+				text = text + pNews[i].m_sURL + ";";
+			}
+		}
+		if (!string.IsNullOrEmpty(text))
+		{
+			CallFlashI1("showNews", text);
+		}
+	}
+	
+	public void readNews(string sNewsID)
+	{
+		string[] array = sNewsID.Split(',');
+		int result = -1;
+		for (int i = 0; i < array.Length; i++)
+		{
+			int.TryParse(array[i], out result);
+			if (result >= 0)
+			{
+				PlayerPrefs.SetInt("news_state_" + result.ToString(CultureInfo.InvariantCulture), 1);
+			}
+		}
+		PlayerPrefs.Save();
+	}
+	
+	public void geturl(string sURL)
+	{
+		StaticInfo.ShowURL(WWW.UnEscapeURL(sURL));
+	}
+	
+	public void getScoreMultiplier()
+	{
+		CallFlashI1("updateScoreMultiplier", StaticInfo.m_pMission.m_iCurrentGrade.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getSkipMissionCost()
+	{
+		CallFlashI1("updateSkipMissionCost", StaticInfo.m_pMission.GetRefreshMissionCoin().ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getCurrentMission()
+	{
+		string text = string.Empty;
+		if (StaticInfo.m_pMission.m_iCurrentGrade > 30)
+		{
+			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
+			{
+				text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
+			}
+		}
+		else
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				if (StaticInfo.m_pMission.m_pCurrentMissions[i] != null)
+				{
+					text = text + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ",0;";
+				}
+			}
+		}
+		CallFlashI1("updateCurrentMission", text);
+	}
+	
+	public void getCurrentMissionGameOver()
+	{
+		bool lashHasAllMissionFinished = StaticInfo.m_pMission.m_bLashHasAllMissionFinished;
+		string text = string.Empty;
+		string text2 = ",1;";
+		string text3 = ",0;";
+		if (!lashHasAllMissionFinished)
+		{
+			if (StaticInfo.m_pMission.m_iCurrentGrade > 30)
+			{
+				if (StaticInfo.m_pMission.m_pOldMissions[0] != null && StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
+				{
+					text = text + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + text3;
+					text += "&&";
+					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+				}
+				else
+				{
+					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+					text += "&&";
+					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+				}
+			}
+			else
+			{
+				for (int i = 0; i < 3; i++)
+				{
+					if (StaticInfo.m_pMission.m_pCurrentMissions[i] != null)
+					{
+						text = text + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[i]) ? text3 : text2);
+					}
+				}
+			}
+			CallFlashI1("updateCurrentMission", text);
+		}
+		else if (StaticInfo.m_pMission.m_bJustFinish1M)
+		{
+			string text4 = string.Empty;
+			string text5 = string.Empty;
+			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
+			{
+				text4 = text4 + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + text2;
+			}
+			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
+			{
+				text5 = text5 + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+			}
+			CallFlashI1("onMillionComplete", text4 + "&&" + text5);
+		}
+		else
+		{
+			string text6 = string.Empty;
+			string text7 = string.Empty;
+			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
+			{
+				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[0]) ? text3 : text2);
+			}
+			if (StaticInfo.m_pMission.m_pOldMissions[1] != null && StaticInfo.m_pMission.m_iCurrentGrade < 32)
+			{
+				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[1].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[1]) ? text3 : text2);
+			}
+			if (StaticInfo.m_pMission.m_pOldMissions[2] != null && StaticInfo.m_pMission.m_iCurrentGrade < 32)
+			{
+				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[2].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[2]) ? text3 : text2);
+			}
+			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
+			{
+				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+			}
+			if (StaticInfo.m_pMission.m_pCurrentMissions[1] != null && StaticInfo.m_pMission.m_iCurrentGrade < 31)
+			{
+				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[1].GetMissionFlashString() + text3;
+			}
+			if (StaticInfo.m_pMission.m_pCurrentMissions[2] != null && StaticInfo.m_pMission.m_iCurrentGrade < 31)
+			{
+				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[2].GetMissionFlashString() + text3;
+			}
+			CallFlashI1("updateCurrentMission", text6 + "&&" + text7);
+		}
+	}
+	
+	public void skipMission(string sParams)
+	{
+		string[] array = sParams.Split(',');
+		int result = 0;
+		int result2 = 0;
+		if (array.Length != 2 || !int.TryParse(array[0], out result) || !int.TryParse(array[1], out result2))
+		{
+			return;
+		}
+		if (result == 0)
+		{
+			if (ODataManager.GetCoin() >= result2)
+			{
+				ODataManager.SubCoin(result2);
+			}
+			else
+			{
+				return;
+			}
+		}
+		else if (ODataManager.GetStar() >= result2)
+		{
+			ODataManager.SetCoin(0);
+			ODataManager.SubStar(result2);
+		}
+		else
+		{
+			return;
+		}
+		string text = string.Empty;
+		StaticInfo.m_pMission.RefreshNoCompleteMission();
+		ODataManager.Save();
+		StaticInfo.m_pMission.Save();
+		StaticInfo.m_pCollect.SaveCollectionData();
+		StaticInfo.m_pSound.PlayerUISound((EUISound)12, 1);
+		if (StaticInfo.m_pMission.m_iCurrentGrade > 30)
+		{
+			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
+			{
+				text = text + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ",0;";
+			}
+			text += "&&";
+			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
+			{
+				text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
+			}
+		}
+		else
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				if (StaticInfo.m_pMission.m_pOldMissions[i] != null)
+				{
+					text = text + StaticInfo.m_pMission.m_pOldMissions[i].GetMissionFlashString() + ",0;";
+				}
+			}
+			text += "&&";
+			for (int j = 0; j < 3; j++)
+			{
+				if (StaticInfo.m_pMission.m_pCurrentMissions[j] != null)
+				{
+					text = text + StaticInfo.m_pMission.m_pCurrentMissions[j].GetMissionFlashString() + ",0;";
+				}
+			}
+		}
+		CallFlashI1("refreshMission", text);
+		getUserCoins();
+	}
+	
+	public void getCurrentMissionCoins()
+	{
+		if (StaticInfo.m_pMission.m_iCurrentGrade < 60 && StaticInfo.m_pMission.m_iCurrentGrade > 31)
+		{
+			CallFlashI1("updateCurrentMissionCoins", string.Format("{0},{1},{2}", StaticInfo.m_pMission.GetFinalRewardCoin(-1), StaticInfo.m_pMission.GetFinalRewardCoin(0), StaticInfo.m_pMission.GetFinalRewardCoin(1)));
+		}
+		else if (StaticInfo.m_pMission.m_iCurrentGrade == 31)
+		{
+			CallFlashI1("updateCurrentMissionCoins", string.Format("0,{0},{1}", StaticInfo.m_pMission.GetFinalRewardCoin(0), StaticInfo.m_pMission.GetFinalRewardCoin(1)));
+		}
+		else if (StaticInfo.m_pMission.m_iCurrentGrade == 60)
+		{
+			CallFlashI1("updateCurrentMissionCoins", string.Format("{0},{1},0", StaticInfo.m_pMission.GetFinalRewardCoin(-1), StaticInfo.m_pMission.GetFinalRewardCoin(0)));
+		}
+		else
+		{
+			CallFlashI1("updateCurrentMissionCoins", "0,0,0");
+		}
+	}
+	
+	public void takeMillionReward()
+	{
+		StaticInfo.m_pMission.GetFinalRward();
+		getUserCoins();
+		getSkipMissionCost();
+	}
+	
+	public void startGame(string sMode)
+	{
+		int result = 0;
+		int.TryParse(sMode, out result);
+		if (result == 1)
+		{
+			StaticInfo.m_pGame.m_bNativeDeul = false;
+			ConstantValues.m_iPlayerFullHP = 4;
+			if (StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() > 0)
+			{
+				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() * 2 + 4;
+			}
+			StaticInfo.m_pGame.SetState(EGameState.EGS_StartMovie);
+			StaticInfo.m_pGame.m_bJump = true;
+		}
+		else if (result == 2)
+		{
+			StaticInfo.m_pGame.m_bNativeDeul = false;
+			ConstantValues.m_iPlayerFullHP = 4;
+			if (StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() > 0)
+			{
+				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() * 2 + 4;
+			}
+			StaticInfo.m_pGame.SetState(EGameState.EGS_StartMovie);
+			StaticInfo.m_pGame.m_bJump = true;
+		}
+		else if (result == 3)
+		{
+			StaticInfo.m_pGame.m_bNativeDeul = true;
+			ConstantValues.m_iPlayerFullHP = 10;
+			StaticInfo.m_pGame.SetState(EGameState.EGS_StartMovie);
+			StaticInfo.m_pGame.m_bJump = true;
+		}
+	}
+	
+	public void getCareer()
+	{
+		string text = ODataManager.m_iBestScore.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iJumpTime.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iCoinOneRun.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iPlaySecond.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iTotalCoin.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iItemUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iGrenadeUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSuperPowerUSe.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSencondUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iWarPlaneUse.ToString(CultureInfo.InvariantCulture);
+		CallFlashI1("updateCareer", text);
+	}
+	
+	public void goBackMainMenu()
+	{
+		StaticInfo.m_pNews.JumpFullScreenAds(EChartboostPos.ECP_MainEnter);
+		EnterSound(1);
+	}
+	
+	public void getAchievementList()
+	{
+		string text = string.Empty;
+		for (int i = 0; i < 50; i++)
+		{
+			text = text + ((EArchievmentsType)(byte)i).ToString() + "," + ((!StaticInfo.m_pGameCenter.m_bSRArchievements[i]) ? "0" : "1") + ";";
+		}
+		CallFlashI1("updateAchievementList", text);
+	}
+	
+	public void moreGames()
+	{
+		if (Application.platform == RuntimePlatform.Android)
+		{
+			if (AInitializer.m_sChannelID.Equals("000032"))
+			{
+				StaticInfo.ShowURL("http://wapgame.189.cn/c/index.html?CAF=YOUR_CAF_ID");
+			}
+			else
+			{
+				AndroidWarper.CallMoreGame();
+			}
+		}
+	}
+	
+	public void buy(string sParams)
+	{
+		string[] array = sParams.Split(',');
+		if (array.Length == 4)
+		{
+			int result = -1;
+			int.TryParse(array[1], out result);
+			if (result == 0)
+			{
+				if (m_pPropTable.ContainsKey(array[0]))
+				{
+					EPropType eCell = (EPropType)(byte)m_pPropTable[array[0]];
+					bool flag = !(eCell == EPropType.EIPT_UpgradePiggyBank && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank));
+					flag = (flag && !(eCell == EPropType.EIPT_Magnet && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)));
+					int result2 = -1;
+					int result3 = -1;
+					flag = (flag && int.TryParse(array[2], out result3));
+					flag = (flag && int.TryParse(array[3], out result2));
+					if (StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].CanRealyBuy(result2, (result3 != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin) && flag)
+					{
+						SOneBuy sData = new SOneBuy();
+						sData.m_iMoney = ODataManager.GetCoin();
+						sData.m_iMoneySpend = ((result3 != 0) ? (-result2) : result2);
+						sData.m_sBoughtIitemName = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].m_sName;
+						sData.m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].GetGrade();
+						StaticInfo.m_pOnlineStatics.CommitBuyData(sData);
+						m_iBombBought[(int)(byte)eCell]++;
+						m_iTotalSpend += StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].GetPriceNow();
+						StaticInfo.m_pSound.PlayerUISound((EUISound)6);
+						StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].Buy(result2, (result3 != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin);
+						StaticInfo.m_pPropManager.Save();
+						ODataManager.Save();
+						StaticInfo.m_pCollect.SaveCollectionData();
+					}
+				}
+			}
+			else if (result == 1)
+			{
+				if (m_pResearchTable.ContainsKey(array[0]))
+				{
+					ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[array[0]];
+					if (StaticInfo.m_pCollect.Unlock(eType))
+					{
+						StaticInfo.m_pSound.PlayerUISound((EUISound)11);
+					}
+					else
+					{
+						StaticInfo.m_pSound.PlayerUISound((EUISound)15);
+					}
+				}
+			}
+			else if (result == 2)
+			{
+				Debug.Log("receive flash call buy" + array);
+				if (m_pIAPTable.ContainsKey(array[0]))
+				{
+					m_sIAPLast = array[0];
+					StaticInfo.m_pIAPManager.BuyIAP((EIAPType)(byte)m_pIAPTable[array[0]]);
+					return;
+				}
+			}
+		}
+		CallFlash0("onBuyItemComplete");
+		getUserCoins();
+		getShopItemList();
+	}
+	
+	public void enterShop()
+	{
+		StaticInfo.m_pNews.JumpFullScreenAds(EChartboostPos.ECP_ShopEnter);
+		StaticInfo.m_pNews.ShowBannerAds();
+		m_iTotalSpend = 0;
+		for (int i = 0; i < m_iBombBought.Length; i++)
+		{
+			m_iBombBought[i] = 0;
+		}
+	}
+	
+	public void leaveShop()
+	{
+		StaticInfo.m_pNews.HideBannerAds();
+		if (!m_bGameCenterFatCatSend && m_iTotalSpend > 15000)
+		{
+			m_bGameCenterFatCatSend = true;
+			StaticInfo.m_pGameCenter.ReportArchivement(EArchievmentsType.EAT_fat_cat);
+		}
+		if (!m_bGameCenterBombLoverSend)
+		{
+			int num = 0;
+			num += m_iBombBought[5];
+			num += m_iBombBought[6];
+			num += m_iBombBought[7];
+			num += m_iBombBought[9];
+			num += m_iBombBought[8];
+			num += m_iBombBought[10];
+			if (num >= 10)
+			{
+				m_bGameCenterBombLoverSend = true;
+				StaticInfo.m_pGameCenter.ReportArchivement(EArchievmentsType.EAT_grenades_lover);
+			}
+		}
+	}
+	
+	public void getUserArmory()
+	{
+		string text = string.Empty;
+		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
+		{
+			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
+			if (propBase != null)
+			{
+				if (propBase.m_eType == EPropType.EIPT_UpgradeCloth || propBase.m_eType == EPropType.EIPT_UpgradeHP || propBase.m_eType == EPropType.EIPT_UpgradePiggyBank || propBase.m_eType == EPropType.EIPT_UpgradeHelmet)
+				{
+					text = text + propBase.m_eType.ToString() + ",";
+					text = text + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
+					text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+					text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+					text += "0,";
+					if (propBase.m_eType == EPropType.EIPT_Magnet)
+					{
+						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
+					}
+					else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
+					{
+						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
+					}
+					else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
+					{
+						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
+					}
+					else
+					{
+						text += "1;";
+					}
+				}
+				else
+				{
+					text = text + propBase.m_eType.ToString() + ",";
+					text = text + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
+					text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+					text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+					text += "0,";
+					if (propBase.m_eType == EPropType.EIPT_Magnet)
+					{
+						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
+					}
+					else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
+					{
+						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
+					}
+					else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
+					{
+						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
+					}
+					else
+					{
+						text += "1;";
+					}
+				}
+			}
+		}
+		CallFlashI1("updateUserArmory", text);
+	}
+	
+	public void getItemCount(object iCollum, string sItems)
+	{
+		int num = 0;
+		string[] array = sItems.Split(',');
+		foreach (string text in array)
+		{
+			if (m_pPropTable.ContainsKey(text))
+			{
+				EPropType eProp = (EPropType)(byte)m_pPropTable[text];
+				PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eProp];
+				if (propBase != null && propBase.GetPriceNow() > 0 && propBase.CanBuy() && propBase.CanGet())
+				{
+					if (eProp == EPropType.EIPT_UpgradePiggyBank)
+					{
+						if (StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank))
+						{
+							num++;
+						}
+					}
+					else if (eProp == EPropType.EIPT_Magnet)
+					{
+						if (StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet))
+						{
+							num++;
+						}
+					}
+					else
+					{
+						num++;
+					}
+				}
+			}
+			else if (m_pResearchTable.ContainsKey(text))
+			{
+				ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[text];
+				if (!StaticInfo.m_pCollect.IsUnlocked(eType) && StaticInfo.m_pCollect.m_iUnlockStarNumber[(int)(byte)eType] <= ODataManager.GetStar())
+				{
+					num++;
+				}
+			}
+		}
+		CallFlashI1("updateItemCount", string.Format("{0},{1}", iCollum, num));
+	}
+	
+	public void getShopItemList()
+	{
+		string text = string.Empty;
+		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
+		{
+			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
+			if (propBase != null)
+			{
+				text = text + propBase.m_eType.ToString() + ",";
+				if (propBase.m_eType == EPropType.EIPT_UpgradeCloth || propBase.m_eType == EPropType.EIPT_UpgradeHP || propBase.m_eType == EPropType.EIPT_UpgradePiggyBank || propBase.m_eType == EPropType.EIPT_UpgradeHelmet)
+				{
+					text = text + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
+				}
+				else
+				{
+					text = text + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
+				}
+				text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+				text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+				text += "0,";
+				if (propBase.m_eType == EPropType.EIPT_Magnet)
+				{
+					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0," : "1,");
+				}
+				else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
+				{
+					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0," : "1,");
+				}
+				else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
+				{
+					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0," : "1,");
+				}
+				else
+				{
+					text += "1,";
+				}
+				text += ((propBase.GetPriceUnit() != default(EPriceUnit)) ? "1," : "0,");
+				text += "0;";
+			}
+		}
+		for (int j = 0; j < 11; j++)
+		{
+			text = text + ((ECollectionType)(byte)j).ToString() + ",";
+			text += "0,";
+			text = text + StaticInfo.m_pCollect.m_iUnlockStarNumber[j].ToString(CultureInfo.InvariantCulture) + ",";
+			text += "-1,";
+			text += "0,";
+			text += ((!StaticInfo.m_pCollect.IsUnlocked((ECollectionType)(byte)j)) ? "0," : "1,");
+			text += "1,";
+			text += "1;";
+		}
+		for (int k = 0; k < 26; k++)
+		{
+			if (StaticInfo.m_pIAPManager.m_iRewardQuantity[k] > 0)
+			{
+				text = text + ((EIAPType)(byte)k).ToString() + ",";
+				text = text + StaticInfo.m_pIAPManager.m_iRewardQuantity[k].ToString(CultureInfo.InvariantCulture) + ",";
+				text = text + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_fPrices[k]) : GetPriceString(StaticInfo.m_pIAPManager.m_fPricesCN[k])) + ",";
+				text += "-1,";
+				text = text + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
+				text += "0,";
+				text += "2,";
+				text += "2;";
+			}
+		}
+		for (int l = 0; l < StaticInfo.m_pIAPManager.m_sAllNonCusumable.Length; l++)
+		{
+			text = text + StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_eType.ToString() + ",";
+			text += ((!StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_bObtained) ? "0," : "1,");
+			text = text + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPrice) : GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPriceCN)) + ",";
+			text += "-1,";
+			text = text + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
+			text += "0,";
+			text += "2,";
+			text += "2;";
+		}
+		CallFlashI1("updateShopItemList", text);
+	}
+	
+	public void setArmory(string sParams)
+	{
+		for (int i = 0; i < 24; i++)
+		{
+			if (StaticInfo.m_pPropManager.m_pAllProps[i] != null)
+			{
+				StaticInfo.m_pPropManager.m_pAllProps[i].m_iEquiptedGird = -1;
+			}
+		}
+		string[] array = sParams.Split(',');
+		if (array.Length == 3)
+		{
+			for (int j = 0; j < 3; j++)
+			{
+				if (!string.IsNullOrEmpty(array[j]) && m_pPropTable.ContainsKey(array[j]))
+				{
+					EPropType eCell = (EPropType)(byte)m_pPropTable[array[j]];
+					if (StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell] != null)
+					{
+						StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].m_iEquiptedGird = j;
+					}
+				}
+			}
+		}
+	}
+	
+	public void getUserCoins()
+	{
+		CallFlashI2("updateUserCoins", ODataManager.GetCoin(), ODataManager.GetStar());
+	}
+	
+	public static string GetPriceString(float fPrice)
+	{
+		int num = Mathf.RoundToInt(fPrice * 100f);
+		int num2 = Mathf.FloorToInt(fPrice);
+		num -= num2 * 100;
+		return string.Format("{0}.{1}", num2, num);
+	}
+	
+	public void OnIAPDone(EIAPType eIAP, bool bDone, int iMode)
+	{
+		Debug.Log("Call Flash IAP Done");
+		if (eIAP == EIAPType.EIAPT_Star01)
+		{
+			DateTime now = DateTime.Now;
+			string text = (now.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			text = text.Substring(1, 4);
+			string text2 = (now.Month + 100).ToString(CultureInfo.InvariantCulture);
+			text2 = text2.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text + text2 + "1");
+		}
+		else if (eIAP == EIAPType.EIAPT_Star03)
+		{
+			DateTime now2 = DateTime.Now;
+			string text3 = (now2.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			text3 = text3.Substring(1, 4);
+			string text4 = (now2.Month + 100).ToString(CultureInfo.InvariantCulture);
+			text4 = text4.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text3 + text4 + "2");
+		}
+		else if (eIAP == EIAPType.EIAPT_Star05)
+		{
+			DateTime now3 = DateTime.Now;
+			string text5 = (now3.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			text5 = text5.Substring(1, 4);
+			string text6 = (now3.Month + 100).ToString(CultureInfo.InvariantCulture);
+			text6 = text6.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text5 + text6 + "3");
+		}
+		else if (eIAP == EIAPType.EIAPT_Star09)
+		{
+			DateTime now4 = DateTime.Now;
+			string text7 = (now4.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			text7 = text7.Substring(1, 4);
+			string text8 = (now4.Month + 100).ToString(CultureInfo.InvariantCulture);
+			text8 = text8.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text7 + text8 + "4");
+		}
+		else if (eIAP == EIAPType.EIAPT_Star15)
+		{
+			DateTime now5 = DateTime.Now;
+			string text9 = (now5.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			text9 = text9.Substring(1, 4);
+			string text10 = (now5.Month + 100).ToString(CultureInfo.InvariantCulture);
+			text10 = text10.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text9 + text10 + "5");
+		}
+		else if (eIAP == EIAPType.EIAPT_Star20)
+		{
+			DateTime now6 = DateTime.Now;
+			string text11 = (now6.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			text11 = text11.Substring(1, 4);
+			string text12 = (now6.Month + 100).ToString(CultureInfo.InvariantCulture);
+			text12 = text12.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text11 + text12 + "6");
+		}
+		CallFlashI1("onBuyIAPItemComplete", ((!bDone) ? "0" : "1") + "," + eIAP.ToString() + "," + iMode.ToString(CultureInfo.InvariantCulture));
+		getUserCoins();
+		getShopItemList();
+	}
+	
+	public void OnIAPFail()
+	{
+		Debug.Log("Call Flash IAP Fail");
+		CallFlashI1("onBuyIAPItemComplete", "0," + m_sIAPLast + "," + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture));
+		getUserCoins();
+		getShopItemList();
+	}
+	
+	public void buyNonCumsumable(string sType)
+	{
+		if (m_pNonCumsumableIAPTable.ContainsKey(sType))
+		{
+			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)(int)m_pNonCumsumableIAPTable[sType];
+			int num = StaticInfo.m_pIAPManager.BuyNonConsumable(eNonConsumableIAP);
+			switch (num)
+			{
+			case 0:
+				OnBuyNonCumsumableResult(eNonConsumableIAP, 2);
+				break;
+			case 1:
+				OnBuyNonCumsumableResult(eNonConsumableIAP, 1);
+				break;
+			}
+		}
+	}
+	
+	public void restoreNonCumsumable(string sType)
+	{
+		if (m_pNonCumsumableIAPTable.ContainsKey(sType))
+		{
+			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)(int)m_pNonCumsumableIAPTable[sType];
+			int num = StaticInfo.m_pIAPManager.AskForRestore(eNonConsumableIAP);
+			switch (num)
+			{
+			case 0:
+				OnRestoreResult(eNonConsumableIAP, true, 0);
+				break;
+			case 1:
+				OnRestoreResult(eNonConsumableIAP, false, 0);
+				break;
+			}
+		}
+	}
+	
+	public void OnBuyNonCumsumableResult(ENonConsumableIAP eType, int iResult)
+	{
+		CallFlashI1("updateBuyNonCumsumable", string.Format("{0},{1}", eType, iResult));
+	}
+	
+	public void OnRestoreResult(ENonConsumableIAP eType, bool bResult, int iAuto)
+	{
+		if (iAuto == 1)
+		{
+			CallFlashI1("updateRestoreNonCumsumable", string.Format("{0},{1}", eType, (!bResult) ? "1" : "0"));
+		}
+		else
+		{
+			CallFlashI1("updateAutoRestoreNonCumsumable", string.Format("{0},{1}", eType, (!bResult) ? "1" : "0"));
+		}
+	}
+	
+	public void getIAPStatusAndroid()
+	{
+		if (AndroidWarper.m_sChannelID.Equals("999998"))
+		{
+			CallFlashI1("updateIAPStatusAndroid", "1,1");
+			return;
+		}
+		CallFlashI1("updateIAPStatusAndroid", string.Format("{0},{1}", AInitializer.m_iAndroidChannel, AInitializer.m_iAndroidEnveriment));
+		Debug.Log("===========================getIAPStatusAndroid============================" + string.Format("{0},{1}", AInitializer.m_iAndroidChannel, AInitializer.m_iAndroidEnveriment));
+	}
+	
+	public void ShowMorePay()
+	{
+		CallFlash0("showMorePayment");
+	}
+	
+	public void ActivateResult(int iType)
+	{
+		if (iType == 0)
+		{
+			CallFlash0("onActivationSucceed");
+			DateTime now = DateTime.Now;
+			string text = (now.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			text = text.Substring(1, 4);
+			string text2 = (now.Month + 100).ToString(CultureInfo.InvariantCulture);
+			text2 = text2.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text + text2 + "0");
+		}
+		else if (Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			CallFlashI1("onActivationFailed", "1");
+		}
+		else
+		{
+			CallFlashI1("onActivationFailed", "0");
+		}
+	}
+	
+	public void getActivationStatus()
+	{
+		if (AndroidWarper.m_sChannelID.Equals("999998"))
+		{
+			CallFlashI1("updateActivationStatus", "2");
+			return;
+		}
+		CallFlashI1("updateActivationStatus", AInitializer.GetActivateResoult());
+	}
+	
+	public void buyIAPAndroid(string sParams)
+	{
+		Debug.Log(string.Format("===============================buyIAPAndroid==============:sParams{0}", sParams));
+		string[] array = sParams.Split(',');
+		if (array.Length != 2)
+		{
+			return;
+		}
+		int result = -1;
+		int num = -1;
+		if (!int.TryParse(array[0], out result) || !int.TryParse(array[1], out num))
+		{
+			return;
+		}
+		if (AndroidWarper.m_sChannelID.Equals("999998"))
+		{
+			if (result == 0)
+			{
+				AInitializer.ActivateDone();
+			}
+			else
+			{
+				StaticInfo.m_pIAPManager.AndroidIAPResult(0, result);
+			}
+		}
+		else
+		{
+			AndroidWarper.CallIAP(result, num);
+		}
+	}
+	
+	public void AskActivate()
+	{
+		CallFlash0("showActivationDialog");
+	}
+	
+	public void actvateWithCode()
+	{
+		AndroidWarper.CallExchange();
+	}
+	
+	public void ExchangeFailed(int iType)
+	{
+		if (Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			CallFlashI1("onExchangeCodeFailed", "4");
+		}
+		else
+		{
+			CallFlashI1("onExchangeCodeFailed", (iType + 1).ToString(CultureInfo.InvariantCulture));
+		}
+	}
+	
+	public void getGameCenter()
+	{
+		if (StaticInfo.m_pGameCenter.m_bGameCenterConnected)
+		{
+			CallFlashI1("updateGameCenter", "1");
+		}
+		else
+		{
+			CallFlashI1("updateGameCenter", "0");
+			StaticInfo.m_pNetwork.StartConnet();
+		}
+	}
+	
+	public void getPhotonConnectingStatus()
+	{
+		StaticInfo.m_pNetwork.UpdateSeverCondition(false);
+	}
+	
+	public void cancelPhotonConnecting()
+	{
+		StaticInfo.m_pNetwork.CancelConnection();
+	}
+	
+	public void connectWithGameCenter()
+	{
+		StaticInfo.m_pNetwork.ConnectViaGameCenter();
+	}
+	
+	public void connectWithPhoton()
+	{
+		StaticInfo.m_pNetwork.StartConnet();
+	}
+	
+	public void ReturnPingAndPlayer(int iPing, int iPlayer)
+	{
+		CallFlashI1("updatePhotonConnectingStatus", string.Format("{0},{1}", iPing, iPlayer));
+	}
+	
+	public void SendOpScoreName(Hashtable pProfile)
+	{
+		if (pProfile.ContainsKey("name"))
+		{
+			string text = pProfile["name"] as string;
+			if (text.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 1)
+			{
+				text = "未知玩家昵称";
+			}
+			else if (text.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 0)
+			{
+				text = "Unknown Player";
+			}
+			if (!string.IsNullOrEmpty(text))
+			{
+				text = StaticInfo.EscapeURL(text);
+				if (!string.IsNullOrEmpty(text))
+				{
+					text = text.Replace(",", "%2C");
+					text = text.Replace(";", "%3B");
+					CallFlashI1("updateVSName", "1," + text);
+				}
+				else if (ODataManager.m_iLaunguage == 1)
+				{
+					text = "未知玩家昵称";
+					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+				}
+				else if (ODataManager.m_iLaunguage == 0)
+				{
+					text = "Unknown Player";
+					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+				}
+			}
+			else if (ODataManager.m_iLaunguage == 1)
+			{
+				text = "未知玩家昵称";
+				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+			}
+			else if (ODataManager.m_iLaunguage == 0)
+			{
+				text = "Unknown Player";
+				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+			}
+		}
+		if (pProfile.ContainsKey("maxscore"))
+		{
+			string text2 = pProfile["maxscore"] as string;
+			if (!string.IsNullOrEmpty(text2))
+			{
+				CallFlashI1("updateVSHighestScore", "1," + text2);
+			}
+			else
+			{
+				CallFlashI1("updateVSHighestScore", "1,0");
+			}
+		}
+		if (pProfile.ContainsKey("device"))
+		{
+			string text3 = pProfile["device"] as string;
+			CallFlashI1("updateVSOS", "1," + text3);
+		}
+	}
+	
+	public void OnConnected(bool bPhoton)
+	{
+		if (bPhoton)
+		{
+			string text = StaticInfo.EscapeURL(StaticInfo.m_pGameCenter.m_sLocalUserName);
+			if (Application.platform == RuntimePlatform.Android && StaticInfo.m_pGameCenter.m_bNameSet)
+			{
+				text = StaticInfo.m_pGameCenter.m_sUserName;
+			}
+			if (!string.IsNullOrEmpty(text))
+			{
+				text = text.Replace(",", "%2C");
+				text = text.Replace(";", "%3B");
+			}
+			else
+			{
+				text = "Me";
+			}
+			string empty = string.Empty;
+			if (Application.platform == RuntimePlatform.Android)
+			{
+				empty = "1,";
+			}
+			else if (Application.platform == RuntimePlatform.IPhonePlayer)
+			{
+				empty = "2,";
+			}
+			else
+			{
+				empty = "0,";
+			}
+			CallFlashI1("photonConnected", empty + text + "," + ODataManager.m_iMaxScoreNetwork.ToString(CultureInfo.InvariantCulture));
+			StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+		}
+		else
+		{
+			if (default(EGameState) != StaticInfo.m_pGame.GetState())
+			{
+				CallFlash0("onGetInvitation");
+				StaticInfo.m_pGame.RestartGame(false, true);
+			}
+			CallFlash0("gameCenterConnected");
+		}
+	}
+	
+	public void CallWaitDialog()
+	{
+		CallFlash0("waitToStart");
+	}
+	
+	public void disconnect()
+	{
+		StaticInfo.m_pNetwork.CancelConnection();
+		StaticInfo.m_pGame.SetState(EGameState.EGS_WaitForStart);
+	}
+	
+	public void OnDisconnect(bool bMenu)
+	{
+		if (bMenu && (StaticInfo.m_pGame.GetState() == EGameState.EGS_Pause || default(EGameState) == StaticInfo.m_pGame.GetState() || StaticInfo.m_pGame.GetState() == EGameState.EGS_StartMovie) && !StaticInfo.m_pNetwork.m_bConneting)
+		{
+			CallFlash0("onConnectFailed");
+		}
+	}
+	
+	public void OnOpReader()
+	{
+		CallFlash0("onAnemyReady");
+	}
+	
+	public void giveUp()
+	{
+		StaticInfo.m_pNetwork.Surrender();
+		StaticInfo.m_pGame.SetState(EGameState.EGS_WaitForStart);
+		EnterSound(1);
+	}
+	
+	public void EnemySurrender(EResultType eResult)
+	{
+		GoGame();
+		CallFlash0("onAnemyFail");
+		StaticInfo.m_pGame.GameOverCalcWithResult(eResult);
+		m_eGameOverResult = eResult;
+		StaticInfo.m_pGame.SetState(EGameState.EGS_BeforeQuit);
+	}
+	
+	public void getCurrentScore()
+	{
+		int num = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
+		CallFlashI1("updateCurrentScore", num.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getBestScore()
+	{
+		int num = (!StaticInfo.m_pGame.m_bMasterMode) ? ODataManager.m_iBestScore : ODataManager.m_iMasterBestScore;
+		CallFlashI1("updateBestScore", num.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getMaxHp()
+	{
+		CallFlashI1("updateMaxHp", ConstantValues.m_iPlayerFullHP.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getMaxPower()
+	{
+		CallFlashI1("updateMaxPower", ConstantValues.m_iXmasGiftNum.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getMaxEnergy()
+	{
+		CallFlashI1("updateMaxEnergy", "100.0");
+	}
+	
+	public void getMultiple()
+	{
+		CallFlashI1("updateMultiple", StaticInfo.m_pMission.m_iCurrentGrade.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getHasJoystick()
+	{
+		CallFlashI1("updateHasJoystick", ODataManager.m_iUseJoyStick.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void ShowAddScore(int iScore, Vector3 v3Pos)
+	{
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			return;
+		}
+		Vector3 vector = StaticInfo.m_pCamera.Get3DTo2DPos(v3Pos);
+		float num = 50f / Mathf.Clamp(vector.z, 50f, 80f);
+		Vector2 vector2 = new Vector2(0f, 0f);
+		float num2 = OCanvasManger.m_fWidth / OCanvasManger.m_fHeight;
+		if ((float)Screen.width / (float)Screen.height > num2)
+		{
+			vector2.x = ((float)Screen.width - (float)Screen.height * num2) * 0.5f;
+		}
+		else
+		{
+			vector2.y = ((float)Screen.height - (float)Screen.width / num2) * 0.5f;
+		}
+		CallFlashI1("showMyGamingScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + (vector.x - vector2.x).ToString(CultureInfo.InvariantCulture) + "," + (vector.y - vector2.y).ToString(CultureInfo.InvariantCulture) + "," + num.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void ShowHighScore(int iScore, int iMode)
+	{
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			return;
+		}
+		CallFlashI1("showMyHighestScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + iMode.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void ShowUserScore(int iScore, string sName)
+	{
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			return;
+		}
+		if (Application.platform != RuntimePlatform.IPhonePlayer)
+		{
+			return;
+		}
+		string text = sName;
+		if (!string.IsNullOrEmpty(text))
+		{
+			text = StaticInfo.EscapeURL(text);
+			text = text.Replace(",", "%2C");
+			text = text.Replace(";", "%3B");
+		}
+		CallFlashI1("showFriendHighestScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + text + "," + ((!text.Equals(StaticInfo.m_pGameCenter.m_sLocalUserName)) ? "0" : "1"));
+	}
+	
+	public void AddBulletHole()
+	{
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			return;
+		}
+		CallFlash0("addBulletHole");
+	}
+	
+	public void FlashScreen(float fTime)
+	{
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			return;
+		}
+		CallFlashI1("characterFlashing", fTime.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void FrozenScreen()
+	{
+		CallFlash0("characterFrozen");
+	}
+	
+	public void BombHurt()
+	{
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			return;
+		}
+		CallFlash0("onTouchClusterBomb");
+	}
+	
+	public void PoisonHurt()
+	{
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			return;
+		}
+		CallFlash0("characterPoisoning");
+	}
+	
+	public void FireHurt()
+	{
+		if (StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			return;
+		}
+		CallFlash0("characterBurn");
+	}
+	
+	public void Fade(int iMode)
+	{
+		if (iMode == 0)
+		{
+			CallFlash0("fadeIn");
+		}
+		else if (iMode == 1)
+		{
+			CallFlash0("fadeIn2");
+		}
+		else if (iMode == 2)
+		{
+			CallFlash0("fadeIn3");
+		}
+		else if (iMode == 3)
+		{
+			CallFlash0("fadeIn4");
+		}
+	}
+	
+	public void ShowMissionComplete(IMissions pMission)
+	{
+		CallFlashI1("showTaskCompleteInGame", pMission.GetMissionFlashString() + ",0");
+	}
+	
+	public void GoPause()
+	{
+		CallFlash0("onGamePause");
+		StaticInfo.m_pGame.SetState(EGameState.EGS_Pause);
+	}
+	
+	public void GoPauseBlack()
+	{
+		CallFlash0("goPause");
+		StaticInfo.m_pGame.SetState(EGameState.EGS_Pause);
+	}
+	
+	public void pauseGame()
+	{
+		StaticInfo.m_pNews.JumpFullScreenAds(EChartboostPos.ECP_PauseEnter);
+		if (StaticInfo.m_pGame.m_fWaitForResume <= 0f && StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming)
+		{
+			StaticInfo.m_pNetwork.CallPause();
+			StaticInfo.m_pGame.SetState(EGameState.EGS_Pause);
+			CallFlashI1("changePage", "pause");
+		}
+		EnterSound(2);
+	}
+	
+	public void ShowXMas(int iCase)
+	{
+		CallFlashI1("updateXMasBox", iCase.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void useGrenade(string sGrid)
+	{
+		int result = -1;
+		int.TryParse(sGrid, out result);
+		if (result >= 0 && result <= 2 && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[result] != null)
+		{
+			string text = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(result);
+			float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[result].m_fColdDownFull;
+			CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", result, fColdDownFull, text));
+		}
+	}
+	
+	public void exitGame()
+	{
+		StaticInfo.m_pGame.RestartGame(true, false);
+		StaticInfo.m_pMission.OnGameNotFinish();
+		EnterSound(1);
+		PlayerPrefs.SetInt("TrainningFirstIn", 1);
+		PlayerPrefs.Save();
+		StaticInfo.m_pSocial.StopReplay();
+	}
+	
+	public void GoGameShop()
+	{
+		CallFlash0("showShopInGame");
+		EnterSound(2);
+	}
+	
+	public void joystickSize(string sParam)
+	{
+	}
+	
+	public void getGameMode()
+	{
+		if (StaticInfo.m_pGame.m_bMasterMode)
+		{
+			CallFlashI1("updateGameMode", "1");
+		}
+		else if (StaticInfo.m_pNetwork.m_bConnected)
+		{
+			CallFlashI1("updateGameMode", "2");
+		}
+		else if (StaticInfo.m_pGame.m_bTrainningMode)
+		{
+			CallFlashI1("updateGameMode", "3");
+		}
+		else
+		{
+			CallFlashI1("updateGameMode", "0");
+		}
+	}
+	
+	public void HintPower()
+	{
+		CallFlash0("onEnergyNotEnough");
+	}
+	
+	public void HintGift()
+	{
+		CallFlash0("onPowerFull");
+	}
+	
+	public void registMultiTouches(string sRegister)
+	{
+	}
+	
+	public void GamePressButton(string sButton)
+	{
+		CallFlashI1("multiTouchesTrigger", sButton);
+	}
+	
+	public void GamePressButtonIdentified(EGameButton eButton)
+	{
+		switch (eButton)
+		{
+		case EGameButton.EGB_Pause:
+			pauseGame();
+			break;
+		case EGameButton.EGB_Bomb0:
+			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0].m_eType != default(EPropType))
+			{
+				string text = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(0);
+				float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0].m_fColdDownFull;
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 0, fColdDownFull, text));
+			}
+			break;
+		case EGameButton.EGB_Bomb1:
+			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1].m_eType != default(EPropType))
+			{
+				string text2 = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(1);
+				float fColdDownFull2 = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1].m_fColdDownFull;
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 1, fColdDownFull2, text2));
+			}
+			break;
+		case EGameButton.EGB_Bomb2:
+			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2].m_eType != default(EPropType))
+			{
+				string text3 = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(2);
+				float fColdDownFull3 = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2].m_fColdDownFull;
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 2, fColdDownFull3, text3));
+			}
+			break;
+		}
+	}
+	
+	public void GameOverSingle()
+	{
+		Debug.Log("game over single?");
+		CallFlashI1("changePage", "gameOver");
+	}
+	
+	public void getScoreDetails()
+	{
+		string text = string.Empty;
+		for (int i = 0; i < 6; i++)
+		{
+			if (StaticInfo.m_pGame.m_iScoreTimes[i] > 0)
+			{
+				if (i == 0)
+				{
+					EScoreReson eScoreReson = (EScoreReson)i;
+					text = text + eScoreReson.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + "," + (StaticInfo.m_pGame.m_iCoinBeforePiggy - StaticInfo.m_pGame.m_iCoinBeforeDown).ToString(CultureInfo.InvariantCulture) + ";";
+				}
+				else
+				{
+					EScoreReson eScoreReson2 = (EScoreReson)i;
+					text = text + eScoreReson2.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + ",0;";
+				}
+			}
+		}
+		CallFlashI1("updateScoreDetails", text);
+	}
+	
+	public void saveMe(string sType)
+	{
+		int result = 0;
+		int.TryParse(sType, out result);
+		if (result == 1)
+		{
+			StaticInfo.m_pPropManager.m_pAllProps[14].SubNumber(1);
+		}
+		else
+		{
+			ODataManager.SubStar(StaticInfo.m_pPropManager.m_pAllProps[14].GetPriceNow());
+		}
+		StaticInfo.m_pSound.PlayerUISound((EUISound)10);
+		StaticInfo.m_pGame.SetState(EGameState.EGS_GameOver);
+		StaticInfo.m_pGame.SecondChance();
+		StaticInfo.m_pSound.m_bLowDown = false;
+	}
+	
+	public void noSave()
+	{
+		StaticInfo.m_pNews.JumpFullScreenAds(EChartboostPos.ECP_LevelComplete);
+		StaticInfo.m_pGame.GameOverCalc();
+		getHasCrate();
+		getPiggyBankLevel();
+		getScoreDetails();
+		getHasMissionComplete();
+		CallFlashI1("updateCoinsEarnInGame", StaticInfo.m_pGame.m_iCoinBeforeDown.ToString(CultureInfo.InvariantCulture));
+		CallFlashI1("updateCoinsEarnTotal", StaticInfo.m_pGame.m_iCoinAfterPiggy.ToString(CultureInfo.InvariantCulture));
+		getGameResult();
+		if (ODataManager.m_bNewHighScore)
+		{
+			CallFlash0("hasNewRecord");
+		}
+		if (StaticInfo.m_pNetwork.m_bConnected)
+		{
+			StaticInfo.m_pNetwork.CancelConnection();
+		}
+		if (StaticInfo.m_pGame.m_iLastRunTime >= 180f && !StaticInfo.m_pGameCenter.m_bNameSet && Application.platform == RuntimePlatform.Android)
+		{
+			CallFlash0("showRateNameDialog");
+		}
+	}
+	
+	public void gameOver()
+	{
+		StaticInfo.m_pGame.BeforeScore(m_eGameOverResult);
+		StaticInfo.m_pGame.RestartGame(false, true);
+		EnterSound(2);
+	}
+	
+	public void getGameStatus()
+	{
+		if (!StaticInfo.m_pGame.m_bMasterMode && !StaticInfo.m_pGame.m_bNativeDeul && (!(null != StaticInfo.m_pGame.m_pOpPlayer) || StaticInfo.m_pGame.m_pOpPlayer.m_eRole != EPlayerRole.EPR_Dual) && StaticInfo.m_pPropManager.m_pAllProps[14].GetNumber() > 0 && (!StaticInfo.m_pGame.m_bTrainningMode || !StaticInfo.m_pGame.m_bShouldTrainOverEndGame))
+		{
+			CallFlashI1("updateGameStatus", "1," + StaticInfo.m_pPropManager.m_pAllProps[14].GetNumber().ToString(CultureInfo.InvariantCulture));
+		}
+		else if (!StaticInfo.m_pGame.m_bMasterMode && !StaticInfo.m_pGame.m_bNativeDeul && (!(null != StaticInfo.m_pGame.m_pOpPlayer) || StaticInfo.m_pGame.m_pOpPlayer.m_eRole != EPlayerRole.EPR_Dual) && ODataManager.GetStar() >= StaticInfo.m_pPropManager.m_pAllProps[14].GetPriceNow() && (!StaticInfo.m_pGame.m_bTrainningMode || !StaticInfo.m_pGame.m_bShouldTrainOverEndGame))
+		{
+			CallFlashI1("updateGameStatus", "2," + ODataManager.GetStar().ToString(CultureInfo.InvariantCulture));
+		}
+		else
+		{
+			CallFlashI1("updateGameStatus", "0");
+		}
+	}
+	
+	public void getHasReplay()
+	{
+		CallFlashI1("updateHasReplay", (!StaticInfo.m_pSocial.m_bHasReplay) ? "0" : "1");
+	}
+	
+	public void getPiggyBankLevel()
+	{
+		CallFlashI1("updatePiggyBankLevel", StaticInfo.m_pPropManager.m_pAllProps[2].GetGrade().ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getGameResult()
+	{
+		CallFlashI1("updateGameResult", StaticInfo.m_pGame.m_eGameResult.ToString());
+	}
+	
+	public void getHasCrate()
+	{
+		CallFlashI1("updateHasCrate", (!StaticInfo.m_pGame.m_bLuckBoxEat) ? "0" : "1");
+	}
+	
+	public void getHasMissionComplete()
+	{
+		string sEvent = "0";
+		if (StaticInfo.m_pMission.m_iCurrentGrade >= 31)
+		{
+			if (StaticInfo.m_pGame.m_bTrainningMode || StaticInfo.m_pGame.m_bShouldTrainOverEndGame || StaticInfo.m_pGame.m_bMasterMode || StaticInfo.m_pGame.m_bNativeDeul || (StaticInfo.m_pMission.m_iCurrentGrade >= 31 && null != StaticInfo.m_pGame.m_pOpPlayer && StaticInfo.m_pGame.m_pOpPlayer.m_eRole == EPlayerRole.EPR_Dual))
+			{
+				sEvent = "4";
+			}
+			else if (StaticInfo.m_pMission.m_bLashHasMissionFinished)
+			{
+				sEvent = "2";
+			}
+			else
+			{
+				sEvent = "3";
+			}
+		}
+		else
+		{
+			if (StaticInfo.m_pGame.m_bTrainningMode || StaticInfo.m_pGame.m_bShouldTrainOverEndGame || StaticInfo.m_pGame.m_bMasterMode || StaticInfo.m_pGame.m_bNativeDeul)
+			{
+				sEvent = "0";
+			}
+			else if (StaticInfo.m_pMission.m_bLashHasMissionFinished)
+			{
+				sEvent = "1";
+			}
+			else
+			{
+				sEvent = "0";
+			}
+		}
+		CallFlashI1("updateHasMissionComplete", sEvent);
+	}
+	
+	public void playAgain()
+	{
+		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		if (Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			StaticInfo.m_pGame.RestartGameMasterMode();
+		}
+		else
+		{
+			StaticInfo.m_pGame.RestartGame(false, false);
+		}
+		EnterSound(3);
+	}
+	
+	public void gotoArmory()
+	{
+		StaticInfo.m_pGame.RestartGame(false, true);
+		EnterSound(3);
+	}
+	
+	public void scoreToMainMenu()
+	{
+		EnterSound(1);
+	}
+	
+	public void getCurrentEarn()
+	{
+		CallFlashI1("updateCurrentEarn", StaticInfo.m_pGame.m_iCoinAfterPiggy.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getLeaderBoard()
+	{
+		if (Application.platform != RuntimePlatform.IPhonePlayer)
+		{
+			if (m_eGameOverResult == default(EResultType))
+			{
+				GameOverRankAndroid(ELeaderBoard.ELB_bestscore);
+			}
+			else if (m_eGameOverResult == EResultType.ERT_MasterMode)
+			{
+				GameOverRankAndroid(ELeaderBoard.ELB_survival_mode);
+			}
+			else
+			{
+				GameOverRankAndroid(ELeaderBoard.ELB_bestscore_multi);
+			}
+			return;
+		}
+		string text = string.Empty;
+		for (int i = 0; i < StaticInfo.m_pGame.m_pShowUserScore.Length; i++)
+		{
+			if (StaticInfo.m_pGame.m_pShowUserScore[i].m_bHasScore)
+			{
+				string text2 = StaticInfo.m_pGame.m_pShowUserScore[i].m_sID;
+				if (!string.IsNullOrEmpty(text2))
+				{
+					text2 = StaticInfo.EscapeURL(text2);
+					text2 = text2.Replace(";", "%3B");
+					text2 = text2.Replace(",", "%2C");
+				}
+				string text3 = StaticInfo.m_pGame.m_pShowUserScore[i].m_sName;
+				if (!string.IsNullOrEmpty(text3))
+				{
+					text3 = StaticInfo.EscapeURL(text3);
+					text3 = text3.Replace(";", "%3B");
+					text3 = text3.Replace(",", "%2C");
+				}
+				text = text + text2 + "," + text3 + ",";
+				text += StaticInfo.m_pGame.m_pShowUserScore[i].m_iScore.ToString(CultureInfo.InvariantCulture);
+				text += ((!StaticInfo.m_pGame.m_pShowUserScore[i].m_bIsPlayer) ? ",0;" : ",1;");
+			}
+		}
+		CallFlashI1("updateLeaderBoard", text);
+	}
+	
+	public void enterScore()
+	{
+		StaticInfo.m_pNGUI.ShowReplay(true);
+	}
+	
+	public void leaveScore()
+	{
+		StaticInfo.m_pNGUI.ShowReplay(false);
+	}
+	
+	public void showReplay()
+	{
+		if (StaticInfo.m_pSocial.m_bHasReplay)
+		{
+			StaticInfo.m_pSocial.ShowReplay();
+		}
+	}
+	
+	public void gameCenter()
+	{
+		if (StaticInfo.m_pGameCenter.m_bGameCenterConnected)
+		{
+			if (m_eGameOverResult == EResultType.ERT_MasterMode)
+			{
+				StaticInfo.m_pGameCenter.ShowLeaderBoardWithType(ELeaderBoard.ELB_survival_mode);
+			}
+			else if (m_eGameOverResult == default(EResultType))
+			{
+				StaticInfo.m_pGameCenter.ShowLeaderBoardWithType(ELeaderBoard.ELB_bestscore);
+			}
+			else if (m_eGameOverResult == EResultType.ERT_Deuce || m_eGameOverResult == EResultType.ERT_Disconnet || m_eGameOverResult == EResultType.ERT_Lose || m_eGameOverResult == EResultType.ERT_Win)
+			{
+				StaticInfo.m_pGameCenter.ShowLeaderBoardWithType(ELeaderBoard.ELB_bestscore_multi);
+			}
+			else
+			{
+				StaticInfo.m_pGameCenter.ShowLeaderBoard();
+			}
+		}
+		else
+		{
+			if (Application.platform == RuntimePlatform.IPhonePlayer)
+			{
+				CallFlash0("noGameCenter");
+			}
+			StaticInfo.m_pGameCenter.LogIn();
+		}
+	}
+	
+	public void getHasPlayedAwesomeGame()
+	{
+		if (StaticInfo.m_pGame.m_iLastRunTime >= 180f)
+		{
+			CallFlash0("updateHasPlayedAwesomeGame");
+		}
+	}
+	
+	public void getAppStore()
+	{
+		StaticInfo.ShowURL(ConstantValues.STORE_URL_CN);
+	}
+	
+	public void resume()
+	{
+		if (StaticInfo.m_pNetwork.m_bConnected)
+		{
+			StaticInfo.m_pNetwork.PauseReady();
+		}
+		else
+		{
+			StaticInfo.m_pGame.SetState(EGameState.EGS_Gaming);
+			GoGame();
+			EnterSound(4);
+			if (StaticInfo.m_pGame.m_bTrainningMode)
+			{
+				ETrainningState eTrainningState = m_eOldState;
+				if (eTrainningState == ETrainningState.ETS_Move || eTrainningState == ETrainningState.ETS_MoveJoystick)
+				{
+					if (ODataManager.m_iUseJoyStick == 1)
+					{
+						eTrainningState = ETrainningState.ETS_MoveJoystick;
+					}
+					else
+					{
+						eTrainningState = ETrainningState.ETS_Move;
+					}
+				}
+				m_eOldState = eTrainningState;
+				StaticInfo.m_pGame.m_eTrainningState = eTrainningState;
+				if (eTrainningState == ETrainningState.ETS_Move || eTrainningState == ETrainningState.ETS_MoveJoystick)
+				{
+					if (StaticInfo.m_pGame.m_iTrainSubProgress == 1 && StaticInfo.m_pGame.m_iTraingCoinEat > 0)
+					{
+						CallFlashI1("showTrainningWithTaskProgress", eTrainningState.ToString() + "," + m_iLastSubStep.ToString(CultureInfo.InvariantCulture) + "," + (8 - StaticInfo.m_pGame.m_iTraingCoinEat).ToString(CultureInfo.InvariantCulture));
+						return;
+					}
+				}
+				if (eTrainningState == ETrainningState.ETS_Bomb && StaticInfo.m_pGame.m_iTrainSubProgress == 3 && StaticInfo.m_pGame.m_iTraingHitPlane > 0)
+				{
+					CallFlashI1("showTrainningWithTaskProgress", eTrainningState.ToString() + "," + m_iLastSubStep.ToString(CultureInfo.InvariantCulture) + "," + (2 - StaticInfo.m_pGame.m_iTraingHitPlane).ToString(CultureInfo.InvariantCulture));
+				}
+				else if (eTrainningState == ETrainningState.ETS_Bomb && StaticInfo.m_pGame.m_iTrainSubProgress == 8)
+				{
+					CallFlashI1("showTrainningWithTaskProgress", eTrainningState.ToString() + "," + m_iLastSubStep.ToString(CultureInfo.InvariantCulture) + ",0");
+				}
+				else
+				{
+					CallFlashI1("showTrainning", eTrainningState.ToString() + "," + m_iLastSubStep.ToString(CultureInfo.InvariantCulture));
+				}
+			}
+		}
+	}
+	
+	public void newGame()
+	{
+		if (StaticInfo.m_pGame.m_bShouldTrainOverEndGame)
+		{
+			StaticInfo.m_pPropManager.m_pAllProps[5].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[6].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
+		}
+		StaticInfo.m_pSocial.StopReplay();
+		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		StaticInfo.m_pGame.RestartGame(false, true);
+		StaticInfo.m_pMission.OnGameNotFinish();
+		EnterSound(3);
+	}
+	
+	public void restart()
+	{
+		if (StaticInfo.m_pGame.m_bShouldTrainOverEndGame)
+		{
+			StaticInfo.m_pPropManager.m_pAllProps[5].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[6].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
+		}
+		StaticInfo.m_pSocial.StopReplay();
+		StaticInfo.m_pMission.OnGameNotFinish();
+		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		if (Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
+		{
+			StaticInfo.m_pGame.RestartGameMasterMode();
+		}
+		else
+		{
+			StaticInfo.m_pGame.RestartGame(false, false);
+		}
+		EnterSound(3);
+	}
+	
+	public void getSettings()
+	{
+		int num = (byte)StaticInfo.m_pNetwork.m_eSettingServer;
+		string text = string.Concat(new string[]
+		{
+			ODataManager.m_iLaunguage.ToString(CultureInfo.InvariantCulture),
+			ODataManager.m_iMusicOn.ToString(CultureInfo.InvariantCulture),
+			ODataManager.m_iUseJoyStick.ToString(CultureInfo.InvariantCulture),
+			ODataManager.m_iSoundOn.ToString(CultureInfo.InvariantCulture),
+			ODataManager.m_iShouldReplay.ToString(CultureInfo.InvariantCulture),
+			num.ToString(CultureInfo.InvariantCulture)
+		});
+		CallFlashI1("updateSettings", text);
+	}
+	
+	public void music(string sOn)
+	{
+		int result = 0;
+		int.TryParse(sOn, out result);
+		result = Mathf.Clamp(result, 0, 1);
+		ODataManager.m_iMusicOn = result;
+		ODataManager.Save();
+	}
+	
+	public void joystick(string sOn)
+	{
+		int result = 0;
+		int.TryParse(sOn, out result);
+		result = Mathf.Clamp(result, 0, 1);
+		ODataManager.m_iUseJoyStick = result;
+		ODataManager.Save();
+	}
+	
+	public void sound(string sOn)
+	{
+		int result = 0;
+		int.TryParse(sOn, out result);
+		result = Mathf.Clamp(result, 0, 1);
+		ODataManager.m_iSoundOn = result;
+		ODataManager.Save();
+	}
+	
+	public void replay(string sOn)
+	{
+		Debug.Log(sOn);
+		int result = 0;
+		int.TryParse(sOn, out result);
+		result = Mathf.Clamp(result, 0, 1);
+		ODataManager.m_iShouldReplay = result;
+		ODataManager.Save();
+	}
+	
+	public void server(string sServer)
+	{
+		int result = 0;
+		int.TryParse(sServer, out result);
+		result = Mathf.Clamp(result, 0, 2);
+		StaticInfo.m_pNetwork.m_eSettingServer = (EServerChoose)(byte)result;
+		PlayerPrefs.SetInt("server_choose", result);
+		PlayerPrefs.Save();
+	}
+	
+	public void language(string sLanguage)
+	{
+		int result = 0;
+		int.TryParse(sLanguage, out result);
+		result = Mathf.Clamp(result, 0, 1);
+		ODataManager.m_iLaunguage = result;
+		ODataManager.Save();
+	}
+	
+	public void feedback()
+	{
+		string text = string.Empty;
+		text += Application.platform.ToString();
+		text += "OS Language:" + Application.systemLanguage + "; ";
+		text = text + "Client Language:" + ((ODataManager.m_iLaunguage != 1) ? "EN" : "CN") + "\n";
+		text = text + "Model:" + SystemInfo.deviceModel + "\n";
+		text = text + "OS:" + SystemInfo.operatingSystem + "\n";
+		text = text + "Mem size:" + SystemInfo.systemMemorySize + "\n";
+		text = text + "GPU:" + SystemInfo.graphicsDeviceName + "\n";
+		text = text + "Version:" + ConstantValues.VERSION + "." + ConstantValues.SUBVERSION.ToString(CultureInfo.InvariantCulture);
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+		}
+		else if (Application.platform == RuntimePlatform.Android)
+		{
+			if (ODataManager.m_iLaunguage == 0)
+			{
+				AndroidWarper.SendEmailMessage("Feedback", "Please write your comments and suggestions below:\n\n\nClient Info:\n" + text, "feedback@studio.example");
+			}
+			else
+			{
+				AndroidWarper.SendEmailMessage("反馈", "请您留下宝贵的建议和意见\n\n\n版本信息:\n" + text, "feedback@studio.example");
+			}
+		}
+		else
+		{
+			StaticInfo.ShowURL(ConstantValues.m_sFeedBackPage);
+		}
+	}
+	
+	public void tutorail()
+	{
+		EnterSound(2);
+		StaticInfo.m_pSound.PlayerUISound((EUISound)1);
+		StaticInfo.m_pGame.m_bTrainningMode = true;
+		StaticInfo.m_pGame.m_fBeforeTrainTime = 0.5f;
+		StaticInfo.m_pGame.m_bShouldTrainOverEndGame = true;
+		StaticInfo.m_pGame.RestartGameTrain();
+		PropBase[] array = StaticInfo.m_pPropManager.ListAllEquipable();
+		foreach (PropBase propBase in array)
+		{
+			if (propBase.m_eType == EPropType.EIPT_Grenede_Fire)
+			{
+				propBase.m_iEquiptedGird = 0;
+				StaticInfo.m_pGame.m_iOldFireBombNumber = propBase.GetNumber();
+				propBase.SetNumber(20);
+			}
+			else if (propBase.m_eType == EPropType.EIPT_Grenede_Ice)
+			{
+				propBase.m_iEquiptedGird = 1;
+				StaticInfo.m_pGame.m_iOldIceBombNumber = propBase.GetNumber();
+				propBase.SetNumber(20);
+			}
+			else
+			{
+				propBase.m_iEquiptedGird = -1;
+			}
+		}
+	}
+	
+	public void getBonus()
+	{
+		m_iRewardResultSend = 0;
+		m_pCheckRwardRewardHttp = new WWW(ConstantValues.m_sRewardCheck + "?device=" + StaticInfo.EscapeURL(StaticInfo.Identifier()));
+	}
+	
+	public void takeBonus()
+	{
+		m_pGetRwardRewardHttp = new WWW(ConstantValues.m_sRewardGet + "?device=" + StaticInfo.EscapeURL(StaticInfo.Identifier()));
+	}
+	
+	public void UpdateBonusResult(int iResult)
+	{
+		if (iResult > 0)
+		{
+			CallFlashI1("updateTakeBonusResult", "1," + iResult.ToString(CultureInfo.InvariantCulture));
+		}
+		else
+		{
+			CallFlashI1("updateTakeBonusResult", iResult.ToString(CultureInfo.InvariantCulture));
+		}
+	}
+	
+	public void getCrateReward(string sMode)
+	{
+		if (m_pOpenRoller == null || !m_pOpenRoller.m_bInitialed)
+		{
+			m_pOpenRoller = new OOpenBoxManager();
+			m_pOpenRoller.Initail();
+		}
+		m_pOpenRoller.ResetFreq();
+		int num = 0;
+		if (sMode.Equals("0"))
+		{
+			int num2 = PlayerPrefs.GetInt("luckbox_time", 0);
+			num2++;
+			PlayerPrefs.SetInt("luckbox_time", num2);
+			if (num2 == 1)
+			{
+				num = 1;
+			}
+			else if (num2 == 2)
+			{
+				num = 3;
+			}
+			else if (num2 == 5)
+			{
+				num = 3;
+			}
+			else if (num2 == 10)
+			{
+				num = 2;
+			}
+			else if (num2 == 15)
+			{
+				num = 3;
+			}
+		}
+		m_pOpenRoller.Open(num);
+		StaticInfo.m_pSound.PlayerUISound((EUISound)22);
+		if (m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_BigMoney || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_Egg || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeCloth || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeHP || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeHelmet || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradePiggy || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_Star)
+		{
+			StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+		}
+		int num3 = (m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iGrade <= 0) ? m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iNumber : m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iGrade;
+		EOpenBoxReward eLastResult = m_pOpenRoller.m_eLastResult;
+		m_pOpenRoller.Reward();
+		StaticInfo.m_pPropManager.Save();
+		ODataManager.Save();
+		StaticInfo.m_pCollect.SaveCollectionData();
+		CallFlashI1("updateCrateReward", eLastResult.ToString() + "," + num3.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void getSensitivity()
+	{
+		CallFlashI1("updateSensitivity", StaticInfo.m_pInput.m_fSensitivity.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void sensitivity(string sSensitivy)
+	{
+		float result = StaticInfo.m_pInput.m_fSensitivity;
+		if (!float.TryParse(sSensitivy, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+		{
+			result = StaticInfo.m_pInput.m_fSensitivity;
+		}
+		StaticInfo.m_pInput.SetSensivity(result);
+	}
+	
+	public void resetPoint()
+	{
+		StaticInfo.m_pInput.Calibrate();
+	}
+	
+	public void enterCalibrate()
+	{
+		m_bInCalibrate = true;
+	}
+	
+	public void leaveCalibrate()
+	{
+		m_bInCalibrate = false;
+	}
+	
+	public void EnterTrain(ETrainningState eTrain, int iSubProgress)
+	{
+		switch (eTrain)
+		{
+		case ETrainningState.ETS_Move:
+			if (iSubProgress == 0)
+			{
+				CallFlashI1("showTrainning", eTrain.ToString() + ",1");
+				m_iLastSubStep = 1;
+			}
+			else
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + "," + (iSubProgress + 1).ToString(CultureInfo.InvariantCulture));
+				m_iLastSubStep = iSubProgress + 1;
+				if (iSubProgress == 1)
+				{
+					CallFlashI1("updateTrainningProgress", eTrain.ToString() + ",2,8");
+				}
+			}
+			break;
+		case ETrainningState.ETS_MoveJoystick:
+			if (iSubProgress == 0)
+			{
+				CallFlashI1("showTrainning", eTrain.ToString() + ",1");
+				m_iLastSubStep = 1;
+			}
+			else
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + "," + (iSubProgress + 1).ToString(CultureInfo.InvariantCulture));
+				m_iLastSubStep = iSubProgress + 1;
+				if (iSubProgress == 1)
+				{
+					CallFlashI1("updateTrainningProgress", eTrain.ToString() + ",2,8");
+				}
+			}
+			break;
+		case ETrainningState.ETS_Bomb:
+			if (iSubProgress == 0)
+			{
+				CallFlashI1("endTrainning", m_eOldState.ToString());
+				m_iLastSubStep = 1;
+			}
+			else if (iSubProgress == 1)
+			{
+				CallFlashI1("showTrainning", eTrain.ToString() + ",1");
+				m_iLastSubStep = 1;
+			}
+			else if (iSubProgress == 2)
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + ",2");
+				m_iLastSubStep = 2;
+			}
+			else if (iSubProgress == 3)
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + ",3");
+				CallFlashI1("updateTrainningAlert", eTrain.ToString() + ",0");
+				CallFlashI1("updateTrainningProgress", eTrain.ToString() + ",3,2");
+				m_iLastSubStep = 3;
+			}
+			else if (iSubProgress == 4)
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + ",4");
+				m_iLastSubStep = 4;
+			}
+			else if (iSubProgress == 5)
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + ",5");
+				m_iLastSubStep = 5;
+			}
+			else if (iSubProgress == 6)
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + ",6");
+				CallFlashI1("updateTrainningAlert", eTrain.ToString() + ",2");
+				m_iLastSubStep = 6;
+			}
+			else if (iSubProgress == 7)
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + ",7");
+				m_iLastSubStep = 7;
+			}
+			else if (iSubProgress == 8)
+			{
+				CallFlashI1("updateTrainningStep", eTrain.ToString() + ",8");
+				m_iLastSubStep = 8;
+			}
+			else if (iSubProgress == 9)
+			{
+				CallFlashI1("endTrainning", m_eOldState.ToString());
+				ETrainningState eTrainningState = ETrainningState.ETS_Over;
+				CallFlashI1("showTrainning", eTrainningState.ToString() + ",1");
+				m_iLastSubStep = 1;
+			}
+			break;
+		}
+		m_eOldState = eTrain;
+	}
+	
+	public void ShowTrainProgress(ETrainningState eStaet, int iSub, int iRemain)
+	{
+		CallFlashI1("updateTrainningProgress", eStaet.ToString() + "," + iSub.ToString(CultureInfo.InvariantCulture) + "," + iRemain.ToString(CultureInfo.InvariantCulture));
+	}
+	
+	public void TrainAlertThrowBomb()
+	{
+		ETrainningState eTrainningState = ETrainningState.ETS_Bomb;
+		CallFlashI1("updateTrainningAlert", eTrainningState.ToString() + ",1");
+	}
+	
+	public void showReplayList()
+	{
+		StaticInfo.ShowURL("https://everyplay.com/games/YOUR_GAME_ID");
+	}
+	
+	public void getFreeCoins(string sFreeCoin)
+	{
+		if (m_pIAPTable.ContainsKey(sFreeCoin))
+		{
+			EIAPType eIAPType = (EIAPType)(byte)m_pIAPTable[sFreeCoin];
+			StaticInfo.m_pIAPManager.BuyIAP(eIAPType);
+		}
+	}
+	
+	public void LikeResoult(int iResult)
+	{
+		int num = 0;
+		switch (m_eSocialType)
+		{
+		case ESocialType.EST_Facebook:
+			num = 2;
+			break;
+		case ESocialType.EST_Twitter:
+			num = 1;
+			break;
+		case ESocialType.EST_Sina:
+			num = 0;
+			break;
+		}
+		switch (iResult)
+		{
+		case 12:
+			getUserCoins();
+			CallFlashI1("showFreeCoinsResult", "1500");
+			break;
+		case 4:
+			CallFlashI1("noFreeCoinsCauseNoFollow", num.ToString(CultureInfo.InvariantCulture));
+			break;
+		case 7:
+			CallFlashI1("noFreeCoinsCauseHadGotten", num.ToString(CultureInfo.InvariantCulture));
+			break;
+		case 5:
+			CallFlashI1("socialUnknownError", num.ToString(CultureInfo.InvariantCulture));
+			break;
+		}
+	}
+	
+	public void share(string sShareTo)
+	{
+		Debug.Log(sShareTo);
+		if (sShareTo.Equals("sina"))
+		{
+			OnButton_Score_Sina();
+		}
+		else if (sShareTo.Equals("facebook"))
+		{
+			OnButton_Score_FaceBook();
+		}
+		else if (sShareTo.Equals("twitter"))
+		{
+			OnButton_Score_Twitter();
+		}
+	}
+	
+	private void OnButton_Score_FaceBook()
+	{
+		if (StaticInfo.m_pSocial.CanFBSend())
+		{
+			StaticInfo.m_pSocial.SimpleFacebookSend();
+		}
+		else
+		{
+			m_eShareScoreType = ESocialType.EST_Facebook;
+			CallFlash0("socialConfirm");
+			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+		}
+	}
+	
+	private void OnButton_Score_Twitter()
+	{
+		if (StaticInfo.m_pSocial.CanTweet())
+		{
+			StaticInfo.m_pSocial.SimpleUserTwitter();
+		}
+		else
+		{
+			m_eShareScoreType = ESocialType.EST_Twitter;
+			CallFlash0("socialConfirm");
+			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+		}
+	}
+	
+	private void OnButton_Score_Sina()
+	{
+		if (StaticInfo.m_pSocial.CanSina())
+		{
+			StaticInfo.m_pSocial.SimpleSina();
+		}
+		else
+		{
+			m_eShareScoreType = ESocialType.EST_Sina;
+			CallFlash0("socialConfirm");
+			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+		}
+	}
+	
+	public void shareConfirm()
+	{
+		Debug.Log(m_eShareScoreType);
+		StaticInfo.m_pSocial.PostScoreTo(m_eShareScoreType);
+	}
+	
+	public void ShareResoult(bool bDone)
+	{
+		CallFlashI1("showShareResult", (!bDone) ? "0" : "1");
+	}
+	
+	public void TellFaceBookChangeSetting()
+	{
+		CallFlash0("loginFailedFacebook");
+	}
+	
+	public void follow()
+	{
+		switch (m_eSocialType)
+		{
+		case ESocialType.EST_Facebook:
+			StaticInfo.ShowURL("YOUR_FACEBOOK_PAGE_ID");
+			break;
+		case ESocialType.EST_Twitter:
+			StaticInfo.ShowURL("http://twitter.com/ExampleGame");
+			break;
+		case ESocialType.EST_Sina:
+			StaticInfo.ShowURL("http://weibo.cn/example_studio");
+			break;
+		}
+	}
+	
+	public void logout()
+	{
+		switch (m_eSocialType)
+		{
+		case ESocialType.EST_Facebook:
+			StaticInfo.m_pSocial.LogoutFacebook();
+			break;
+		case ESocialType.EST_Twitter:
+			StaticInfo.m_pSocial.LogoutTwitter();
+			break;
+		case ESocialType.EST_Sina:
+			StaticInfo.m_pSocial.LogoutSina();
+			break;
+		}
+	}
+	
+	public void SendEmailResult(int iResoult)
+	{
+	}
+	
+	public void V4VCResoult(int iResoult, int iCoin)
+	{
+	}
+	
+	public void exchangeCoins(string sArg)
+	{
+		if (sArg.Equals("EIAPT_DOMOB"))
+		{
+			StaticInfo.m_pNews.DomobSpendPoint();
+		}
+		else if (sArg.Equals("EIAPT_LIME"))
+		{
+			StaticInfo.m_pNews.LimeiGetPoint();
+		}
+		else
+		{
+			CallFlashI1("updateIntegralWallStatus", "-1,EIAPT_DOMOB");
+		}
+	}
+	
+	public void earnCoins(string sArg)
+	{
+		if (sArg.Equals("EIAPT_DOMOB"))
+		{
+			StaticInfo.m_pNews.ShowOfferWallDomob();
+		}
+		else if (sArg.Equals("EIAPT_LIME"))
+		{
+			StaticInfo.m_pNews.ShowOfferWallLimei();
+		}
+	}
+	
+	public void OnUpdateWallCoin(int iPoint, EIAPType eType)
+	{
+		CallFlashI1("updateIntegralWallStatus", iPoint.ToString(CultureInfo.InvariantCulture) + "," + eType.ToString());
+	}
+	
+	public void OnWallDone()
+	{
+	}
+	
+	public void OnWallFail()
+	{
+		CallFlash0("onIntegralWallFailed");
+	}
+	
+	public void getMoreGames()
+	{
+	}
+	
+	public void shareMillion()
+	{
+		StaticInfo.m_pSocial.Post1MTo(ESocialType.EST_Sina);
+	}
+	
+	public void registUIElement(object fJoyWidth, object fPauseX, object fPauseY, object fPauseW, object fPauseH, object fB1X, object fB1Y, object fB1W, object fB1H, object fB2X, object fB2Y, object fB2W, object fB2H, object fB3X, object fB3Y, object fB3W, object fB3H, object fXBoxX, object fXBoxY, object fCoinX, object fCoinY)
+	{
+		StaticInfo.m_pInput.m_fJoystickWidth = (float)((double)fJoyWidth * 0.0001f);
+		Debug.Log("=================Register UI Element==================");
+		Rect[] array = new Rect[4];
+		array[0] = new Rect((float)((double)fPauseX * 0.01f), (float)((double)fPauseY * 0.01f), (float)((double)fPauseW * 0.01f), (float)((double)fPauseH * 0.01f));
+		array[1] = new Rect((float)((double)fB1X * 0.01f), (float)((double)fB1Y * 0.01f), (float)((double)fB1W * 0.01f), (float)((double)fB1H * 0.01f));
+		array[2] = new Rect((float)((double)fB2X * 0.01f), (float)((double)fB2Y * 0.01f), (float)((double)fB2W * 0.01f), (float)((double)fB2H * 0.01f));
+		array[3] = new Rect((float)((double)fB3X * 0.01f), (float)((double)fB3Y * 0.01f), (float)((double)fB3W * 0.01f), (float)((double)fB3H * 0.01f));
+		string[] sNames = new string[4] { "pauseBtn", "s0", "s1", "s2" };
+		StaticInfo.m_pInput.RegisterGameButtonsInner(array, sNames);
+		m_v2XMasPos = new Vector2((float)((double)fXBoxX * 0.0001f), 1f - (float)((double)fXBoxY * 0.0001f));
+		m_v2CoinPos = new Vector2((float)((double)fCoinX * 0.0001f), 1f - (float)((double)fCoinY * 0.0001f));
+		if (null != StaticInfo.m_pGame)
+		{
+			StaticInfo.m_pGame.ResetEatObjPos(m_v2XMasPos, m_v2CoinPos);
+		}
+	}
+	
+	public void JumpToGameCombineUpdate()
+	{
+		int iFullHP = ConstantValues.m_iPlayerFullHP;
+		int iXmasGiftNum = ConstantValues.m_iXmasGiftNum;
+		float num2 = 100f;
+		int currentGrade = StaticInfo.m_pMission.m_iCurrentGrade;
+		int num3 = 0;
+		if (StaticInfo.m_pGame.m_bMasterMode)
+		{
+			num3 = 1;
+		}
+		else if (StaticInfo.m_pNetwork.m_bConnected)
+		{
+			num3 = 2;
+		}
+		else if (StaticInfo.m_pGame.m_bTrainningMode)
+		{
+			num3 = 3;
+		}
+		string[] array = new string[3]
+		{
+			EPropType.EIPT_None.ToString(),
+			EPropType.EIPT_None.ToString(),
+			EPropType.EIPT_None.ToString()
+		};
+		int[] array2 = new int[3] { 0, 0, 0 };
+		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
+		{
+			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
+			if (propBase != null && propBase.m_iEquiptedGird >= 0 && propBase.m_iEquiptedGird <= 2)
+			{
+				array[propBase.m_iEquiptedGird] = propBase.m_eType.ToString();
+				array2[propBase.m_iEquiptedGird] = propBase.GetNumber();
+			}
+		}
+		theMovie.Invoke("onEnterGamingTest", iFullHP, iXmasGiftNum, (double)num2, currentGrade, num3, array[0], array2[0], array[1], array2[1], array[2], array2[2]);
+	}
+	
+	public void JumpToGameLocalCombineUpdate()
+	{
+	}
+	
+	public void NativeDuelOver()
+	{
+		CallFlashI1("onLocalGameOver", m_eGameOverResult.ToString());
+	}
+	
+	public void UpdateProp(EConsolePlayer ePlayer, int iPos, EPropType eProp, int iNumber)
+	{
+		CallFlashI1("updatePlayAgainstArmory", string.Format("{0},{1},{2},{3}", (ePlayer != default(EConsolePlayer)) ? 2 : 1, iPos + 1, eProp.ToString(), iNumber));
+	}
+	
+	public void sendJoystickAxisState(string sOn)
+	{
+		if (sOn.Equals("1"))
+		{
+			m_bSendAxis = true;
+		}
+		else
+		{
+			m_bSendAxis = false;
+		}
+	}
+	
+	public void UpdateAxis()
+	{
+		if (Mathf.Abs(StaticInfo.m_pInput.GetAxis(1, EJoyStickAxis.EJSA_MX)) > 0.1f || Mathf.Abs(StaticInfo.m_pInput.GetAxis(1, EJoyStickAxis.EJSA_MY)) > 0.1f)
+		{
+			CallFlashF2("updateJoyAxisState", StaticInfo.m_pInput.GetAxis(1, EJoyStickAxis.EJSA_MX), StaticInfo.m_pInput.GetAxis(1, EJoyStickAxis.EJSA_MY));
+		}
+		else
+		{
+			CallFlashF2("updateJoyAxisState", StaticInfo.m_pInput.GetAxis(1, EJoyStickAxis.EJSA_LX), StaticInfo.m_pInput.GetAxis(1, EJoyStickAxis.EJSA_LY));
+		}
+	}
+	
+	public void UpdateAxisDebugInfo(string sInfo)
+	{
+		CallFlashI1("showDebug", sInfo);
+	}
+	
+	public void getActivationStatusOuya()
+	{
+		bool nonConsumableState = StaticInfo.m_pIAPManager.GetNonConsumableState(ENonConsumableIAP.ENCIAP_OuyaActivate);
+		CallFlashI1("updateActivationStatusOuya", (!nonConsumableState) ? "0" : "1");
+	}
+	
+	public void getHas2P()
+	{
+		CallFlashI1("updateHas2P", (!StaticInfo.m_pInput.Has2P()) ? "0" : "1");
+	}
+}

@@ -1,0 +1,1 @@
+ using System.Collections; using System.Collections.Generic; using UnityEngine; public struct SOneBuy{ public int m_iMoney; public int m_iMoneySpend; public string m_sBoughtIitemName; public int m_iGrade; }

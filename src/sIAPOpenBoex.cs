@@ -1,0 +1,1 @@
+ using System.Collections; using System.Collections.Generic; using UnityEngine; public struct SOpenBuxResoult{ public EOpenBoxReward m_eResult; public int m_iNumber; public int m_iGrade; public string m_sString; public int m_iValue; public float m_fFrom; public float m_fTo; }
