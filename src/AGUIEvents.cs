@@ -15,7 +15,7 @@ public class AGUIEvents : MonoBehaviour {
     public static float m_fWidth = 2048;
     public void OnTick(float fDeltaTime)
     {
-        if (StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming && StaticInfo.m_pWeather.m_eCurrentWeather == EWeatherType.EWT_Clear)
+        if (StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming && StaticInfo.m_pWeather.m_eCurrentWeather == EWeather.EW_Sunny)
         {
             Vector3 vScreenRightTop = new Vector3(0.5f * m_fWidth, 0.5f * m_fWidth * (OCanvasManger.m_fHeight / OCanvasManger.m_fWidth), 0.0f);
             Vector3 vFlareCenterScreen = ConstantValues.m_vFlareNormal;
@@ -56,7 +56,7 @@ public class AGUIEvents : MonoBehaviour {
                 }
             }
 
-            if(StaticInfo.m_pWeather.m_eCurrentWeather != EWeatherType.EWT_Clear)
+            if(StaticInfo.m_pWeather.m_eCurrentWeather != EWeather.EW_Sunny)
             {
                 m_fFlareIntensity = 0;
             }

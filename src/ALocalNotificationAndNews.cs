@@ -79,7 +79,7 @@ public class ALocalNotificationAndNews : MonoBehaviour
         {
             iRequestCode = iRequestCode | IAPSTORE;
         }
-        if (eLaunguage == EUILaunguage.EUIL_EN)
+        if (eLaunguage == EUILaunguage.EUIL_English)
         {
             iRequestCode = iRequestCode | LAUNGUAGEEN;
         }

@@ -267,7 +267,7 @@ public partial class APlayer : MonoBehaviour {
             {
 				if(m_eRole == EPlayerRole.EPR_AI)
 				{
-					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Transmissible, StaticInfo.m_pNetwork.m_bConnected));
+					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Grenede_Confuse, StaticInfo.m_pNetwork.m_bConnected));
 					StaticInfo.m_pSound.PlayEnemySound(EPlayerSound.EPS_Confuse);
 				}
                 ClearBuffers();
@@ -309,7 +309,7 @@ public partial class APlayer : MonoBehaviour {
 				if(m_eRole == EPlayerRole.EPR_AI)
 				{
 					StaticInfo.m_pSound.PlayEnemySound(EPlayerSound.EPS_Flashed);
-					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_SpotLight, StaticInfo.m_pNetwork.m_bConnected));
+					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Grenede_Flash, StaticInfo.m_pNetwork.m_bConnected));
 				}
                 ClearBuffers();
 				if(m_eRole == EPlayerRole.EPR_Player)
@@ -348,7 +348,7 @@ public partial class APlayer : MonoBehaviour {
 				if(m_eRole == EPlayerRole.EPR_AI)
 				{
 					StaticInfo.m_pSound.PlayEnemySound(EPlayerSound.EPS_Ice);
-					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_IceBomb, StaticInfo.m_pNetwork.m_bConnected));
+					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Grenede_Ice, StaticInfo.m_pNetwork.m_bConnected));
 					if( StaticInfo.m_pGame.m_bTrainningMode && StaticInfo.m_pGame.m_eTrainningState != ETrainningState.ETS_Over)
 					{
 						StaticInfo.m_pGame.TrainingOnBombAI();
@@ -388,7 +388,7 @@ public partial class APlayer : MonoBehaviour {
 				if(m_eRole == EPlayerRole.EPR_AI)
 				{
 					StaticInfo.m_pSound.PlayEnemySound(EPlayerSound.EPS_Gas);
-					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Poison, StaticInfo.m_pNetwork.m_bConnected));
+					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Grenede_Poison, StaticInfo.m_pNetwork.m_bConnected));
 				}
 				else
 				{
@@ -422,7 +422,7 @@ public partial class APlayer : MonoBehaviour {
 				if(m_eRole == EPlayerRole.EPR_AI)
 				{
 					StaticInfo.m_pSound.PlayEnemySound(EPlayerSound.EPS_Stun);
-					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Star, StaticInfo.m_pNetwork.m_bConnected));
+					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Grenede_Stum, StaticInfo.m_pNetwork.m_bConnected));
 				}
                 ClearBuffers();
 				if(m_eRole == EPlayerRole.EPR_Player)
@@ -489,7 +489,7 @@ public partial class APlayer : MonoBehaviour {
 				if(m_eRole == EPlayerRole.EPR_AI)
 				{
 					StaticInfo.m_pSound.PlayEnemySound(EPlayerSound.EPS_Fire);
-					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Flame, StaticInfo.m_pNetwork.m_bConnected));
+					StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_HitAI, EPropType.EIPT_Grenede_Fire, StaticInfo.m_pNetwork.m_bConnected));
 				}
 				else if(m_eRole == EPlayerRole.EPR_Player)
 				{

@@ -259,7 +259,7 @@ public partial class APlayer : MonoBehaviour
 		// object or the child breaks every later animation call.
 		m_pAnimation = GameObject.Find(gameObject.name + "/Pawn").GetComponent<Animation>();  
 		m_eRole = eRole;
-		if(eRole == EPlayerRole.EPR_Jupmper)
+		if(eRole == EPlayerRole.EPR_Jumper)
 		{
 			m_pController = new OJumperController();
 			(m_pController as OJumperController).SetAsJumper();
@@ -904,7 +904,7 @@ public partial class APlayer : MonoBehaviour
 			if(m_fPower < ConstantValues.m_fPlayerDashPower)
 			{
 				ScaleFormMainMenu.GetMenu().HintPower();
-				StaticInfo.m_pSound.PlayerUISound(EUISound.ES_Unable);
+				StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_Error);
 				return false;
 			}
 

@@ -293,35 +293,35 @@ public class ASoundManager : MonoBehaviour
         // hold null and play nothing.
         m_pUIClips = new AudioClip[30];
         m_pUIClips[(int)EUISound.EUIS_Button] = m_pUIButton;
-		m_pUIClips[(int)EUISound.EUIS_Start]   = m_pUIStartButton;
+		m_pUIClips[(int)EUISound.EUIS_StartButton]   = m_pUIStartButton;
         m_pUIClips[(int)EUISound.EUIS_AddItem] = m_pUIAddItem;
         m_pUIClips[(int)EUISound.EUIS_RemoveItem] = m_pUIRemoveItem;
 		m_pUIClips[(int)EUISound.EUIS_Resume]  = m_pUIResume;
 		m_pUIClips[(int)EUISound.EUIS_Slide]   = m_pUISlide;
-		m_pUIClips[(int)EUISound.EUIS_GetCoin] = m_pUIGetCoin;
+		m_pUIClips[(int)EUISound.EUIS_BuyCoin] = m_pUIGetCoin;
         m_pUIClips[(int)EUISound.EUIS_Switch]  = m_pUISwitch;
         m_pUIClips[(int)EUISound.EUIS_PopWindow] = m_pUIPopWindow;
         m_pUIClips[(int)EUISound.EUIS_CloseWindow] = m_pUICloseWindow;
 		m_pUIClips[(int)EUISound.EUIS_SpawnButton] = m_pUISpawnButton;
-		m_pUIClips[(int)EUISound.EUIS_ResearchBought]=m_pUIUnlockResearch;
-		m_pUIClips[(int)EUISound.EUIS_Replace] = m_pUIRepalce;
+		m_pUIClips[(int)EUISound.EUIS_UnlockResearch]=m_pUIUnlockResearch;
+		m_pUIClips[(int)EUISound.EUIS_RefreshMission] = m_pUIRepalce;
 		m_pUIClips[(int)EUISound.EUIS_Hint] = m_pUIHint;
 		m_pUIClips[(int)EUISound.EUIS_ScorePad] = m_pUIScorePad;
 		m_pUIClips[(int)EUISound.EUIS_ScoreJumpNumber] = m_pUIScoreJumpNumber;
-		// Slide2 reuses the same clip as Slide.
-		m_pUIClips[(int)EUISound.EUIS_Slide2] = m_pUISlide;
+		// Select reuses the same clip as Slide.
+		m_pUIClips[(int)EUISound.EUIS_Select] = m_pUISlide;
 		m_pUIClips[(int)EUISound.EUIS_Error] = m_pUIError;
-		m_pUIClips[(int)EUISound.EUIS_Cooldown]=m_pUICoolDown;
-		m_pUIClips[(int)EUISound.EUIS_CollectOpen] = m_pUICollectOpen;
-		m_pUIClips[(int)EUISound.EUIS_CollectClose]=m_pUICollectClose;
+		m_pUIClips[(int)EUISound.EUIS_CoolDown]=m_pUICoolDown;
+		m_pUIClips[(int)EUISound.EUIS_CollecOpen] = m_pUICollectOpen;
+		m_pUIClips[(int)EUISound.EUIS_CollecClose]=m_pUICollectClose;
 		m_pUIClips[(int)EUISound.EUIS_CollectChange]=m_pUICollectChange;
 		m_pUIClips[(int)EUISound.EUIS_LuckBoxOpen] = m_pUILuckBoxOpen;
 		m_pUIClips[(int)EUISound.EUIS_LuckBoxOpenGood] = m_pUILuckBoxOpenGood;
 		m_pUIClips[(int)EUISound.EUIS_JumpScore] = m_pUIJumpScore;
 		m_pUIClips[(int)EUISound.EUIS_MasterModeExplode] = m_pUIMasterModeExplode;
 		m_pUIClips[(int)EUISound.EUIS_MasterModeIn] = m_pUIMasterModeIn;
-		m_pUIClips[(int)EUISound.EUIS_CameraHit] = m_pUIHitCamera;
-		m_pUIClips[(int)EUISound.EUIS_JetpackHit] = m_pUIHitToCamera;
+		m_pUIClips[(int)EUISound.EUIS_HitCamera] = m_pUIHitCamera;
+		m_pUIClips[(int)EUISound.EUIS_HitToCamera] = m_pUIHitToCamera;
 		m_pUIClips[(int)EUISound.EUIS_Ready] = m_pUIReady;
 
 		if(m_pMainMenuMusic != null)
@@ -994,7 +994,7 @@ public class ASoundManager : MonoBehaviour
 	{
 		switch((byte)eSound)
 		{
-		case (byte)EPlayerSound.EPS_Hp:
+		case (byte)EPlayerSound.EPS_Hurt:
 			// A hurt voice plays on only about half of the hits, to avoid constant voice lines.
 			if(UnityEngine.Random.Range(0f,1f) > 0.5f)
 			{
@@ -1013,11 +1013,11 @@ public class ASoundManager : MonoBehaviour
 				}
 			}
 			break;
-		case (byte)EPlayerSound.EPS_Flash:
+		case (byte)EPlayerSound.EPS_Flashed:
 			PlayerPlayerSound(m_pHitByFlash, m_pPlayerHitSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			FlashOn();
 			break;
-		case (byte)EPlayerSound.EPS_Sharp:
+		case (byte)EPlayerSound.EPS_Exciting:
 			// Excited voice plays on about 30% of calls.
 			if(UnityEngine.Random.Range(0f,1f) > 0.7f)
 			{
@@ -1032,24 +1032,24 @@ public class ASoundManager : MonoBehaviour
 				}
 			}
 			break;
-		case (byte)EPlayerSound.EPS_RunOut:
+		case (byte)EPlayerSound.EPS_Tired:
 			PlayerPlayerSound(m_pPlayerTired, m_pPlayerMouthSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_Attack:
+		case (byte)EPlayerSound.EPS_Throw:
 			PlayerPlayerSound(m_pPlayerThrow, m_pPlayerHitSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_EatItem:
+		case (byte)EPlayerSound.EPS_EatChiken:
 			PlayerPlayerSound(m_pPlayerEatChiken, m_pPlayerMouthSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_BackToLife:
+		case (byte)EPlayerSound.EPS_BackLife:
 			PlayerPlayerSound(m_pPlayerBackToLife, m_pPlayerMouthSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
 		case (byte)EPlayerSound.EPS_Die:
 			PlayerPlayerSound(m_pPlayerDie, m_pPlayerMouthSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_HeartStart:
-			// The heartbeat loops until HeartEnd. The check avoids restarting it on each
-			// HeartStart.
+		case (byte)EPlayerSound.EPS_HeartBeatOn:
+			// The heartbeat loops until HeartBeatOff. The check avoids restarting it on each
+			// HeartBeatOn.
 			if(!m_pPlayerHeartBeat.isPlaying)
 			{
 				m_pPlayerHeartBeat.loop = true;
@@ -1057,7 +1057,7 @@ public class ASoundManager : MonoBehaviour
 				m_pPlayerHeartBeat.Play();
 			}
 			break;
-		case (byte)EPlayerSound.EPS_HeartEnd:
+		case (byte)EPlayerSound.EPS_HeartBeatOff:
 			if(m_pPlayerHeartBeat.isPlaying)
 			{
 				m_pPlayerHeartBeat.Stop();
@@ -1075,7 +1075,7 @@ public class ASoundManager : MonoBehaviour
 		case (byte)EPlayerSound.EPS_Confuse:
 			PlayerPlayerSound(m_pHitByConfuse, m_pPlayerHitSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_Smoke:
+		case (byte)EPlayerSound.EPS_Fire:
 			PlayerPlayerSound(m_pHitByFire, m_pPlayerHitSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
 		case (byte)EPlayerSound.EPS_Ice:
@@ -1087,13 +1087,13 @@ public class ASoundManager : MonoBehaviour
 		case (byte)EPlayerSound.EPS_Dash:
 			PlayerPlayerSound(m_pPlayerDash, m_pPlayerHitSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		// Evade start is silent for the player and plays only for enemies.
-		case (byte)EPlayerSound.EPS_EvadeStart:
+		// Panic is silent for the player and plays only for enemies.
+		case (byte)EPlayerSound.EPS_Panic:
 			break;
-		case (byte)EPlayerSound.EPS_EvadeEnd:
+		case (byte)EPlayerSound.EPS_Evade:
 			PlayerPlayerSound(m_pHitEvade, m_pPlayerHitSound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_Reject:
+		case (byte)EPlayerSound.EPS_RejectBullet:
 			int rnd3 = UnityEngine.Random.Range(0, 3);
 			if(rnd3 == 0)
 			{
@@ -1112,13 +1112,13 @@ public class ASoundManager : MonoBehaviour
 			// Fixed pitch. Unlike the reaction voice, this does not vary randomly.
 			PlayerPlayerSound(m_pExciting1, m_pPlayerMouthSound, 1.0f);
 			break;
-		case (byte)EPlayerSound.EPS_XmasGoShop:
+		case (byte)EPlayerSound.EPS_GoShop:
 			PlayerPlayerSound(m_pGoShop, m_pPlayerHitSound, 1.0f);
 			break;
-		case (byte)EPlayerSound.EPS_XmasHit:
+		case (byte)EPlayerSound.EPS_XmasFull:
 			PlayerPlayerSound(m_pXmasFull, m_pPlayerHitSound, 1.0f);
 			break;
-		case (byte)EPlayerSound.EPS_XmasEat:
+		case (byte)EPlayerSound.EPS_XmasGift:
 			PlayerPlayerSound(m_pXmasGift, m_pPlayerHitSound, UnityEngine.Random.Range(0.9f, 1.1f));
 			break;
 		case (byte)EPlayerSound.EPS_AirHit:
@@ -1135,7 +1135,7 @@ public class ASoundManager : MonoBehaviour
 	{
 		switch((byte)eSound)
 		{
-		case (byte)EPlayerSound.EPS_Hp:
+		case (byte)EPlayerSound.EPS_Hurt:
 			int rnd =  UnityEngine.Random.Range(0,3);
 			if(rnd == 0)
 			{
@@ -1150,9 +1150,9 @@ public class ASoundManager : MonoBehaviour
 				PlayerPlayerSound(m_pEnemyHurt3, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
 			}
 			break;
-		case (byte)EPlayerSound.EPS_Flash:
+		case (byte)EPlayerSound.EPS_Flashed:
 			break;
-		case (byte)EPlayerSound.EPS_Sharp:
+		case (byte)EPlayerSound.EPS_Exciting:
 			int rnd2 =  UnityEngine.Random.Range(0,2);
 			if(rnd2 == 0)
 			{
@@ -1163,21 +1163,21 @@ public class ASoundManager : MonoBehaviour
 				PlayerPlayerSound(m_pEnemyExcited2, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
 			}
 			break;
-		case (byte)EPlayerSound.EPS_RunOut:
+		case (byte)EPlayerSound.EPS_Tired:
 			break;
-		case (byte)EPlayerSound.EPS_Attack:
+		case (byte)EPlayerSound.EPS_Throw:
 			PlayerPlayerSound(m_pPlayerThrow, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_EatItem:
+		case (byte)EPlayerSound.EPS_EatChiken:
 			break;
-		case (byte)EPlayerSound.EPS_BackToLife:
+		case (byte)EPlayerSound.EPS_BackLife:
 			break;
 		case (byte)EPlayerSound.EPS_Die:
 			PlayerPlayerSound(m_pPlayerDie, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_HeartStart:
+		case (byte)EPlayerSound.EPS_HeartBeatOn:
 			break;
-		case (byte)EPlayerSound.EPS_HeartEnd:
+		case (byte)EPlayerSound.EPS_HeartBeatOff:
 			break;
 		case (byte)EPlayerSound.EPS_Gas:
 			PlayerPlayerSound(m_pHitByGas, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
@@ -1191,7 +1191,7 @@ public class ASoundManager : MonoBehaviour
 		case (byte)EPlayerSound.EPS_Confuse:
 			PlayerPlayerSound(m_pHitByConfuse, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_Smoke:
+		case (byte)EPlayerSound.EPS_Fire:
 			PlayerPlayerSound(m_pHitByFire, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
 		case (byte)EPlayerSound.EPS_Ice:
@@ -1202,21 +1202,21 @@ public class ASoundManager : MonoBehaviour
 			break;
 		case (byte)EPlayerSound.EPS_Dash:
 			break;
-		case (byte)EPlayerSound.EPS_EvadeStart:
+		case (byte)EPlayerSound.EPS_Panic:
 			PlayerPlayerSound(m_pEnemyPanic, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_EvadeEnd:
+		case (byte)EPlayerSound.EPS_Evade:
 			PlayerPlayerSound(m_pHitEvade, m_pEnemySound, UnityEngine.Random.Range(0.8f, 1.2f));
 			break;
-		case (byte)EPlayerSound.EPS_Reject:
+		case (byte)EPlayerSound.EPS_RejectBullet:
 			break;
 		case (byte)EPlayerSound.EPS_StartRun:
 			break;
-		case (byte)EPlayerSound.EPS_XmasGoShop:
+		case (byte)EPlayerSound.EPS_GoShop:
 			break;
-		case (byte)EPlayerSound.EPS_XmasHit:
+		case (byte)EPlayerSound.EPS_XmasFull:
 			break;
-		case (byte)EPlayerSound.EPS_XmasEat:
+		case (byte)EPlayerSound.EPS_XmasGift:
 			break;
 		case (byte)EPlayerSound.EPS_AirHit:
 			break;

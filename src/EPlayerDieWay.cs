@@ -12,5 +12,13 @@ public enum EPlayerDieWay : byte
 	EPD_Bomb,
 	EPD_V2,
 	EPD_Bullet,
+	EPD_Wooden,
+	EPD_Rocket,
+	EPD_Typhoon,
+	EPD_BlackHole,
+	EPD_Flyaway,
+	EPD_FrontCrash,
+	EPD_Frozen,
+	EPD_AirShip,
 	EPD_Max
 }

@@ -14,5 +14,6 @@ public enum EPlayerRole
 	/// <summary>
 	/// Native starhawk, automatic move
 	/// </summary>
-	EPR_DualNative
+	EPR_DualNative,
+	EPR_Max
 }

@@ -28,5 +28,7 @@ public enum EPlayerSound : byte
 	EPS_XmasGift,
 	EPS_XmasFull,
 	EPS_GoShop,
-	EPS_Ring
+	EPS_Ring,
+	EPS_StartRun,
+	EPS_AirHit
 }

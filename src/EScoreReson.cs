@@ -9,5 +9,10 @@ public enum EScoreReson : int
 	ESR_AI,
 	ESR_Turret,
 	ESR_Zepplin,
+	ESR_StarCloud,
+	ESR_XMasBox,
+	ESR_BirdFlu,
+	ESR_FrontFlip,
+	ESR_BackFlip,
 	ESR_Max
 }

@@ -153,7 +153,7 @@ public class GameState_StartMovie: GameState
                 	if(pObj.m_fBeforeJumpCount<=1f && pObj.m_fBeforeJumpCount+fDeltaTime > 1f)
                 	{
 			        ScaleFormMainMenu.GetMenu().Fade(0);
-				StaticInfo.m_pSound.PlayerUISound( EUISound.EUS_EnterGame );
+				StaticInfo.m_pSound.PlayerUISound( EUISound.EUIS_Ready );
                 	}
             	}
             }
@@ -177,7 +177,7 @@ public class GameState_StartMovie: GameState
 			    {
 			    	StaticInfo.m_pNetwork.StartGame();
 				ScaleFormMainMenu.GetMenu().Fade(2);
-				StaticInfo.m_pSound.PlayerUISound( EUISound.EUS_EnterGame );
+				StaticInfo.m_pSound.PlayerUISound( EUISound.EUIS_Ready );
 			    }
             	}
             }
@@ -235,7 +235,7 @@ public class GameState_StartMovieMasterMode: GameState
         			pObj.m_pRocketExplode.Emit();
         		    		
 				pObj.m_pJumpPlayer.PlayerAnimation(APlayer.EAnimationState.EAS_MasterMode);
-				StaticInfo.m_pSound.PlayerUISound( EUISound.EUS_MasterMode );
+				StaticInfo.m_pSound.PlayerUISound( EUISound.EUIS_MasterModeIn );
 		}
         		if(pObj.m_fMasterModeCountDown<3f && pObj.m_fMasterModeCountDown >= 2.7f)
         		{
@@ -250,7 +250,7 @@ public class GameState_StartMovieMasterMode: GameState
         			pObj.m_pRocket.enabled = false;
         			pObj.m_pRocketIn.emit = true;
         			pObj.m_pRocketExplode2.Emit();
-					StaticInfo.m_pSound.PlayerUISound( EUISound.EUS_MasterExplode, 1 );
+					StaticInfo.m_pSound.PlayerUISound( EUISound.EUIS_MasterModeExplode, 1 );
         		}
         		if(pObj.m_fMasterModeCountDown<=1f && pObj.m_fMasterModeCountDown+fDeltaTime > 1f)
         		{

@@ -11,6 +11,7 @@ public class ItemBase : MonoBehaviour {
 				EIS_Flying,		// Can be hitted or hit player
 				EIS_BeforeGone,	// Can be hitted , cannot hit player
 				EIS_Hide,		// Nothing
+				EIS_Launched,
 			};
 			public enum EItemType
 			{

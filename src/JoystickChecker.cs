@@ -57,7 +57,7 @@ public class JoystickChecker : MonoBehaviour
 				// define Joystick1Button0 through Joystick1Button19.
 				EKeyCodeMapping eButton = (EKeyCodeMapping)System.Enum.Parse( typeof( EKeyCodeMapping ), sButtonName );
 
-				m_bButtons[ 0, i ] = Input.GetKey( eButton );
+				m_bButtons[ 0, i ] = Input.GetKey( (KeyCode)eButton );
 			}
 		}
 		else
@@ -80,7 +80,7 @@ public class JoystickChecker : MonoBehaviour
 				string sButtonName = string.Format( "Joystick2Button{0}", i );
 				EKeyCodeMapping eButton = (EKeyCodeMapping)System.Enum.Parse( typeof( EKeyCodeMapping ), sButtonName );
 
-				m_bButtons[ 1, i ] = Input.GetKey( eButton );
+				m_bButtons[ 1, i ] = Input.GetKey( (KeyCode)eButton );
 			}
 		}
 		else

@@ -50,7 +50,7 @@ public class OAIController : OPlayerController
 	    m_fDangerousRate[(byte)ItemBase.EItemType.EIT_Rocket] = 1000;
 	    m_fDangerousRate[(byte)ItemBase.EItemType.EIT_Plane] = 300;
 	    m_fDangerousRate[(byte)ItemBase.EItemType.EIT_PlaneGroup] = 300;
-	    m_fDangerousRate[(byte)ItemBase.EItemType.EIT_Coin] = 10;
+	    m_fDangerousRate[(byte)ItemBase.EItemType.EIT_Coin20] = 10;
 	    m_fDangerousRate[(byte)ItemBase.EItemType.EIT_Bomb] = 300;
 	    m_fDangerousRate[(byte)ItemBase.EItemType.EIT_Bomb_Fire] = 500;
 	    m_fDangerousRate[(byte)ItemBase.EItemType.EIT_Bomb_Ice] = 500;
@@ -73,7 +73,7 @@ public class OAIController : OPlayerController
         {
         	// Each spawn raises the difficulty by one step, from easiest up to very hard, and it
         	// then stays at very hard.
-        	if(m_eDiff==EAIDiffcult.EAD_Null)
+        	if(m_eDiff==EAIDiffcult.EAD_None)
         	{
 		m_eDiff = EAIDiffcult.EAD_Ease;
         	}

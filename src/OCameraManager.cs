@@ -93,7 +93,7 @@ public class OCameraManager : MonoBehaviour
         
 		// Holds the intro clip paused at its first frame so the camera sits at the clip's start
 		// pose, and records that pose as the shake base.
-		if(StaticInfo.m_pGame.GetState() == EGameState.EGS_BeforeStart)
+		if(StaticInfo.m_pGame.GetState() == EGameState.EGS_WaitForStart)
         {
             m_pCameraObj.animation.Play("start_movie");
             m_pCameraObj.animation["start_movie"].speed = 0.0f;

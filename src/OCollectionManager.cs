@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the star cost, unlock state and display text of every collection item, all indexed by
-/// ECollectionType and sized to ECT_Total.
+/// ECollectionType and sized to ECT_Max.
 /// </summary>
 public class OCollectionManager {
 
@@ -30,13 +30,13 @@ public class OCollectionManager {
 		// Sets the star count to zero before the saved value is read, so GetStar has a value to
 		// decode even if loading stops early.
 		ODataManager.SetStar (0);
-		// Every array gets ECT_Total entries; the loops below walk 0..ECT_Total-1, so a new enum
+		// Every array gets ECT_Max entries; the loops below walk 0..ECT_Max-1, so a new enum
 		// value needs an entry in each table.
-		m_iUnlockStarNumber = new int[(int)ECollectionType.ECT_Total];
-		m_iUnlockState = new int[(int)ECollectionType.ECT_Total];
-		m_sTitle = new string[(int)ECollectionType.ECT_Total];
-		m_sDescrib = new string[(int)ECollectionType.ECT_Total];
-		m_sDescrib2 = new string[(int)ECollectionType.ECT_Total];
+		m_iUnlockStarNumber = new int[(int)ECollectionType.ECT_Max];
+		m_iUnlockState = new int[(int)ECollectionType.ECT_Max];
+		m_sTitle = new string[(int)ECollectionType.ECT_Max];
+		m_sDescrib = new string[(int)ECollectionType.ECT_Max];
+		m_sDescrib2 = new string[(int)ECollectionType.ECT_Max];
 		LoadCollectionData ();
 	}
 
@@ -95,7 +95,7 @@ public class OCollectionManager {
 
 		// Stored value 1 means unlocked; any other value counts as locked in CanUnlock and
 		// IsUnlocked.
-		for (int i = 0; i < (int)ECollectionType.ECT_Total; ++i) {
+		for (int i = 0; i < (int)ECollectionType.ECT_Max; ++i) {
 			m_iUnlockState[i]=PlayerPrefs.GetInt("collection_"+i.ToString(),0);
 		}
 
@@ -104,14 +104,14 @@ public class OCollectionManager {
 		if (m_iUnlockState [(int)ECollectionType.ECT_BombFire] == 1) {
 			// The price is set to 50 rather than halved, so it matches the "50% off" text only
 			// while the base price is 100.
-			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EPT_Two].m_iPrices [0] = 50;
-			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EPT_Five].m_iPrices [0] = 50;
-			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EPT_Incendiary].m_iPrices [0] = 50;
-			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EPT_FireGas].m_iPrices [0] = 50;
-			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EPT_FireBomb].m_iPrices [0] = 50;
-			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EPT_Flamethrower].m_iPrices [0] = 50;
-			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EPT_TenPack].m_sDescription = "Bird of Paradise X 10; Force Shield X 10; All types of Grenades X 100";
-			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EPT_TwoPack].m_sDescription = "Bird of Paradise X 2; Force Shieldr X 5; All types of Grenades X 40";
+			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EIPT_Grenede_Ice].m_iPrices [0] = 50;
+			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EIPT_Grenede_Flash].m_iPrices [0] = 50;
+			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EIPT_Grenede_Fire].m_iPrices [0] = 50;
+			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EIPT_Grenede_Poison].m_iPrices [0] = 50;
+			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EIPT_Grenede_Confuse].m_iPrices [0] = 50;
+			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EIPT_Grenede_Stum].m_iPrices [0] = 50;
+			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EIPT_BigCase].m_sDescription = "Bird of Paradise X 10; Force Shield X 10; All types of Grenades X 100";
+			StaticInfo.m_pPropManager.m_pAllProps [(int)EPropType.EIPT_SmallCase].m_sDescription = "Bird of Paradise X 2; Force Shieldr X 5; All types of Grenades X 40";
 		}
 	}
 
@@ -121,7 +121,7 @@ public class OCollectionManager {
 	public void SaveCollectionData()
 	{
 		PlayerPrefs.SetInt ("collection_starnumber", ODataManager.GetStar ());
-		for (int i = 0; i < (int)ECollectionType.ECT_Total; ++i) {
+		for (int i = 0; i < (int)ECollectionType.ECT_Max; ++i) {
 			PlayerPrefs.SetInt("collection_"+i.ToString(),m_iUnlockState[i]);
 		}
 		PlayerPrefs.Save ();
@@ -146,7 +146,7 @@ public class OCollectionManager {
 	public int GetCanUnlockNumber()
 	{
 		int iNum = 0;
-		for (int i = 0; i < (int)ECollectionType.ECT_Total; ++i) {
+		for (int i = 0; i < (int)ECollectionType.ECT_Max; ++i) {
 			if (CanUnlock ((ECollectionType)i))
 				iNum++;
 		}
@@ -166,25 +166,25 @@ public class OCollectionManager {
 		m_iUnlockState [(int)eCollect] = 1;
 		SaveCollectionData ();
 
-        if (eCollect == ECollectionType.ECT_BirdOfParadise)
+        if (eCollect == ECollectionType.ECT_PiggyBank)
         {
             // Only raises the grade to 1; a prop already at grade 1 or higher is left unchanged.
-            if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_BirdOfParadise].GetGrade() < 1)
+            if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].GetGrade() < 1)
             {
-                StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_BirdOfParadise].SetGrade(1);
-                StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_BirdOfParadise].WriteNativeInfo();
+                StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].SetGrade(1);
+                StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].WriteNativeInfo();
             }
         }
         else if (eCollect == ECollectionType.ECT_BombFire)
         {
-            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_Two].m_iPrices[0] = 50;
-            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_Five].m_iPrices[0] = 50;
-            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_Incendiary].m_iPrices[0] = 50;
-            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_FireGas].m_iPrices[0] = 50;
-            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_FireBomb].m_iPrices[0] = 50;
-            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_Flamethrower].m_iPrices[0] = 50;
-            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_TenPack].m_sDescription = "Bird of Paradise X 10; Force Shield X 10; All types of Grenades X 100";
-            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_TwoPack].m_sDescription = "Bird of Paradise X 2; Force Shieldr X 5; All types of Grenades X 40";
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].m_iPrices[0] = 50;
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Flash].m_iPrices[0] = 50;
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].m_iPrices[0] = 50;
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Poison].m_iPrices[0] = 50;
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Confuse].m_iPrices[0] = 50;
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Stum].m_iPrices[0] = 50;
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_BigCase].m_sDescription = "Bird of Paradise X 10; Force Shield X 10; All types of Grenades X 100";
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_SmallCase].m_sDescription = "Bird of Paradise X 2; Force Shieldr X 5; All types of Grenades X 40";
         }
 
         // Drops the first four characters of the enum name, so ECT_BombFire is logged as
@@ -203,7 +203,7 @@ public class OCollectionManager {
 	/// </summary>
 	public void ClearAll()
 	{
-		for (int i = 0; i < (int)ECollectionType.ECT_Total; ++i) {
+		for (int i = 0; i < (int)ECollectionType.ECT_Max; ++i) {
 			m_iUnlockState[i]=0;
 		}
 		SaveCollectionData ();

@@ -344,7 +344,7 @@ public class OConsoleController : OPlayerController
 						// sound and camera shake play once.
 						if (m_pPlayer.m_fFlyToCameraTime < 0.3f && m_pPlayer.m_fFlyToCameraTime + fDeltaTime > 0.3f)
 						{
-							StaticInfo.m_pSound.PlayerUISound(EUISound.EUS_Stone);
+							StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_HitCamera);
 							StaticInfo.m_pCamera.ShakeCamera();
 						}
 					}
@@ -532,7 +532,7 @@ public class ONativePlayerController : OPlayerController
 						m_pPlayer.transform.position	=	Vector3.Scale(m_pPlayer.m_vOldFlyCameraPos, new Vector3(1.0f, 0.0f, 1.0f)) * (m_pPlayer.m_fFlyToCameraTime / 0.5f) + new Vector3(0.0f, StaticInfo.m_pGame.GetLevelY() + (1.0f - m_pPlayer.m_fFlyToCameraTime / 0.5f) * 2.25f, 0.0f);
 						if (m_pPlayer.m_fFlyToCameraTime < 0.3f && m_pPlayer.m_fFlyToCameraTime + fDeltaTime > 0.3f)
 						{
-							StaticInfo.m_pSound.PlayerUISound(EUISound.EUS_Stone);
+							StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_HitCamera);
 							StaticInfo.m_pCamera.ShakeCamera();
 						}
 					}

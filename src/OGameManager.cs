@@ -239,7 +239,7 @@ public class OGameManager : MonoBehaviour
         m_pBlueCapsureEmit = GameObject.Find("Emitters/BlueCapsure").particleEmitter;
 
         //构建道具的prefab
-        m_pItemPrefabs = new GameObject[(int)ItemBase.EItemType.EIT_Max];
+        m_pItemPrefabs = new GameObject[(int)ItemBase.EItemType.EIT_MaX];
         m_pItemPrefabs[(int)ItemBase.EItemType.EIT_Rocket] = Resources.Load("Items/ItemRocket", typeof(GameObject)) as GameObject;
         m_pItemPrefabs[(int)ItemBase.EItemType.EIT_Plane] = Resources.Load("Items/ItemPlane", typeof(GameObject)) as GameObject;
         m_pItemPrefabs[(int)ItemBase.EItemType.EIT_Bullet] = Resources.Load("Items/ItemBullet", typeof(GameObject)) as GameObject;
@@ -354,7 +354,7 @@ public class OGameManager : MonoBehaviour
         m_pAllStates = new GameState[(int)EGameState.EGS_Max];
         m_pAllStates[(int)EGameState.EGS_WaitForStart] = new GameState_WaitForStart();
         m_pAllStates[(int)EGameState.EGS_StartMovie] = new GameState_StartMovie();
-        m_pAllStates[(int)EGameState.EGS_GameRunning] = new GameState_Gaming();
+        m_pAllStates[(int)EGameState.EGS_Gaming] = new GameState_Gaming();
         m_pAllStates[(int)EGameState.EGS_Pause] = new GameState_Pause();
         m_pAllStates[(int)EGameState.EGS_BeforeQuit] = new GameState_BeforeQuit();
         m_pAllStates[(int)EGameState.EGS_GameOver] = new GameState_GameOver();
@@ -441,11 +441,11 @@ public class OGameManager : MonoBehaviour
         m_iXmasBoxCount = 0;
 
         ConstantValues.m_iPlayerFullHP = 4;
-        if( StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_HP].GetGrade() > 0 )
+        if( StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() > 0 )
         {
             // Full HP is 4, plus 2 for each HP upgrade grade. Grade 3 gives 10. Grade 0 keeps the
             // base value of 4.
-            ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_HP].GetGrade() * 2 + 4;
+            ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() * 2 + 4;
         }
 
         CreateOPPlayer( false );
@@ -509,9 +509,9 @@ public class OGameManager : MonoBehaviour
         m_iXmasBoxCount = 0;
 
         ConstantValues.m_iPlayerFullHP = 4;
-        if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_HP].GetGrade() > 0)
+        if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() > 0)
         {
-            ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_HP].GetGrade() * 2 + 4;
+            ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() * 2 + 4;
         }
 
         CreateOPPlayer(false);
@@ -646,9 +646,9 @@ public class OGameManager : MonoBehaviour
         m_iXmasBoxCount = 0;
 
         ConstantValues.m_iPlayerFullHP = 4;
-        if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_HP].GetGrade() > 0)
+        if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() > 0)
         {
-            ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_HP].GetGrade() * 2 + 4;
+            ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() * 2 + 4;
         }
          
         CreateOPPlayer( false );
@@ -1304,28 +1304,28 @@ public class OGameManager : MonoBehaviour
         {
             ODataManager.m_iItemUse += 1;
             ODataManager.m_iBigMagnetUse++;
-            StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+            StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
         }
         else if (eType == EPropType.EIPT_ParidiseBird)
         {
             ODataManager.m_iItemUse += 1;
             ODataManager.m_iSencondUse++;
             m_TheRecord.m_iParadise++;
-            StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+            StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
         }
         else if (eType == EPropType.EIPT_SupperNature)
         {
             ODataManager.m_iItemUse += 1;
             ODataManager.m_iSuperPowerUSe++;
             m_TheRecord.m_iSuperNature++;
-            StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+            StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
         }
 		else if (eType == EPropType.EIPT_Grenede_Fire)
 		{
 			ODataManager.m_iItemUse += 1;
 			ODataManager.m_iGrenadeUse++;
 			m_TheRecord.m_iBombFire++;
-			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
 			if (StaticInfo.m_pNetwork.m_bConnected)
 			{
 				m_iNetworkBombUse++;
@@ -1336,7 +1336,7 @@ public class OGameManager : MonoBehaviour
 			ODataManager.m_iItemUse += 1;
 			ODataManager.m_iGrenadeUse++;
 			m_TheRecord.m_iBombIce++;
-			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
 			if (StaticInfo.m_pNetwork.m_bConnected)
 			{
                 m_iNetworkBombUse++;
@@ -1347,7 +1347,7 @@ public class OGameManager : MonoBehaviour
 			ODataManager.m_iItemUse += 1;
 			ODataManager.m_iGrenadeUse++;
 			m_TheRecord.m_iBombFlash++;
-			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
 			if (StaticInfo.m_pNetwork.m_bConnected)
 			{
                 m_iNetworkBombUse++;
@@ -1358,7 +1358,7 @@ public class OGameManager : MonoBehaviour
 			ODataManager.m_iItemUse += 1;
 			ODataManager.m_iGrenadeUse++;
 			m_TheRecord.m_iBombConfuse++;
-			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
 			if (StaticInfo.m_pNetwork.m_bConnected)
 			{
                 m_iNetworkBombUse++;
@@ -1369,7 +1369,7 @@ public class OGameManager : MonoBehaviour
 			ODataManager.m_iItemUse += 1;
 			ODataManager.m_iGrenadeUse++;
 			m_TheRecord.m_iBombStun++;
-			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
 			if (StaticInfo.m_pNetwork.m_bConnected)
 			{
                 m_iNetworkBombUse++;
@@ -1380,7 +1380,7 @@ public class OGameManager : MonoBehaviour
 			ODataManager.m_iItemUse += 1;
 			ODataManager.m_iGrenadeUse++;
 			m_TheRecord.m_iBombPoison++;
-			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, (System.Object)eType, StaticInfo.m_pNetwork.m_bConnected));
+			StaticInfo.m_pMission.SendMissionEvent(new SMissionEvent(EMissionType.EMT_UseItem, eType, StaticInfo.m_pNetwork.m_bConnected));
 			if (StaticInfo.m_pNetwork.m_bConnected)
 			{
                 m_iNetworkBombUse++;
@@ -1893,7 +1893,7 @@ public class OGameManager : MonoBehaviour
         // Metres fallen are counted from the start height of -500. Level Y of -1234.5 gives
         // floor(734.5) = 734.
         m_iDownMeter = Mathf.FloorToInt(-(m_fLevelY + 500));
-        m_iScoreTimes[(int)EScoreReson.ESR_DownMeter] = m_iDownMeter;
+        m_iScoreTimes[(int)EScoreReson.ESR_Down] = m_iDownMeter;
         if( null != m_pOpPlayer && m_pOpPlayer.m_eRole == EPlayerRole.EPR_Dual )
         {
             // In a network duel both players alive means a disconnect. Only the local player alive
@@ -1974,7 +1974,7 @@ public class OGameManager : MonoBehaviour
         GameOver();
 
         m_iDownMeter = Mathf.FloorToInt(-(m_fLevelY + 500));
-        m_iScoreTimes[(int)EScoreReson.ESR_DownMeter] = m_iDownMeter;
+        m_iScoreTimes[(int)EScoreReson.ESR_Down] = m_iDownMeter;
         ReportResultNetwork(eResult);
         m_eGameResult = eResult;
         ScaleFormMainMenu.GetMenu().m_eGameOverResult = eResult;
@@ -2001,9 +2001,9 @@ public class OGameManager : MonoBehaviour
         m_iCoinBeforeDown = GetGainCoin();
         m_iCoinBeforePiggy = m_iLastCoin;
 
-        if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_Add_Coin].GetGrade() > 0)
+        if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].GetGrade() > 0)
         {
-            Upgrade_PiggyBank pPig = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_Add_Coin] as Upgrade_PiggyBank;
+            Upgrade_PiggyBank pPig = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank] as Upgrade_PiggyBank;
             // The piggy-bank grade picks the percentage from m_iValues at index grade - 1, so
             // grade 1 reads slot 0. A value of 20 gives a multiplier of 1.2, and 130 coins become
             // floor(156.0) = 156.
@@ -2015,7 +2015,7 @@ public class OGameManager : MonoBehaviour
 
         // Metres-fallen score is whatever remains after the named bonus sources are taken off the
         // total.
-        m_iScoreScores[(int)EScoreReson.ESR_DownMeter] = m_iLastScore - m_iScoreScores[(int)EScoreReson.ESR_StarCloud] 
+        m_iScoreScores[(int)EScoreReson.ESR_Down] = m_iLastScore - m_iScoreScores[(int)EScoreReson.ESR_StarCloud] 
                                                                       - m_iScoreScores[(int)EScoreReson.ESR_XMasBox]
                                                                       - m_iScoreScores[(int)EScoreReson.ESR_BirdFlu]
                                                                       - m_iScoreScores[(int)EScoreReson.ESR_FrontFlip]
@@ -2171,9 +2171,9 @@ public class OGameManager : MonoBehaviour
 
         m_iCoinBeforeDown = GetGainCoin();
         m_iCoinBeforePiggy = m_iLastCoin;
-        if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_Add_Coin].GetGrade() > 0)
+        if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].GetGrade() > 0)
         {
-            Upgrade_PiggyBank pPig = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EPT_Add_Coin] as Upgrade_PiggyBank;
+            Upgrade_PiggyBank pPig = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank] as Upgrade_PiggyBank;
             float fMulti = (pPig.m_iValues[pPig.GetGrade() - 1] * 0.01f) + 1f;
             m_iLastCoin = Mathf.FloorToInt(m_iLastCoin * fMulti);
         }
@@ -2196,7 +2196,7 @@ public class OGameManager : MonoBehaviour
         m_iScoreScores[(int)EScoreReson.ESR_BirdFlu] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_StarCloud]);
         m_iScoreScores[(int)EScoreReson.ESR_BirdFlu] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_BackFlip]);
 
-        m_iScoreScores[(int)EScoreReson.ESR_DownMeter] = m_iLastScore - m_iScoreScores[(int)EScoreReson.ESR_StarCloud] 
+        m_iScoreScores[(int)EScoreReson.ESR_Down] = m_iLastScore - m_iScoreScores[(int)EScoreReson.ESR_StarCloud] 
                                                                       - m_iScoreScores[(int)EScoreReson.ESR_XMasBox]
                                                                       - m_iScoreScores[(int)EScoreReson.ESR_BirdFlu]
                                                                       - m_iScoreScores[(int)EScoreReson.ESR_FrontFlip]

@@ -86,14 +86,14 @@ public class OInputManager  {
         m_sStickOrder = new string[(int)EGameJoyType.EGJT_Max, (int)EJoyStickAxis.EJSA_Max];
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_CY] = "4";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_RY] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_DPU] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_DPD] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_DPL] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_DPR] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_DMX] = "5";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_DMY] = "6";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_LX] = "5";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_LY] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_LT] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_RT] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOX, (int)EJoyStickAxis.EJSA_L1] = "7";
@@ -101,14 +101,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_CY] = "4";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_RY] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_DPU] = "2";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_DPD] = "3";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_DPL] = "0";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_DPR] = "1";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_DMX] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_DMY] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_LX] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_LY] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_LT] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_RT] = "7";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EJoyStickAxis.EJSA_L1] = string.Empty;
@@ -116,14 +116,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_CX] = "4";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_CY] = "5";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_RX] = "4";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_RY] = "5";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_DPU] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_DPD] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_DPL] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_DPR] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_DMX] = "7";
-        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_DMY] = "8";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_LX] = "7";
+        m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_LY] = "8";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_LT] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_RT] = "7";
         m_sStickOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EJoyStickAxis.EJSA_L1] = string.Empty;
@@ -131,14 +131,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_CY] = "4";
+        m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_RY] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_DPU] = "8";
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_DPD] = "9";
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_DPL] = "10";
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_DPR] = "11";
-        m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_DMX] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_DMY] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_LX] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_LY] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_LT] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_RT] = "5";
         m_sStickOrder[(int)EGameJoyType.EGJT_Ouya, (int)EJoyStickAxis.EJSA_L1] = string.Empty;
@@ -146,14 +146,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_CY] = "4";
+        m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_RY] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_DPU] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_DPD] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_DPL] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_DPR] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_DMX] = "5";
-        m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_DMY] = "6";
+        m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_LX] = "5";
+        m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_LY] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_LT] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_RT] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_HID, (int)EJoyStickAxis.EJSA_L1] = "8";
@@ -161,14 +161,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_CY] = "6";
+        m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_RY] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_DPU] = "3";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_DPD] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_DPL] = "5";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_DPR] = "6";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_DMX] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_DMY] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_LX] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_LY] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_LT] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_RT] = "7";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS3, (int)EJoyStickAxis.EJSA_L1] = string.Empty;
@@ -176,14 +176,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_CY] = "6";
+        m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_RY] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_DPU] = "3";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_DPD] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_DPL] = "5";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_DPR] = "6";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_DMX] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_DMY] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_LX] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_LY] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_LT] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_RT] = "7";
         m_sStickOrder[(int)EGameJoyType.EGJT_PS2, (int)EJoyStickAxis.EJSA_L1] = string.Empty;
@@ -191,14 +191,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_CY] = "4";
+        m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_RY] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_DPU] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_DPD] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_DPL] = "7";
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_DPR] = "5";
-        m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_DMX] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_DMY] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_LX] = string.Empty;
+        m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_LY] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_LT] = "10";
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_RT] = "11";
         m_sStickOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EJoyStickAxis.EJSA_L1] = string.Empty;
@@ -206,14 +206,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_CY] = "4";
+        m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_RY] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_DPU] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_DPD] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_DPL] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_DPR] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_DMX] = "5";
-        m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_DMY] = "6";
+        m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_LX] = "5";
+        m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_LY] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_LT] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_RT] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_Blank, (int)EJoyStickAxis.EJSA_L1] = "7";
@@ -221,14 +221,14 @@ public class OInputManager  {
 
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_MX] = "1";
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_MY] = "2";
-        m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_CX] = "3";
-        m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_CY] = "4";
+        m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_RX] = "3";
+        m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_RY] = "4";
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_DPU] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_DPD] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_DPL] = string.Empty;
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_DPR] = string.Empty;
-        m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_DMX] = "5";
-        m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_DMY] = "6";
+        m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_LX] = "5";
+        m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_LY] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_LT] = "6";
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_RT] = "7";
         m_sStickOrder[(int)EGameJoyType.EGJT_GameStick, (int)EJoyStickAxis.EJSA_L1] = string.Empty;
@@ -237,95 +237,95 @@ public class OInputManager  {
         // Rows are indexed by controller type, with one column per EConsoleKey value. Each cell is
         // a joystick button number. The width of 8 must cover every EConsoleKey below ECK_Max.
         m_sKeyOrder = new string[(int)EGameJoyType.EGJT_Max, 8];
-        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Accept]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Cancel]    = "4";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Growth]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Revert]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Up]        = "13";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Down]      = "7";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Left]      = "6";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Right]     = "14";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_1]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_2]    = "4";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_3]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_4]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_System]        = "13";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Start]      = "7";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Back]      = "6";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_HID, (int)EConsoleKey.ECK_Select]     = "14";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Accept]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Cancel]    = "2";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Growth]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Revert]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Up]        = "6";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Down]      = "14";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Left]      = "4";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Right]     = "5";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_1]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_2]    = "2";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_3]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_4]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_System]        = "6";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Start]      = "14";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Back]      = "4";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Ouya, (int)EConsoleKey.ECK_Select]     = "5";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Accept]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Cancel]    = "4";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Growth]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Revert]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Up]        = "13";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Down]      = "7";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Left]      = "6";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Right]     = "14";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_1]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_2]    = "4";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_3]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_4]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_System]        = "13";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Start]      = "7";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Back]      = "6";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOX, (int)EConsoleKey.ECK_Select]     = "14";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Accept]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Cancel]    = "4";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Growth]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Revert]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Up]        = "6";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Down]      = "11";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Left]      = "13";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Right]     = "14";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_1]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_2]    = "4";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_3]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_4]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_System]        = "6";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Start]      = "11";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Back]      = "13";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXSZ1, (int)EConsoleKey.ECK_Select]     = "14";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Accept]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Cancel]    = "4";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Growth]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Revert]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Up]        = "10";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Down]      = "11";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Left]      = "12";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Right]     = "13";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_1]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_2]    = "4";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_3]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_4]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_System]        = "10";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Start]      = "11";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Back]      = "12";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_XBOXWireless, (int)EConsoleKey.ECK_Select]     = "13";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Accept]    = "2";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Cancel]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Growth]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Revert]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Up]        = "8";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Down]      = "11";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Left]      = "10";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Right]     = "12";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_1]    = "2";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_2]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_3]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_4]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_System]        = "8";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Start]      = "11";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Back]      = "10";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS2, (int)EConsoleKey.ECK_Select]     = "12";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Accept]    = "2";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Cancel]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Growth]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Revert]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Up]        = "8";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Down]      = "11";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Left]      = "10";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Right]     = "12";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_1]    = "2";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_2]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_3]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_4]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_System]        = "8";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Start]      = "11";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Back]      = "10";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PS3, (int)EConsoleKey.ECK_Select]     = "12";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Accept]    = "14";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Cancel]    = "12";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Growth]    = "13";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Revert]    = "15";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Up]        = "16";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Down]      = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Left]      = "15";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Right]     = "17";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_1]    = "14";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_2]    = "12";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_3]    = "13";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_4]    = "15";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_System]        = "16";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Start]      = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Back]      = "15";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_PSSZ1, (int)EConsoleKey.ECK_Select]     = "17";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Accept]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Cancel]    = "4";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Growth]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Revert]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Up]        = "13";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Down]      = "7";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Left]      = "6";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Right]     = "14";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_1]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_2]    = "4";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_3]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_4]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_System]        = "13";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Start]      = "7";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Back]      = "6";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_Blank, (int)EConsoleKey.ECK_Select]     = "14";
 
-        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Accept]    = "0";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Cancel]    = "4";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Growth]    = "1";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Revert]    = "3";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Up]        = string.Empty;
-        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Down]      = "11";
-        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Left]      = string.Empty;
-        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Right]     = string.Empty;
+        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_1]    = "0";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_2]    = "4";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_3]    = "1";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_4]    = "3";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_System]        = string.Empty;
+        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Start]      = "11";
+        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Back]      = string.Empty;
+        m_sKeyOrder[(int)EGameJoyType.EGJT_GameStick, (int)EConsoleKey.ECK_Select]     = string.Empty;
         // Runs last, after both tables exist, so a lookup can never see a type without its table
         // rows.
         RefreshJoy();
@@ -852,7 +852,7 @@ public class OInputManager  {
         sJoyRight = string.Format("Joystick{0}Button{1}", iPlayer, sJoyRight);
         EKeyCodeMapping eLeft = (EKeyCodeMapping)System.Enum.Parse(typeof(EKeyCodeMapping), sJoyLeft);
         EKeyCodeMapping eRight = (EKeyCodeMapping)System.Enum.Parse(typeof(EKeyCodeMapping), sJoyRight);
-        return (Input.GetKey(eLeft) ? -1 : 0)+ (Input.GetKey(eRight) ? 1 : 0);
+        return (Input.GetKey((KeyCode)eLeft) ? -1 : 0)+ (Input.GetKey((KeyCode)eRight) ? 1 : 0);
     }
 
     /// <summary>
@@ -872,7 +872,7 @@ public class OInputManager  {
         sJoyOrder = string.Format("Joystick{0}Button{1}", iPlayer, sJoyOrder);
         EKeyCodeMapping eOrder = (EKeyCodeMapping)System.Enum.Parse(typeof(EKeyCodeMapping), sJoyOrder);
         
-        return (Input.GetKey(eOrder) ? 1 : 0);
+        return (Input.GetKey((KeyCode)eOrder) ? 1 : 0);
     }
 
     /// <summary>
@@ -888,9 +888,9 @@ public class OInputManager  {
         sKeyForJoy = string.Format("Joystick{0}Button{1}", iPlayer, sKeyForJoy);
         EKeyCodeMapping eKeyCode = (EKeyCodeMapping)System.Enum.Parse(typeof(EKeyCodeMapping), sKeyForJoy);
         if(bJustDown){
-            return Input.GetKeyDown(eKeyCode);
+            return Input.GetKeyDown((KeyCode)eKeyCode);
         }
-        return Input.GetKey(eKeyCode);
+        return Input.GetKey((KeyCode)eKeyCode);
     }
 
     /// <summary>

@@ -379,7 +379,7 @@ public class OMissionManager
         m_bLastMissionFinished[1] = false;
         m_bLastMissionFinished[2] = false;
         
-        if (eResult == EResultType.ERT_Finish || m_iCurrentGrade < 31)
+        if (eResult == EResultType.ERT_SinglePlayer || m_iCurrentGrade < 31)
         {
             for (int i = 0; i < 3; ++ i)
             {
@@ -435,7 +435,7 @@ public class OMissionManager
             
             // 刷新任务花铜币。
             StaticInfo.m_pPropManager.m_pAllProps[15].m_iPrices[0] = this.GetRefreshMissionCoin();
-        } // end if(not MasterMode, result == finish.)
+        } // end if(not MasterMode, result == single player.)
     }
     
     // 获取提升到1000万的时候的奖励铜币数。

@@ -20,10 +20,10 @@ public class OOpenBoxManager
     {
         m_bHasResult = false;
 
-        // The array is sized by EOBR_Count, so any reward added to the enum gets a slot here
+        // The array is sized by EOBR_Max, so any reward added to the enum gets a slot here
         // automatically.
-        m_pAllRewards = new SOpenBuxResoult[(int)EOpenBoxReward.EOBR_Count];
-        for (int i = 0; i < (int)EOpenBoxReward.EOBR_Count; i++)
+        m_pAllRewards = new SOpenBuxResoult[(int)EOpenBoxReward.EOBR_Max];
+        for (int i = 0; i < (int)EOpenBoxReward.EOBR_Max; i++)
         {
             m_pAllRewards[i] = new SOpenBuxResoult();
             m_pAllRewards[i].m_eResult = (EOpenBoxReward)(byte)i;
@@ -101,7 +101,7 @@ public class OOpenBoxManager
         // The total is the sum of all positive weights and is the upper bound of the random number
         // drawn in Open. Zero or negative values are skipped, so no division by zero happens.
         m_fTotalNumber = 0.0f;
-        for (int i = 0; i < (int)EOpenBoxReward.EOBR_Count; i++)
+        for (int i = 0; i < (int)EOpenBoxReward.EOBR_Max; i++)
         {
             if (m_pAllRewards[i].m_iValue > 0)
             {
@@ -112,7 +112,7 @@ public class OOpenBoxManager
         // Lays the weights end to end as [from, to) intervals. With weights a and b, the entries
         // get [0, a) and [a, a+b), and the last one ends at m_fTotalNumber.
         float fFrome = 0.0f;
-        for (int i = 0; i < (int)EOpenBoxReward.EOBR_Count; i++)
+        for (int i = 0; i < (int)EOpenBoxReward.EOBR_Max; i++)
         {
             if(m_pAllRewards[i].m_iValue>0)
             {
@@ -147,7 +147,7 @@ public class OOpenBoxManager
         // The float Range is inclusive of the top, so fRan can equal the total and fall outside
         // every half-open interval. The SmallMoney fallback then applies.
         float fRan = Random.Range(0.0f, m_fTotalNumber);
-        for (int i = 0; i < (int)EOpenBoxReward.EOBR_Count; i++)
+        for (int i = 0; i < (int)EOpenBoxReward.EOBR_Max; i++)
         {
             // Excluded entries hold -1 to -1, which no fRan of zero or more can match.
             if(fRan>=m_pAllRewards[i].m_fFrom && fRan<m_pAllRewards[i].m_fTo)

@@ -2409,7 +2409,7 @@ public class ScaleFormMainMenu : Movie
 	public void playAgain()
 	{
 		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
-		if (Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
+		if (UnityEngine.Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
 		{
 			StaticInfo.m_pGame.RestartGameMasterMode();
 		}
@@ -2618,7 +2618,7 @@ public class ScaleFormMainMenu : Movie
 		StaticInfo.m_pSocial.StopReplay();
 		StaticInfo.m_pMission.OnGameNotFinish();
 		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
-		if (Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
+		if (UnityEngine.Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
 		{
 			StaticInfo.m_pGame.RestartGameMasterMode();
 		}
