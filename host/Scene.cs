@@ -13,6 +13,7 @@ public static class Scene
     {
         EngineLoop.Reset();
         EngineLoop.BeginSceneLoad();
+        SFCamera.SFMgr = null;
         Application.platform = pSettings.m_ePlatform;
         PlayerPrefs.FilePath = pSettings.m_sPrefsFile;
         WWW.ServerAddress = pSettings.m_sServers;
@@ -65,7 +66,7 @@ public static class Scene
         {
             GiveBlankArt(pBehaviour);
         }
-        foreach (MonoBehaviour pBehaviour in (MonoBehaviour[])UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+        foreach (MonoBehaviour pBehaviour in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
         {
             GiveBlankArt(pBehaviour);
         }
@@ -90,11 +91,12 @@ public static class Scene
 
         // Play: the first frame starts everything and creates the menu movie, which registers
         // its callback handle as menu.swf does on load.
-        while (ScaleFormMainMenu.GetMenu() == null)
+        ScaleFormCamera pCamera = GameObject.Find("ScaleFormCamera").GetComponent<ScaleFormCamera>();
+        while (pCamera.m_pMovie == null)
         {
             EngineLoop.Step();
         }
-        ScaleFormMainMenu.GetMenu().OnRegisterSWFCallback(new Value());
+        pCamera.m_pMovie.OnRegisterSWFCallback(new Value());
         EngineLoop.Step();
     }
 
