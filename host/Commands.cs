@@ -53,6 +53,11 @@ public static class Commands
         {
             Console.WriteLine("error: bad arguments for " + sWords[0]);
         }
+        catch (Exception e)
+        {
+            // As the engine does with a script's exception: logged, and the game goes on.
+            Console.Error.WriteLine(e);
+        }
         return !Application.isQuitRequested;
     }
 
