@@ -52,10 +52,18 @@ public class AndroidWarper : MonoBehaviour
 	}
 
 	/// Starts an Android purchase of item iIAP (iParam from the menu; item 0 is the activation). The
-	/// answer goes to OIAPManager.AndroidIAPResult: 0 = paid, 1 = failed or cancelled.
+	/// answer goes to OIAPManager.AndroidIAPResult: 0 = paid, 1 = failed or cancelled; for the
+	/// activation (which AndroidIAPResult does not take) to AInitializer.ActivateDone when paid, as on
+	/// the test channel, or to the menu's ActivateResult with a failure.
 	public static void CallIAP(int iIAP, int iParam)
 	{
 		Console.WriteLine("[android] store: item " + iIAP + " (" + iParam + ") " + (StorePays ? "paid" : "unpaid"));
+		if (iIAP == 0)
+		{
+			if (StorePays) AInitializer.ActivateDone();
+			else ScaleFormMainMenu.GetMenu().ActivateResult(1);
+			return;
+		}
 		StaticInfo.m_pIAPManager.AndroidIAPResult(StorePays ? 0 : 1, iIAP);
 	}
 

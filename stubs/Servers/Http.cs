@@ -22,6 +22,9 @@ public static class Http
     // device id -> UTC day the daily reward was last taken
     static Dictionary<string, DateTime> s_pRewardTaken = new Dictionary<string, DateTime>();
 
+    /// <summary>Added to the clock of the daily reward; a test moves it on to play the next days.</summary>
+    public static TimeSpan ClockOffset = TimeSpan.Zero;
+
     public static void Start(string host, int port, string dataDir, int adState)
     {
         Stop();
@@ -31,6 +34,7 @@ public static class Http
             s_iAdState = adState;
             s_pCounters = new Dictionary<string, int>();
             s_pRewardTaken = new Dictionary<string, DateTime>();
+            ClockOffset = TimeSpan.Zero;
         }
         string sHost = host.Contains(':') && !host.StartsWith("[", StringComparison.Ordinal) ? "[" + host + "]" : host;
         HttpListener pListener = new HttpListener();
@@ -136,7 +140,7 @@ public static class Http
             {
                 // 1 = first day (or the run was broken), 2 = the day after the last take, 3 = taken today.
                 string sDevice = Arg(pArgs, "device") ?? string.Empty;
-                DateTime dtToday = DateTime.UtcNow.Date;
+                DateTime dtToday = DateTime.UtcNow.Add(ClockOffset).Date;
                 DateTime dtLast;
                 if (!s_pRewardTaken.TryGetValue(sDevice, out dtLast))
                     sText = "1";
@@ -151,7 +155,7 @@ public static class Http
             {
                 // Marks today's reward taken; 1 = taken now, 0 = was already taken today.
                 string sDevice = Arg(pArgs, "device") ?? string.Empty;
-                DateTime dtToday = DateTime.UtcNow.Date;
+                DateTime dtToday = DateTime.UtcNow.Add(ClockOffset).Date;
                 DateTime dtLast;
                 if (s_pRewardTaken.TryGetValue(sDevice, out dtLast) && dtLast == dtToday)
                 {

@@ -10,6 +10,8 @@ namespace UnityEngine
     /// <summary>
     /// Downloads ServerAddress + the URL's path and query on a background task. isDone turns true when the
     /// answer (or failure) is in; error is null on success and set on failure or a non-2xx status.
+    /// The host runs game time faster than real time, so the first isDone waits for the answer: a request
+    /// is answered within the frame that next polls it, the same in every run.
     /// </summary>
     public sealed class WWW : IDisposable
     {
@@ -22,12 +24,13 @@ namespace UnityEngine
         private volatile bool m_bDone;
         private byte[] m_pBytes = new byte[0];
         private string m_sError;
+        private readonly Task m_pFetch;
 
         public WWW(string url)
         {
             m_sUrl = url;
             string sTarget = ServerAddress.TrimEnd('/') + PathAndQuery(url);
-            Task.Run(() => Fetch(sTarget));
+            m_pFetch = Task.Run(() => Fetch(sTarget));
         }
 
         private async Task Fetch(string sTarget)
@@ -74,7 +77,11 @@ namespace UnityEngine
 
         public bool isDone
         {
-            get { return m_bDone; }
+            get
+            {
+                m_pFetch.Wait();
+                return m_bDone;
+            }
         }
 
         public float progress
