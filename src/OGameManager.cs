@@ -451,6 +451,8 @@ public class OGameManager : MonoBehaviour
         CreateOPPlayer( false );
         //清空子弹
         m_bMasterMode = false;
+        // A menu tutorial ends here: later runs must not restore its saved grenade counts.
+        m_bShouldTrainOverEndGame = false;
         m_pBulletInfo.Clear();
         m_pJumpPlayer.m_bOnJumpReady = false;
         foreach(ItemBase pItem in m_pItemPool)
@@ -654,6 +656,7 @@ public class OGameManager : MonoBehaviour
         CreateOPPlayer( false );
         //清空子弹
         m_bMasterMode = true;
+        m_bShouldTrainOverEndGame = false;
         m_pBulletInfo.Clear();
         m_pJumpPlayer.m_bOnJumpReady = false;
         foreach(ItemBase pItem in m_pItemPool)
