@@ -41,6 +41,10 @@ public static class Commands
                 case "resume":
                     EngineLoop.SendApplicationPause(false);
                     break;
+                case "joysticks":
+                    // The gamepads the engine reports, by name: "joysticks OUYA Game Controller,XBOX 360 Wireless Receiver".
+                    Input.SetJoystickNames(sLine.Trim().Substring(9).Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
+                    break;
                 case "name":
                     AndroidWarper.AnswerNameDialog(sArgs[0], sArgs.Length > 1 ? sArgs[1] : "");
                     break;

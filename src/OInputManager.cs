@@ -52,6 +52,9 @@ public class OInputManager  {
         // The default reference is normalized once so it has the same unit scale as a resting
         // accelerometer reading.
         m_vStandardGravity = m_vStandardGravity.normalized;
+        // The saved tilt level and sensitivity (ODataManager settings) take over from the defaults.
+        m_vStandardGravity = new Vector3(ODataManager.m_fGravityZeroX, ODataManager.m_fGravityZeroY, ODataManager.m_fGravityZeroZ);
+        SetSensivity(ODataManager.m_fGravitySensitive);
         m_bHasJoyStickTouch = false;
         m_vJoyStickAnche = new Vector3(0,0,0);
         m_vJoyStickMid = new Vector3(0,0,0);
@@ -386,6 +389,7 @@ public class OInputManager  {
     public void SetSensivity(float fSensitivity){
         fSensitivity = Mathf.Clamp(fSensitivity, 0.001f, 0.999f);
         m_fSensitivity = fSensitivity;
+        ODataManager.m_fGravitySensitive = fSensitivity;
         if(m_fSensitivity > 0.6f)
             m_fSensitivityRate = 2.2f - fSensitivity*2;
         else
@@ -398,6 +402,9 @@ public class OInputManager  {
     /// </summary>
     public void Calibrate(){
         m_vStandardGravity = new Vector3( Input.acceleration.y, -Input.acceleration.x, Input.acceleration.z);
+        ODataManager.m_fGravityZeroX = m_vStandardGravity.x;
+        ODataManager.m_fGravityZeroY = m_vStandardGravity.y;
+        ODataManager.m_fGravityZeroZ = m_vStandardGravity.z;
     }
 
     /// <summary>

@@ -122,13 +122,17 @@ public static class PhotonNetwork
     /// <summary>Sets (merges) the local player's properties; the other player of the room receives them.</summary>
     public static void SetPlayerCustomProperties(System.Collections.Hashtable pProperties)
     {
+        System.Collections.Generic.List<string> pShown = new System.Collections.Generic.List<string>();
         lock (s_pLock)
         {
             foreach (System.Collections.DictionaryEntry pEntry in pProperties)
             {
                 s_pLocalProperties[pEntry.Key] = pEntry.Value;
+                pShown.Add(pEntry.Key + "=" + pEntry.Value);
             }
         }
+        pShown.Sort(StringComparer.Ordinal);
+        Console.WriteLine("[photon] player properties: " + string.Join(", ", pShown));
         if (playerCount == 2)
         {
             SendProperties();
