@@ -1,0 +1,317 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The menu's callbacks: settings, sounds, armoury, pads, name, exit, bridges, analytics, walls and ads.</summary>
+public class MenuTests
+{
+    /// Runs the lines and returns what the program printed meanwhile (bridges and services log there).
+    private static string Output(GameRun g, params string[] sLines)
+    {
+        TextWriter pOld = Console.Out;
+        StringWriter pOut = new StringWriter();
+        Console.SetOut(pOut);
+        try
+        {
+            g.Run(sLines);
+        }
+        finally
+        {
+            Console.SetOut(pOld);
+        }
+        return pOut.ToString();
+    }
+
+    /// The game's last call to the movie function named like sExpected ("name(...)").
+    private static string LastLike(GameRun g, string sExpected)
+    {
+        return g.LastCall(sExpected.Substring(0, sExpected.IndexOf('(')));
+    }
+
+    /// The armoury as the menu gets it: "type,number,price,grid,0,unlocked" per prop.
+    private static string[][] Armory(GameRun g)
+    {
+        g.Run("getUserArmory");
+        string sCall = g.LastCall("updateUserArmory");
+        return sCall.Substring(17, sCall.Length - 18).Split(';', StringSplitOptions.RemoveEmptyEntries).Select(s => s.Split(',')).ToArray();
+    }
+
+    private static string Equip(GameRun g, string sProp)
+    {
+        return Armory(g).Single(p => p[0] == sProp)[3];
+    }
+
+    // ---- one test per job
+
+    [Fact]
+    public void Settings_AreSavedAndShownAgainAfterARestart()
+    {
+        using var g = new GameRun();
+        g.Run("music 0", "sound 0", "joystick 0", "server 2", "language 0", "sensitivity 0.9",
+              "tilt 0.3 0.2", "resetPoint", "enterCalibrate", "wait 0.1", "leaveCalibrate", "pause");
+        Assert.Equal("updatePoint(0, 0)", g.LastCall("updatePoint"));
+        g.Start();
+        g.Run("getSettings", "getSensitivity", "getVersion", "getMaxHp");
+        // language, music, joystick, sound, replay, server; the language is forced to 1 on each load.
+        Assert.Equal("updateSettings(100002)", g.LastCall("updateSettings"));
+        Assert.Equal("updateSensitivity(0.9)", g.LastCall("updateSensitivity"));
+        Assert.Equal("updateVersion(1.3,2,2,1)", g.LastCall("updateVersion"));
+        Assert.Equal("updateMaxHp(4)", g.LastCall("updateMaxHp"));
+        Assert.Equal(new Vector3(0.2f, -0.3f, -1f), new Vector3(ODataManager.m_fGravityZeroX, ODataManager.m_fGravityZeroY, ODataManager.m_fGravityZeroZ));
+    }
+
+    [Fact]
+    public void PlaySoundAndChangeMusic_DriveTheSoundManager()
+    {
+        using var g = new GameRun();
+        ASoundManager pSound = StaticInfo.m_pSound;
+        g.Run("playSound 1,EUIS_Button");
+        Assert.True(pSound.m_pUISound2.isPlaying);
+        Assert.Equal("m_pUIButton", pSound.m_pUISound2.clip.name);
+        g.Run("changeMusic 1");
+        Assert.Equal(EAmbiState.EAS_MainMenuSlowMusic, pSound.m_eCurrentAmbiState);
+        Assert.Equal("m_pMainMenuSlowMusic", pSound.m_pMusicSound.clip.name);
+        Assert.True(pSound.m_pMusicSound.isPlaying);
+    }
+
+    [Fact]
+    public void SetArmory_IsShownByGetUserArmory()
+    {
+        using var g = new GameRun();
+        g.Run("setArmory EIPT_Grenede_Flash,,EIPT_Grenede_Poison");
+        Assert.Equal("0", Equip(g, "EIPT_Grenede_Flash"));
+        Assert.Equal("2", Equip(g, "EIPT_Grenede_Poison"));
+        Assert.Equal("-1", Equip(g, "EIPT_Grenede_Fire"));
+    }
+
+    [Fact]
+    public void ConsolePause_PausesALocalDuel()
+    {
+        using var g = new GameRun();
+        g.Run("startGame 3", "wait 8");
+        Assert.Equal(EGameState.EGS_Gaming, StaticInfo.m_pGame.GetState());
+        GameObject.Find("OuyaEvent").GetComponent<OuyaEvent>().m_bPause = true;
+        g.Run("wait 0.2");
+        Assert.Equal(EGameState.EGS_Pause, StaticInfo.m_pGame.GetState());
+        Assert.Equal("changePage(pause)", g.LastCall("changePage"));
+        Assert.False(GameObject.Find("OuyaEvent").GetComponent<OuyaEvent>().m_bPause);
+    }
+
+    [Fact]
+    public void GetHas2P_FollowsTheReportedPads()
+    {
+        using var g = new GameRun();
+        g.Run("getHas2P", "joysticks OUYA Game Controller,XBOX 360 Wireless Receiver", "getHas2P");
+        Assert.Equal(new[] { "updateHas2P(0)", "updateHas2P(1)" }, g.Calls("updateHas2P"));
+    }
+
+    [Fact]
+    public void ChangeName_SavesShowsAndSetsTheOnlineProperties()
+    {
+        using var g = new GameRun();
+        string sOut = Output(g, "changeName", "name Ann ann@x.org");
+        Assert.Contains("[android] name dialog (, )", sOut);
+        Assert.Contains("[photon] player properties: device=1, gamecenter=0, id=no id, maxscore=0, name=Ann", sOut);
+        Assert.Equal("onChangeName(Ann)", g.LastCall("onChangeName"));
+        g.Start();
+        Assert.Equal("Ann", PlayerPrefs.GetString("user_player_name"));
+        Assert.Equal("ann@x.org", StaticInfo.m_pGameCenter.m_sUserEmail);
+        Assert.True(StaticInfo.m_pGameCenter.m_bNameSet);
+    }
+
+    [Fact]
+    public void AndroidExit_SavesAndEnds()
+    {
+        using var g = new GameRun();
+        g.Run("setArmory EIPT_Grenede_Stum,,", "androidExit");
+        Assert.True(Application.isQuitRequested);
+        g.Start();
+        Assert.Equal("0", Equip(g, "EIPT_Grenede_Stum"));
+    }
+
+    [Fact]
+    public void FeedbackAndMoreGames_ReachTheAndroidBridge()
+    {
+        using var g = new GameRun();
+        string sOut = Output(g, "feedback", "moreGames");
+        Assert.Contains("[android] would open the e-mail composer: to feedback@studio.example", sOut);
+        Assert.Contains("[android] would open the 'more games' page", sOut);
+    }
+
+    [Fact]
+    public void RunEnd_LogsTheNormalGameWithItsScore()
+    {
+        using var g = new GameRun();
+        Jumpmaster_Flurry.Events.Clear();
+        g.Run("startGame 1");
+        for (int i = 0; i < 60 && g.LastCall("changePage") != "changePage(gameOver)"; i++)
+        {
+            g.Run("wait 5");
+        }
+        Assert.DoesNotContain(Jumpmaster_Flurry.Events, e => e.StartsWith("Jumpmaster_LogNormalGame("));
+        g.Run("getGameStatus", "noSave");
+        int iScore = StaticInfo.m_pGame.m_iLastScore;
+        Assert.True(iScore > 0);
+        Assert.StartsWith("Jumpmaster_LogNormalGame(" + iScore + ", ", Jumpmaster_Flurry.Events.Single(e => e.StartsWith("Jumpmaster_LogNormalGame(")));
+    }
+
+    [Fact]
+    public void DomobWall_EarnThenExchange_AddsNoCoinsAndTellsTheMenu()
+    {
+        using var g = new GameRun();
+        int iCoins = ODataManager.GetCoin();
+        g.Run("earnCoins EIAPT_DOMOB", "exchangeCoins EIAPT_DOMOB");
+        Assert.Equal(iCoins, ODataManager.GetCoin());
+        Assert.Equal("updateIntegralWallStatus(0,EIAPT_DOMOB)", g.LastCall("updateIntegralWallStatus"));
+    }
+
+    [Fact]
+    public void PauseAndShop_ShowTheirAdsOnIPhone()
+    {
+        using var g = new GameRun("iphone");
+        string sOut = Output(g, "enterShop", "leaveShop", "startGame 1", "wait 8", "pauseGame");
+        Assert.Contains("[ads] full-screen ad at ECP_ShopEnter", sOut);
+        Assert.Contains("[ads] full-screen ad at ECP_PauseEnter", sOut);
+        Assert.Equal(EGameState.EGS_Pause, StaticInfo.m_pGame.GetState());
+    }
+
+    [Theory]
+    [InlineData("android")]
+    [InlineData("iphone")]
+    public void ArgumentFreeCallbacks_AllRunFromTheMenu(string sPlatform)
+    {
+        using var g = new GameRun(sPlatform);
+        ScaleFormMainMenu pMenu = ScaleFormMainMenu.GetMenu();
+        string[] sNames = typeof(ScaleFormMainMenu).GetMethods()
+            .Where(m => m.DeclaringType == typeof(ScaleFormMainMenu) && !m.IsStatic && char.IsLower(m.Name[0]) && m.GetParameters().Length == 0)
+            .Select(m => m.Name)
+            // androidExit ends the program.
+            .Except(new[] { "androidExit" })
+            .ToArray();
+        Assert.True(sNames.Length > 60);
+        foreach (string sName in sNames)
+        {
+            try
+            {
+                Assert.Null(SFCamera.SFMgr.CallMovieMethod(pMenu, sName, new string[0]));
+            }
+            catch (Exception e)
+            {
+                Assert.Fail(sName + ": " + e);
+            }
+        }
+    }
+
+    // ---- rules, branches and errors
+
+    [Theory]
+    [InlineData("music 5", "getSettings", "updateSettings(111100)")]
+    [InlineData("music -3", "getSettings", "updateSettings(101100)")]
+    [InlineData("server 7", "getSettings", "updateSettings(111102)")]
+    [InlineData("server x", "getSettings", "updateSettings(111100)")]
+    [InlineData("sensitivity 2", "getSensitivity", "updateSensitivity(0.999)")]
+    [InlineData("sensitivity abc", "getSensitivity", "updateSensitivity(0.6)")]
+    public void Settings_AreClampedAndBadValuesFallBack(string sSet, string sGet, string sExpected)
+    {
+        using var g = new GameRun();
+        g.Run("joystick 1", sSet, sGet);
+        Assert.Equal(sExpected, LastLike(g, sExpected));
+    }
+
+    [Theory]
+    [InlineData("0", EAmbiState.EAS_MainMenu, "m_pMainMenuMusic")]
+    [InlineData("1", EAmbiState.EAS_MainMenuSlowMusic, "m_pMainMenuSlowMusic")]
+    [InlineData("2", EAmbiState.EAS_OutPlane, "m_pGameMusic")]
+    [InlineData("3", EAmbiState.EAS_InPlane, "m_pMainMenuSlowMusic")]
+    public void ChangeMusic_MapsEachStateToItsMusic(string sMode, EAmbiState eState, string sClip)
+    {
+        using var g = new GameRun();
+        g.Run("changeMusic 2", "changeMusic " + sMode);
+        Assert.Equal(eState, StaticInfo.m_pSound.m_eCurrentAmbiState);
+        Assert.Equal(sClip, StaticInfo.m_pSound.m_pMusicSound.clip.name);
+    }
+
+    [Theory]
+    [InlineData("0,EUIS_Error", true, false)]
+    [InlineData("1,EUIS_Error", false, true)]
+    [InlineData("2,EUIS_Error", false, false)]
+    [InlineData("1,EUIS_NoSuchSound", false, false)]
+    [InlineData("EUIS_Error", false, false)]
+    public void PlaySound_PicksTheChannelAndIgnoresBadRequests(string sArgs, bool bChannel1, bool bChannel2)
+    {
+        using var g = new GameRun();
+        ASoundManager pSound = StaticInfo.m_pSound;
+        pSound.m_pUISound1.Stop();
+        pSound.m_pUISound2.Stop();
+        g.Run("playSound " + sArgs);
+        Assert.Equal(bChannel1, pSound.m_pUISound1.isPlaying);
+        Assert.Equal(bChannel2, pSound.m_pUISound2.isPlaying);
+    }
+
+    [Fact]
+    public void SetArmory_WithoutThreeSlots_UnequipsEverything()
+    {
+        using var g = new GameRun();
+        g.Run("setArmory EIPT_Grenede_Flash,EIPT_Grenede_Ice");
+        Assert.All(Armory(g), p => Assert.Equal("-1", p[3]));
+    }
+
+    [Theory]
+    [InlineData("OUYA Game Controller", "0")]
+    [InlineData("OUYA Game Controller,Unknown Pad", "0")]
+    [InlineData("Unknown Pad,OUYA Game Controller,XBOX 360 Wireless Receiver", "0")]
+    [InlineData("GameStick Controller 1,PLAYSTATION(R)3 Controller", "1")]
+    public void GetHas2P_NeedsTheFirstTwoPadsKnown(string sNames, string sHas2P)
+    {
+        using var g = new GameRun();
+        g.Run("joysticks " + sNames, "getHas2P");
+        Assert.Equal("updateHas2P(" + sHas2P + ")", g.LastCall("updateHas2P"));
+    }
+
+    [Fact]
+    public void ConsolePause_InTheMenu_DoesNotPause()
+    {
+        using var g = new GameRun();
+        GameObject.Find("OuyaEvent").GetComponent<OuyaEvent>().m_bPause = true;
+        g.Run("wait 0.2");
+        Assert.NotEqual(EGameState.EGS_Pause, StaticInfo.m_pGame.GetState());
+        Assert.Null(g.LastCall("changePage"));
+    }
+
+    [Theory]
+    [InlineData("exchangeCoins EIAPT_OTHER", "updateIntegralWallStatus(-1,EIAPT_DOMOB)")]
+    [InlineData("exchangeCoins EIAPT_LIME", "updateIntegralWallStatus(-1,EIAPT_LIME)")]
+    [InlineData("earnCoins EIAPT_LIME", "onIntegralWallFailed()")]
+    public void OfferWalls_AnswerFailuresToTheMenu(string sCommand, string sExpected)
+    {
+        using var g = new GameRun();
+        int iCoins = ODataManager.GetCoin();
+        g.Run(sCommand);
+        Assert.Equal(sExpected, LastLike(g, sExpected));
+        Assert.Equal(iCoins, ODataManager.GetCoin());
+    }
+
+    [Theory]
+    [InlineData(1, true)]
+    [InlineData(3, false)]
+    public void DomobWall_FailsOnlyWhenTheAdSwitchDisablesIt(int iAdsState, bool bFails)
+    {
+        using var g = new GameRun();
+        ODataManager.m_iAdsState = iAdsState;
+        g.Run("earnCoins EIAPT_DOMOB");
+        Assert.Equal(bFails, g.LastCall("onIntegralWallFailed") != null);
+    }
+
+    [Fact]
+    public void PauseGame_OutsideARun_OnlyShowsTheAd()
+    {
+        using var g = new GameRun("iphone");
+        EGameState eState = StaticInfo.m_pGame.GetState();
+        string sOut = Output(g, "pauseGame");
+        Assert.Contains("[ads] full-screen ad at ECP_PauseEnter", sOut);
+        Assert.Equal(eState, StaticInfo.m_pGame.GetState());
+        Assert.Null(g.LastCall("changePage"));
+    }
+}
