@@ -228,15 +228,8 @@ public class OIAPManager
             return;
         }
         EIAPType eType = (EIAPType)(byte)((int)EIAPType.EIAPT_Star01 + iIAP - 1);
-        if (bPaid)
-        {
-            Credit(eType);
-        }
-        ScaleFormMainMenu pMenu = ScaleFormMainMenu.GetMenu();
-        if (pMenu != null)
-        {
-            pMenu.OnIAPDone(eType, bPaid, m_iOnSale + 1);
-        }
+        // OnIAPDone counts a sale of the SMS tier on the rank server, so an unpaid one goes to OnIAPFail.
+        OnStoreAnswer(eType, bPaid);
     }
 
     /// <summary>
