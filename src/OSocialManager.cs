@@ -104,14 +104,14 @@ public class OSocialManager
     // 登录网络后发送分数。
     public void PostScoreTo(ESocialType eType)
     {
-        TellShareResult(SocialServices.Post(GetNetworkName(eType), GetScoreMessage()));
+        PostTo(eType, GetScoreMessage());
     }
 
     // 一百万金币任务奖励。
     public void Post1MTo(ESocialType eType)
     {
         string sMessage = IsChinese() ? "我完成了全部任务，赢得了1000000金币！" : "I finished every mission and won 1,000,000 coins!";
-        TellShareResult(SocialServices.Post(GetNetworkName(eType), sMessage));
+        PostTo(eType, sMessage);
     }
 
     public void LogoutFacebook()
@@ -127,6 +127,17 @@ public class OSocialManager
     public void LogoutSina()
     {
         SocialServices.Logout(GetNetworkName(ESocialType.EST_Sina));
+    }
+
+    // 登录该网络并发送；菜单的 logout / follow 用的是这个网络。
+    protected static void PostTo(ESocialType eType, string sMessage)
+    {
+        ScaleFormMainMenu pMenu = ScaleFormMainMenu.GetMenu();
+        if (pMenu != null)
+        {
+            pMenu.m_eSocialType = eType;
+        }
+        TellShareResult(SocialServices.Post(GetNetworkName(eType), sMessage));
     }
 
     protected static void TellShareResult(bool bDone)

@@ -309,10 +309,11 @@ public class ServicesTests : IDisposable
     [InlineData("", "YOUR_FACEBOOK_PAGE_ID", "facebook")]
     [InlineData("getFreeCoins EIAPT_Twitter", "http://twitter.com/ExampleGame", "twitter")]
     [InlineData("getFreeCoins EIAPT_Sina", "http://weibo.cn/example_studio", "sina")]
-    public void FollowAndLogoutGoToTheNetworkLastAskedForCoins(string sFreeCoins, string sPage, string sNetwork)
+    [InlineData("share twitter|shareConfirm", "http://twitter.com/ExampleGame", "twitter")]
+    public void FollowAndLogoutGoToTheNetworkLastUsed(string sBefore, string sPage, string sNetwork)
     {
         using GameRun g = new GameRun();
-        g.Run(sFreeCoins);
+        g.Run(sBefore.Split('|'));
 
         Assert.Contains("Open URL: " + sPage, Printed(g, "follow"));
         Assert.Contains("[social] " + sNetwork + " log-out", Printed(g, "logout"));
