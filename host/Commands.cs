@@ -36,9 +36,12 @@ public static class Commands
                     Touch(sArgs);
                     break;
                 case "pause":
+                    m_bInBackground = true;
                     EngineLoop.SendApplicationPause(true);
                     break;
-                case "resume":
+                case "resume" when m_bInBackground:
+                    // Back from the background; in the foreground "resume" is the menu's callback.
+                    m_bInBackground = false;
                     EngineLoop.SendApplicationPause(false);
                     break;
                 case "name":
@@ -76,14 +79,23 @@ public static class Commands
         return float.Parse(sValue, CultureInfo.InvariantCulture);
     }
 
+    private static bool m_bInBackground;
+
     // A finger held at one place: down on the first command, then stationary, until "touch up".
+    // A move glides there as a finger would, at most m_fTouchStep pixels a frame.
     private static bool m_bTouching;
     private static Vector2 m_v2TouchPos;
+    private const float m_fTouchStep = 40f;
+
+    /// <summary>Forgets the finger and the background state (a new scene starts).</summary>
+    public static void Reset()
+    {
+        m_bInBackground = false;
+        m_bTouching = false;
+    }
 
     private static void Touch(string[] sArgs)
     {
-        Touch pTouch = new Touch();
-        pTouch.fingerId = 0;
         if (sArgs[0] == "up")
         {
             if (!m_bTouching)
@@ -92,30 +104,49 @@ public static class Commands
                 return;
             }
             m_bTouching = false;
-            pTouch.position = m_v2TouchPos;
-            pTouch.phase = TouchPhase.Ended;
+            TouchFrame(TouchPhase.Ended, m_v2TouchPos, new Vector2(0f, 0f));
+            Input.SetTouches();
+            return;
+        }
+        Vector2 v2Pos = new Vector2(Number(sArgs[0]), Number(sArgs[1]));
+        if (!m_bTouching)
+        {
+            m_bTouching = true;
+            m_v2TouchPos = v2Pos;
+            TouchFrame(TouchPhase.Began, v2Pos, new Vector2(0f, 0f));
         }
         else
         {
-            Vector2 v2Pos = new Vector2(Number(sArgs[0]), Number(sArgs[1]));
-            pTouch.phase = !m_bTouching ? TouchPhase.Began : TouchPhase.Moved;
-            pTouch.deltaPosition = m_bTouching ? v2Pos - m_v2TouchPos : new Vector2(0f, 0f);
-            pTouch.position = v2Pos;
-            m_v2TouchPos = v2Pos;
-            m_bTouching = true;
+            Vector2 v2From = m_v2TouchPos;
+            int iSteps = Math.Max(1, (int)Math.Ceiling((v2Pos - v2From).magnitude / m_fTouchStep));
+            for (int i = 1; i <= iSteps; i++)
+            {
+                Vector2 v2Step = v2From + (v2Pos - v2From) * ((float)i / iSteps);
+                TouchFrame(TouchPhase.Moved, v2Step, v2Step - m_v2TouchPos);
+                m_v2TouchPos = v2Step;
+            }
         }
+        Input.SetTouches(StillTouch());
+    }
+
+    private static void TouchFrame(TouchPhase ePhase, Vector2 v2Pos, Vector2 v2Delta)
+    {
+        Touch pTouch = new Touch();
+        pTouch.fingerId = 0;
+        pTouch.phase = ePhase;
+        pTouch.position = v2Pos;
+        pTouch.deltaPosition = v2Delta;
         Input.SetTouches(pTouch);
         EngineLoop.Step();
-        if (m_bTouching)
-        {
-            pTouch.phase = TouchPhase.Stationary;
-            pTouch.deltaPosition = new Vector2(0f, 0f);
-            Input.SetTouches(pTouch);
-        }
-        else
-        {
-            Input.SetTouches();
-        }
+    }
+
+    private static Touch StillTouch()
+    {
+        Touch pTouch = new Touch();
+        pTouch.fingerId = 0;
+        pTouch.phase = TouchPhase.Stationary;
+        pTouch.position = m_v2TouchPos;
+        return pTouch;
     }
 
     private static void Callback(string sName, string[] sArgs)

@@ -12,6 +12,7 @@ public static class Scene
     public static void Build(HostSettings pSettings)
     {
         EngineLoop.Reset();
+        Commands.Reset();
         EngineLoop.BeginSceneLoad();
         SFCamera.SFMgr = null;
         Application.platform = pSettings.m_ePlatform;

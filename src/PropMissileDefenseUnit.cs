@@ -187,6 +187,9 @@ public class IMissions
 
 		if( bResult )
 		{
+			// A new mission starts from nothing: the baseline of an earlier mission of this kind
+			// (or the -1 of an empty profile) must not carry over.
+			m_iOldProgress = 0;
 			RecoardCache();
 		}
 
