@@ -125,9 +125,9 @@ public class IMissions
 		m_iGrade				= PlayerPrefs.GetInt( "missiondata_" + m_sSaveString + "_grade", -1 );
 		m_iTarget				= PlayerPrefs.GetInt( "missiondata_" + m_sSaveString + "_target", -1 );
 		m_iProgress				= PlayerPrefs.GetInt( "missiondata_" + m_sSaveString + "_progress", -1 );
-		// For coherent missions that span games, this keeps the saved total as the baseline for
-		// refresh events.
-		m_iOldProgress			= m_bCorherentMission && !m_bOneGameMission ? m_iProgress : 0;
+		// For missions that span games, the saved total (written at a game end) is the baseline:
+		// refresh events add to it and an unfinished game rolls back to it.
+		m_iOldProgress			= !m_bOneGameMission ? m_iProgress : 0;
 
 		if( m_iMissionIndex > -1 )
 		{

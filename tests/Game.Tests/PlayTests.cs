@@ -25,10 +25,51 @@ public class PlayTests
         return new GameRun(sPrefsFile: sFile);
     }
 
+    /// <summary>PlayerPrefs lines for a saved mission in a slot.</summary>
+    private static string[] Mission(string sName, int iSlot, bool bOneGame, int iTarget, int iProgress)
+    {
+        string s = "missiondata_" + sName + "_";
+        return new[] { s + "index\tint\t" + iSlot, s + "onegame\tint\t" + (bOneGame ? 1 : 0), s + "multigame\tint\t0",
+            s + "complete\tint\t0", s + "grade\tint\t1", s + "target\tint\t" + iTarget, s + "progress\tint\t" + iProgress };
+    }
+
     private static void Start(GameRun g, string sMode = "1")
     {
         g.Run("startBtnPushed", "startGame " + sMode, "wait 5");
         Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
+    }
+
+    /// <summary>
+    /// Keeps the player under the first flying item of the type (steering is tested on its own)
+    /// until the item is taken; false if none was taken in time.
+    /// </summary>
+    private static bool Catch(ItemBase.EItemType eType, float fSeconds)
+    {
+        ItemBase pItem = null;
+        for (int i = 0; i < fSeconds / Time.frameStep; i++)
+        {
+            pItem = pItem ?? Game.m_pItemPool.FirstOrDefault(p => p.m_eItemType == eType && p.m_eItemState == ItemBase.EItemState.EIS_Flying);
+            if (pItem != null)
+            {
+                if (pItem.m_eItemState != ItemBase.EItemState.EIS_Flying)
+                {
+                    return true;
+                }
+                Player.transform.position = new Vector3(pItem.transform.position.x, Game.GetLevelY(), pItem.transform.position.z);
+            }
+            EngineLoop.Step();
+        }
+        return false;
+    }
+
+    /// <summary>Runs until the game is in the state (or the time is up).</summary>
+    private static void WaitFor(EGameState eState, float fSeconds)
+    {
+        for (int i = 0; i < fSeconds / Time.frameStep && Game.GetState() != eState; i++)
+        {
+            EngineLoop.Step();
+        }
+        Assert.Equal(eState, Game.GetState());
     }
 
     [Fact]
@@ -89,5 +130,182 @@ public class PlayTests
         Assert.Equal(new[] { "multiTouchesTrigger(s0)", "multiTouchesTrigger(s0)", "multiTouchesTrigger(s2)", "multiTouchesTrigger(pauseBtn)" }, g.Calls("multiTouchesTrigger"));
         Assert.Equal(3, g.Calls("refreshGrenade").Length);
         Assert.Equal(EGameState.EGS_Pause, Game.GetState());
+    }
+
+    [Fact]
+    public void PickUpCoinsChickenRingAndFirstAidOnTheWayDown()
+    {
+        using GameRun g = Returning();
+        Start(g);
+        Assert.True(Catch(ItemBase.EItemType.EIT_Coin20, 5));
+        Assert.Equal(10, Game.GetGainCoin());
+
+        // The chicken (20 s) is struck into meat, then eaten: 4.5 s of stamina regeneration.
+        Assert.True(Catch(ItemBase.EItemType.EIT_Bird, 20));
+        Assert.Equal(1, Game.m_iEatBirdOneRun);
+        Assert.True(Player.m_fMeatTime > 0f);
+
+        // The ring (25 s): a dive, slow motion and its five ring coins.
+        Assert.True(Catch(ItemBase.EItemType.EIT_Ring, 15));
+        Assert.True(Player.m_fRingTime > 0f);
+        g.Run("wait 0.5");
+        Assert.True(Time.timeScale < 1f);
+        g.Run("wait 1");
+        Assert.Equal(35, Game.GetGainCoin());
+
+        // First aid (30 s) heals 4 hearts, up to full.
+        Player.BulletHurt();
+        Assert.Equal(3, Player.GetHp());
+        Assert.True(Catch(ItemBase.EItemType.EIT_FirstAid, 10));
+        Assert.Equal(4, Player.GetHp());
+        Assert.Equal(1, Game.m_iEatFirstaidOneRun);
+        Assert.StartsWith("updateInGameStatus(4, 0, ", g.LastCall("updateInGameStatus"));
+    }
+
+    [Theory]
+    [InlineData(ItemBase.EItemType.EIT_Star)]
+    [InlineData(ItemBase.EItemType.EIT_Case)]
+    [InlineData(ItemBase.EItemType.EIT_XmasBox)]
+    public void PickUpAStarACrateOrAGiftBox(ItemBase.EItemType eType)
+    {
+        using GameRun g = Returning();
+        Start(g);
+        // Launched as their spawners do: a star any time, a crate from a downed plane, the gift
+        // box after five planes.
+        Game.FireBullet(eType == ItemBase.EItemType.EIT_Star ? BulletPathPrepare.GetStarPosOutsideStorm()
+            : eType == ItemBase.EItemType.EIT_Case ? BulletPathPrepare.GetCasePath(new Vector3(0f, Game.GetLevelY() - 40f, 0f))
+            : BulletPathPrepare.GetGiftPath());
+        Assert.True(Catch(eType, 6));
+        g.Run("wait 0.2", "pauseGame", "exitGame");
+        if (eType == ItemBase.EItemType.EIT_Star)
+        {
+            // The star is kept even though the run was abandoned.
+            Assert.Equal(1, ODataManager.GetStar());
+        }
+        else if (eType == ItemBase.EItemType.EIT_Case)
+        {
+            Assert.True(Game.m_bLuckBoxEat);
+            g.Run("getHasCrate");
+            Assert.Equal("updateHasCrate(1)", g.LastCall("updateHasCrate"));
+        }
+        else
+        {
+            Assert.Single(g.Calls("updateXMasBox"));
+        }
+    }
+
+    [Fact]
+    public void HitByBulletsDieAndComeBackWithABirdOfParadise()
+    {
+        using GameRun g = Returning();
+        Start(g);
+        // Standing still in the middle, the planes' bullets take the hearts one by one.
+        WaitFor(EGameState.EGS_GameOver, 60);
+        Assert.Equal(0, Player.GetHp());
+        Assert.NotEmpty(g.Calls("addBulletHole"));
+        Assert.Equal("changePage(gameOver)", g.LastCall("changePage"));
+
+        g.Run("getGameStatus", "saveMe 1");
+        Assert.Equal("updateGameStatus(1,5)", g.LastCall("updateGameStatus"));
+        Assert.Equal(4, StaticInfo.m_pPropManager.m_pAllProps[14].GetNumber());
+        g.Run("wait 5.5");
+        Assert.Equal(EGameState.EGS_GameOver, Game.GetState());
+        g.Run("wait 1");
+        Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
+        Assert.Equal(4, Player.GetHp());
+        Assert.Equal("onGetAchievement(EAT_cheating_death)", g.LastCall("onGetAchievement"));
+        Assert.Equal(2, g.Calls("onEnterGamingTest").Length);
+    }
+
+    [Fact]
+    public void PauseResumeBackgroundExitAndNewGame()
+    {
+        using GameRun g = Returning();
+        Start(g);
+        g.Run("pauseGame");
+        Assert.Equal("changePage(pause)", g.LastCall("changePage"));
+        float fTime = Game.m_fLevelTime;
+        float fY = Player.transform.position.y;
+        g.Run("wait 2");
+        Assert.Equal(fTime, Game.m_fLevelTime);
+        Assert.Equal(fY, Player.transform.position.y);
+
+        // Resume: a short slowed countdown, then full speed.
+        g.Run("resume");
+        Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
+        Assert.Equal(0.05f, Time.timeScale);
+        g.Run("wait 4");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Game.m_fLevelTime > fTime + 0.5f);
+
+        // The app to the background pauses; back in front it stays paused until resumed.
+        g.Run("pause", "resume");
+        Assert.Equal("goPause()", g.LastCall("goPause"));
+        Assert.Equal(EGameState.EGS_Pause, Game.GetState());
+        g.Run("resume");
+        Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
+
+        g.Run("wait 4", "pauseGame", "exitGame");
+        Assert.Equal(EGameState.EGS_WaitForStart, Game.GetState());
+        Assert.Equal(1, PlayerPrefs.GetInt("TrainningFirstIn", 0));
+
+        Start(g);
+        g.Run("newGame");
+        Assert.Equal(EGameState.EGS_WaitForStart, Game.GetState());
+        Assert.DoesNotContain(Game.m_pItemPool, i => i.m_eItemState == ItemBase.EItemState.EIS_Flying);
+    }
+
+    [Fact]
+    public void MissionsProgressInPlayRaiseTheGradeAndTheScoreMultiplier()
+    {
+        // Play 3 games (2 played), 15 dashes (14 done), 1000 points in one game.
+        using GameRun g = Returning(Mission("play", 0, false, 3, 2).Concat(Mission("dash", 1, false, 15, 14)).Concat(Mission("score", 2, true, 1000, 0)).ToArray());
+        g.Run("getCurrentMission", "getScoreMultiplier");
+        Assert.Equal("updateCurrentMission(EMT_Play,0,2,3,Nothing,0;EMT_Dash,0,14,15,Nothing,0;EMT_Score,1,0,1000,Nothing,0;)", g.LastCall("updateCurrentMission"));
+        Assert.Equal("updateScoreMultiplier(1)", g.LastCall("updateScoreMultiplier"));
+
+        Start(g);
+        g.Run("touch 600 300", "touch 300 300", "touch up", "wait 10");
+        Assert.Equal(new[] { "showTaskCompleteInGame(EMT_Play,0,3,3,Nothing,0)", "showTaskCompleteInGame(EMT_Dash,0,15,15,Nothing,0)", "showTaskCompleteInGame(EMT_Score,1,1000,1000,Nothing,0)" },
+            g.Calls("showTaskCompleteInGame"));
+
+        // Only a finished run counts: all three done raises the grade, which multiplies the score.
+        WaitFor(EGameState.EGS_GameOver, 60);
+        g.Run("noSave", "getCurrentMissionGameOver", "getScoreMultiplier", "gameOver");
+        Assert.Equal("updateHasMissionComplete(1)", g.LastCall("updateHasMissionComplete"));
+        Assert.StartsWith("updateCurrentMission(EMT_Play,0,3,3,Nothing,1;EMT_Dash,0,15,15,Nothing,1;EMT_Score,1,1000,1000,Nothing,1;&&", g.LastCall("updateCurrentMission"));
+        Assert.Equal("updateScoreMultiplier(2)", g.LastCall("updateScoreMultiplier"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Mission_Grade", 0));
+        Start(g);
+        Assert.Equal(2, ConstantValues.m_iPlayerMutiplayer);
+        Assert.Contains(", 2, 0, EIPT_Grenede_Fire,", g.LastCall("onEnterGamingTest"));
+    }
+
+    [Fact]
+    public void SkipTheUnfinishedMissionsAndTakeTheMillionReward()
+    {
+        using (GameRun g = Returning("Mission_Grade\tint\t5"))
+        {
+            g.Run("getSkipMissionCost");
+            Assert.Equal("updateSkipMissionCost(900)", g.LastCall("updateSkipMissionCost"));
+            g.Run("skipMission 0,900");
+            Assert.Empty(g.Calls("refreshMission"));
+
+            ODataManager.AddCoin(1000);
+            g.Run("getCurrentMission", "skipMission 0,900");
+            string sOld = g.LastCall("updateCurrentMission").Substring("updateCurrentMission(".Length).TrimEnd(')');
+            Assert.StartsWith("refreshMission(" + sOld + "&&", g.LastCall("refreshMission"));
+            Assert.NotEqual("refreshMission(" + sOld + "&&" + sOld + ")", g.LastCall("refreshMission"));
+            Assert.Equal("updateUserCoins(100, 0)", g.LastCall("updateUserCoins"));
+        }
+        // Above grade 31 each step is a reward: grade 33 pays (10 + 2 * 33)^2 and goes back to 31,
+        // with one mission at a time.
+        using (GameRun g = Returning("Mission_Grade\tint\t33"))
+        {
+            g.Run("takeMillionReward");
+            Assert.Equal(31, StaticInfo.m_pMission.m_iCurrentGrade);
+            Assert.Equal("updateUserCoins(5776, 0)", g.LastCall("updateUserCoins"));
+            Assert.Equal("updateSkipMissionCost(1000)", g.LastCall("updateSkipMissionCost"));
+        }
     }
 }
