@@ -580,7 +580,7 @@ public class OInputManager  {
             // is moving. In other states the touch still holds the joystick role.
             if(StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming || StaticInfo.m_pGame.GetState() == EGameState.EGS_BeforeQuit){
                 if(null != StaticInfo.m_pGame.m_pPlayer && StaticInfo.m_pGame.m_pPlayer.m_bGoGoGo )
-                    m_v2ArrawAxe = new Vector2(m_vJoyStickMid.x - m_vJoyStickAnche.x, m_vJoyStickMid.y - m_vJoyStickAnche.y ) / Radius;
+                    m_v2ArrawAxe = new Vector2(m_vJoyStickMid.x - m_vJoyStickAnche.x, -m_vJoyStickMid.y + m_vJoyStickAnche.y ) / Radius;
             }
             TouchDealed = true;
             return;

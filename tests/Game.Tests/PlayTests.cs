@@ -43,8 +43,9 @@ public class PlayTests
     /// Keeps the player under the first flying item of the type (steering is tested on its own)
     /// until the item is taken; false if none was taken in time.
     /// </summary>
-    private static bool Catch(ItemBase.EItemType eType, float fSeconds)
+    private static bool Catch(ItemBase.EItemType eType, float fSeconds, APlayer pWho = null)
     {
+        pWho = pWho ?? Player;
         ItemBase pItem = null;
         for (int i = 0; i < fSeconds / Time.frameStep; i++)
         {
@@ -55,7 +56,7 @@ public class PlayTests
                 {
                     return true;
                 }
-                Player.transform.position = new Vector3(pItem.transform.position.x, Game.GetLevelY(), pItem.transform.position.z);
+                pWho.transform.position = new Vector3(pItem.transform.position.x, Game.GetLevelY(), pItem.transform.position.z);
             }
             EngineLoop.Step();
         }
@@ -307,5 +308,167 @@ public class PlayTests
             Assert.Equal("updateUserCoins(5776, 0)", g.LastCall("updateUserCoins"));
             Assert.Equal("updateSkipMissionCost(1000)", g.LastCall("updateSkipMissionCost"));
         }
+    }
+
+    [Fact]
+    public void LocalDuelTheSecondPlayerOnTheKeyboard()
+    {
+        using GameRun g = Returning();
+        g.Run("joystick 0");
+        Start(g, "3");
+        APlayer p2 = Game.m_pOpPlayer;
+        Assert.Equal("changePage(gamingLocal)", g.LastCall("changePage"));
+        Assert.Equal(EPlayerRole.EPR_DualNative, p2.m_eRole);
+        Assert.Equal(new[] { 10, 10 }, new[] { Player.GetHp(), p2.GetHp() });
+        Assert.Equal(-3f, Player.transform.position.x, 2);
+        Assert.Equal(3f, p2.transform.position.x, 2);
+
+        // The arrows steer player 2 only; the tilt steers player 1 only.
+        g.Run("key LeftArrow", "key UpArrow", "wait 0.5", "key LeftArrow up", "key UpArrow up", "tilt 0 -0.2", "wait 0.5", "tilt 0 0");
+        Assert.True(p2.transform.position.x < 2f && p2.transform.position.z > 1f);
+        Assert.Equal(-3f, Player.transform.position.x, 2);
+        Assert.True(Player.transform.position.z < -1f);
+
+        // Player 2 takes a prop into the first of four slots and throws it with keypad 5.
+        Assert.True(Catch(ItemBase.EItemType.EIT_ConsoleProp, 10, p2));
+        string sTaken = g.LastCall("updatePlayAgainstArmory");
+        Assert.Matches(@"^updatePlayAgainstArmory\(2,1,EIPT_\w+,1\)$", sTaken);
+        g.Run("key Keypad5", "wait 0.1", "key Keypad5 up");
+        Assert.Equal(sTaken.Replace(",1)", ",0)"), g.LastCall("updatePlayAgainstArmory"));
+
+        // The one left with hearts wins.
+        WaitFor(EGameState.EGS_GameOver, 120);
+        string sResult = Player.GetHp() > 0 && p2.GetHp() <= 0 ? "ERT_NativeDeul1P" : Player.GetHp() <= 0 && p2.GetHp() > 0 ? "ERT_NativeDeul2P" : "ERT_NativeDeulDeuce";
+        Assert.Equal("onLocalGameOver(" + sResult + ")", g.LastCall("onLocalGameOver"));
+    }
+
+    // ---- Rules and refusals the jobs rest on
+
+    [Theory]
+    [InlineData(30, 100, false)]    // under 5 % of the width: no dash
+    [InlineData(200, 100, true)]
+    [InlineData(200, 15, false)]    // under the 20 stamina a dash costs
+    public void ASwipeDashesWhenLongEnoughAndWithStamina(int iLength, int iPower, bool bDash)
+    {
+        using GameRun g = Returning();
+        g.Run("joystick 0");
+        Start(g);
+        Player.m_fPower = iPower;
+        g.Run("touch 600 300", "touch " + (600 - iLength) + " 300", "touch up");
+        Assert.Equal(bDash, Player.m_fDashTime > 0f);
+        Assert.Equal(!bDash && iLength > 48, g.Calls("onEnergyNotEnough").Length > 0);
+    }
+
+    [Fact]
+    public void TheJoystickSteersTowardTheKnobFromTheFirstFrame()
+    {
+        using GameRun g = Returning();
+        g.Run("joystick 1");
+        Start(g);
+        // Near the top edge the anchor is held lower than the finger, so the knob is above it.
+        g.Run("touch 200 620");
+        Assert.True(StaticInfo.m_pInput.m_v2ArrawAxe.y > 0f);
+        Assert.True(Player.transform.position.z > 0f);
+    }
+
+    [Theory]
+    [InlineData("NoStamina")]
+    [InlineData("UnableToThrow")]
+    [InlineData("UnableToMove")]
+    [InlineData("EPUR_Number")]
+    public void AGrenadeIsRefused(string sResult)
+    {
+        using GameRun g = Returning();
+        Start(g);
+        PropBase pFire = StaticInfo.m_pPropManager.m_pAllProps[5];
+        if (sResult == "NoStamina") Player.m_fPower = 10f;
+        if (sResult == "UnableToThrow") Player.m_fConfuseOn = 3f;
+        if (sResult == "UnableToMove") Player.m_fStumOn = 3f;
+        if (sResult == "EPUR_Number") pFire.SetNumber(0);
+        int iBefore = pFire.GetNumber();
+        g.Run("useGrenade 0", "wait 0.1");
+        Assert.Equal("refreshGrenade(0,6," + sResult + ")", g.LastCall("refreshGrenade"));
+        Assert.Equal(iBefore, pFire.GetNumber());
+        Assert.DoesNotContain(Game.m_pItemPool, i => i.m_eItemType == ItemBase.EItemType.EIT_Bomb_Fire && i.m_eItemState == ItemBase.EItemState.EIS_Flying);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void TheSlotsDoNothingInTheDuelOrWhileTheResumeCountsDown(bool bDuel)
+    {
+        using GameRun g = Returning();
+        Start(g, bDuel ? "3" : "1");
+        if (!bDuel)
+        {
+            g.Run("pauseGame", "resume");
+        }
+        g.Run(Buttons, "touch 840 100", "touch up");
+        Assert.Empty(g.Calls("multiTouchesTrigger"));
+        Assert.Equal(20, StaticInfo.m_pPropManager.m_pAllProps[5].GetNumber());
+    }
+
+    [Theory]
+    [InlineData("1", 5, 0, "1,5")]  // a Bird of Paradise
+    [InlineData("1", 0, 2, "2,2")]  // else a star
+    [InlineData("1", 0, 0, "0")]
+    [InlineData("3", 5, 2, "0")]    // never in the duel
+    public void TheReviveOnOffer(string sMode, int iBirds, int iStars, string sStatus)
+    {
+        using GameRun g = Returning();
+        StaticInfo.m_pPropManager.m_pAllProps[14].SetNumber(iBirds);
+        ODataManager.SetStar(iStars);
+        Start(g, sMode);
+        g.Run("getGameStatus");
+        Assert.Equal("updateGameStatus(" + sStatus + ")", g.LastCall("updateGameStatus"));
+        if (sStatus == "2,2")
+        {
+            // Paid with a star: the player comes back after 6 s.
+            WaitFor(EGameState.EGS_GameOver, 60);
+            g.Run("saveMe 2", "wait 6.5");
+            Assert.Equal(1, ODataManager.GetStar());
+            Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
+        }
+    }
+
+    [Theory]
+    [InlineData(true, "ERT_NativeDeul2P")]
+    [InlineData(false, "ERT_NativeDeul1P")]
+    public void TheDuelIsWonByThePlayerLeftStanding(bool bPlayer1Hit, string sResult)
+    {
+        using GameRun g = Returning();
+        Start(g, "3");
+        // A rocket strikes one of them.
+        (bPlayer1Hit ? Player : Game.m_pOpPlayer).HitToCamera(true);
+        WaitFor(EGameState.EGS_GameOver, 5);
+        Assert.Equal("onLocalGameOver(" + sResult + ")", g.LastCall("onLocalGameOver"));
+    }
+
+    [Fact]
+    public void AnAbandonedRunOrADuelDoesNotCountForTheMissions()
+    {
+        using GameRun g = Returning(Mission("play", 0, false, 3, 0).Concat(Mission("dash", 1, false, 15, 0)).Concat(Mission("score", 2, true, 1000, 0)).ToArray());
+        Start(g);
+        Assert.Equal(1, StaticInfo.m_pMission.m_pCurrentMissions[0].m_iProgress);
+        g.Run("pauseGame", "exitGame", "getCurrentMission");
+        Assert.StartsWith("updateCurrentMission(EMT_Play,0,0,3,", g.LastCall("updateCurrentMission"));
+
+        Start(g, "3");
+        g.Run("touch 600 300", "touch 300 300", "touch up", "wait 10");
+        Game.m_pOpPlayer.HitToCamera(true);
+        WaitFor(EGameState.EGS_GameOver, 5);
+        g.Run("getCurrentMission");
+        Assert.Equal("updateCurrentMission(EMT_Play,0,0,3,Nothing,0;EMT_Dash,0,0,15,Nothing,0;EMT_Score,1,0,1000,Nothing,0;)", g.LastCall("updateCurrentMission"));
+        Assert.Empty(g.Calls("showTaskCompleteInGame"));
+    }
+
+    [Fact]
+    public void NewMissionsStartFromNothing()
+    {
+        using GameRun g = new GameRun();
+        UnityEngine.Random.seed = 2;
+        g.Start();
+        g.Run("getCurrentMission");
+        Assert.Contains("EMT_Score,0,0,10000,", g.LastCall("updateCurrentMission"));
     }
 }
