@@ -63,6 +63,18 @@ public class PlayTests
         return false;
     }
 
+    private static bool Flying(ItemBase.EItemType eType)
+    {
+        return Game.m_pItemPool.Any(p => p.m_eItemType == eType && p.m_eItemState == ItemBase.EItemState.EIS_Flying);
+    }
+
+    /// <summary>A plane climbs 60 to 110 below the player: a grenade thrown now goes off by it.</summary>
+    private static bool PlaneBelow()
+    {
+        return Game.m_pItemPool.Any(p => (p.m_eItemType == ItemBase.EItemType.EIT_Plane || p.m_eItemType == ItemBase.EItemType.EIT_PlaneGroup)
+            && p.m_eItemState == ItemBase.EItemState.EIS_Flying && p.transform.position.y - Player.transform.position.y is > -110f and < -60f);
+    }
+
     /// <summary>Runs until the game is in the state (or the time is up).</summary>
     private static void WaitFor(EGameState eState, float fSeconds)
     {
@@ -104,6 +116,39 @@ public class PlayTests
     }
 
     [Fact]
+    public void PlayThroughTheTrainingByTiltAndTheSlots()
+    {
+        using GameRun g = new GameRun();
+        g.Run("joystick 0", "startBtnPushed", "wait 5", Buttons);
+        Assert.True(Game.m_bTrainningMode);
+        for (int i = 0; i < 60 / Time.frameStep && Game.m_bTrainningMode; i++)
+        {
+            // Tilt toward the nearest training coin; throw from the slot each step asks for.
+            ItemBase pCoin = Game.m_pItemPool.Where(p => p.m_eItemType == ItemBase.EItemType.EIT_Coin20 && p.m_eItemState == ItemBase.EItemState.EIS_Flying)
+                .OrderBy(p => (p.transform.position - Player.transform.position).sqrMagnitude).FirstOrDefault();
+            Vector3 v = pCoin != null && Game.m_eTrainningState == ETrainningState.ETS_Move ? pCoin.transform.position - Player.transform.position : Vector3.zero;
+            g.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tilt {0} {1}", Mathf.Clamp(v.x * 0.03f, -0.2f, 0.2f), Mathf.Clamp(v.z * 0.02f, -0.2f, 0.2f)));
+            int iStep = Game.m_iTrainSubProgress;
+            bool bAI = Game.m_pOpPlayer != null && Game.m_pOpPlayer.m_bGoGoGo;
+            if (Game.m_eTrainningState == ETrainningState.ETS_Bomb && (iStep == 1 || iStep == 3 && PlaneBelow()) && Player.m_pEquipedProps[0].m_fColdDown <= 0f)
+            {
+                g.Run("touch 840 100", "touch up");
+            }
+            if (Game.m_eTrainningState == ETrainningState.ETS_Bomb && (iStep == 5 || iStep == 7 && bAI) && Player.m_pEquipedProps[1].m_fColdDown <= 0f)
+            {
+                g.Run("touch 840 200", "touch up");
+            }
+            EngineLoop.Step();
+        }
+        Assert.Contains("updateTrainningProgress(ETS_Move,2,1)", g.Calls("updateTrainningProgress"));
+        Assert.Equal(new[] { "endTrainning(ETS_Move)", "endTrainning(ETS_Bomb)" }, g.Calls("endTrainning"));
+        Assert.Equal("showTrainning(ETS_Over,1)", g.LastCall("showTrainning"));
+        Assert.Equal(1, PlayerPrefs.GetInt("TrainningFirstIn", 0));
+        // The run goes on as a normal one.
+        Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
+    }
+
+    [Fact]
     public void ThrowGrenadesFromTheSlotsAndByUseGrenade()
     {
         using GameRun g = Returning();
@@ -117,14 +162,14 @@ public class PlayTests
         Assert.Equal("multiTouchesTrigger(s0)", g.LastCall("multiTouchesTrigger"));
         Assert.Equal("refreshGrenade(0,6,EPUR_Done)", g.LastCall("refreshGrenade"));
         Assert.Equal(19, pFire.GetNumber());
-        Assert.Contains(Game.m_pItemPool, i => i.m_eItemType == ItemBase.EItemType.EIT_Bomb_Fire && i.m_eItemState == ItemBase.EItemState.EIS_Flying);
+        Assert.True(Flying(ItemBase.EItemType.EIT_Bomb_Fire));
 
         // Slot s0 again at once is still cooling down; the menu's useGrenade throws the ice one.
         g.Run("touch 840 100", "touch up", "useGrenade 1", "wait 0.1");
         Assert.Equal(new[] { "refreshGrenade(0,6,EPUR_Done)", "refreshGrenade(0,6,EPUR_ColdDown)", "refreshGrenade(1,8,EPUR_Done)" }, g.Calls("refreshGrenade"));
         Assert.Equal(19, pFire.GetNumber());
         Assert.Equal(19, pIce.GetNumber());
-        Assert.Contains(Game.m_pItemPool, i => i.m_eItemType == ItemBase.EItemType.EIT_Bomb_Ice && i.m_eItemState == ItemBase.EItemState.EIS_Flying);
+        Assert.True(Flying(ItemBase.EItemType.EIT_Bomb_Ice));
 
         // The empty slot s2 only reaches the menu by name; the pause button pauses.
         g.Run("touch 840 300", "touch up", "touch 925 595", "touch up");
@@ -163,19 +208,40 @@ public class PlayTests
         Assert.StartsWith("updateInGameStatus(4, 0, ", g.LastCall("updateInGameStatus"));
     }
 
-    [Theory]
-    [InlineData(ItemBase.EItemType.EIT_Star)]
-    [InlineData(ItemBase.EItemType.EIT_Case)]
-    [InlineData(ItemBase.EItemType.EIT_XmasBox)]
-    public void PickUpAStarACrateOrAGiftBox(ItemBase.EItemType eType)
+    [Fact]
+    public void FireGrenadesDownPlanesAndEveryFifthPlaneDropsAGiftBox()
     {
         using GameRun g = Returning();
         Start(g);
-        // Launched as their spawners do: a star any time, a crate from a downed plane, the gift
-        // box after five planes.
+        g.Run(Buttons);
+        // Slot s0 is tapped whenever it is ready and a plane comes up below.
+        for (int i = 0; i < 60 / Time.frameStep && !Flying(ItemBase.EItemType.EIT_XmasBox); i++)
+        {
+            if (PlaneBelow() && Player.m_pEquipedProps[0].m_fColdDown <= 0f)
+            {
+                g.Run("touch 840 100", "touch up");
+            }
+            EngineLoop.Step();
+        }
+        Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
+        Assert.Equal(5, Game.m_iHitPlaneNumberOneRun);
+        Assert.Equal(5, g.Calls("showMyGamingScore").Length);
+        Assert.Single(g.Calls("onPowerFull"));
+        Assert.True(Catch(ItemBase.EItemType.EIT_XmasBox, 6));
+        Assert.Single(g.Calls("updateXMasBox"));
+    }
+
+    [Theory]
+    [InlineData(ItemBase.EItemType.EIT_Star)]
+    [InlineData(ItemBase.EItemType.EIT_Case)]
+    public void PickUpAStarOrACrate(ItemBase.EItemType eType)
+    {
+        using GameRun g = Returning();
+        Start(g);
+        // Launched as their spawners do: a star at a random time, a crate from one downed plane in
+        // fifty.
         Game.FireBullet(eType == ItemBase.EItemType.EIT_Star ? BulletPathPrepare.GetStarPosOutsideStorm()
-            : eType == ItemBase.EItemType.EIT_Case ? BulletPathPrepare.GetCasePath(new Vector3(0f, Game.GetLevelY() - 40f, 0f))
-            : BulletPathPrepare.GetGiftPath());
+            : BulletPathPrepare.GetCasePath(new Vector3(0f, Game.GetLevelY() - 40f, 0f)));
         Assert.True(Catch(eType, 6));
         g.Run("wait 0.2", "pauseGame", "exitGame");
         if (eType == ItemBase.EItemType.EIT_Star)
@@ -183,15 +249,11 @@ public class PlayTests
             // The star is kept even though the run was abandoned.
             Assert.Equal(1, ODataManager.GetStar());
         }
-        else if (eType == ItemBase.EItemType.EIT_Case)
+        else
         {
             Assert.True(Game.m_bLuckBoxEat);
             g.Run("getHasCrate");
             Assert.Equal("updateHasCrate(1)", g.LastCall("updateHasCrate"));
-        }
-        else
-        {
-            Assert.Single(g.Calls("updateXMasBox"));
         }
     }
 
@@ -295,8 +357,9 @@ public class PlayTests
             ODataManager.AddCoin(1000);
             g.Run("getCurrentMission", "skipMission 0,900");
             string sOld = g.LastCall("updateCurrentMission").Substring("updateCurrentMission(".Length).TrimEnd(')');
+            // The three unfinished missions are replaced by three others.
             Assert.StartsWith("refreshMission(" + sOld + "&&", g.LastCall("refreshMission"));
-            Assert.NotEqual("refreshMission(" + sOld + "&&" + sOld + ")", g.LastCall("refreshMission"));
+            Assert.DoesNotContain(sOld.Substring(0, sOld.IndexOf(',')), g.LastCall("refreshMission").Split("&&")[1]);
             Assert.Equal("updateUserCoins(100, 0)", g.LastCall("updateUserCoins"));
         }
         // Above grade 31 each step is a reward: grade 33 pays (10 + 2 * 33)^2 and goes back to 31,
@@ -389,7 +452,7 @@ public class PlayTests
         g.Run("useGrenade 0", "wait 0.1");
         Assert.Equal("refreshGrenade(0,6," + sResult + ")", g.LastCall("refreshGrenade"));
         Assert.Equal(iBefore, pFire.GetNumber());
-        Assert.DoesNotContain(Game.m_pItemPool, i => i.m_eItemType == ItemBase.EItemType.EIT_Bomb_Fire && i.m_eItemState == ItemBase.EItemState.EIS_Flying);
+        Assert.False(Flying(ItemBase.EItemType.EIT_Bomb_Fire));
     }
 
     [Theory]
