@@ -50,6 +50,23 @@ public class GameRun : IDisposable
         }
     }
 
+    /// <summary>Runs the lines and returns what the program printed meanwhile (bridges and services log there).</summary>
+    public string Printed(params string[] sLines)
+    {
+        TextWriter pOld = Console.Out;
+        StringWriter pOut = new StringWriter();
+        Console.SetOut(pOut);
+        try
+        {
+            Run(sLines);
+        }
+        finally
+        {
+            Console.SetOut(pOld);
+        }
+        return pOut.ToString();
+    }
+
     /// <summary>The calls the game made to the menu movie whose name is sName, newest last.</summary>
     public string[] Calls(string sName)
     {

@@ -7,23 +7,6 @@ using Xunit;
 /// <summary>The menu's callbacks: settings, sounds, armoury, pads, name, exit, bridges, analytics, walls and ads.</summary>
 public class MenuTests
 {
-    /// Runs the lines and returns what the program printed meanwhile (bridges and services log there).
-    private static string Output(GameRun g, params string[] sLines)
-    {
-        TextWriter pOld = Console.Out;
-        StringWriter pOut = new StringWriter();
-        Console.SetOut(pOut);
-        try
-        {
-            g.Run(sLines);
-        }
-        finally
-        {
-            Console.SetOut(pOld);
-        }
-        return pOut.ToString();
-    }
-
     /// The game's last call to the movie function named like sExpected ("name(...)").
     private static string LastLike(GameRun g, string sExpected)
     {
@@ -111,7 +94,7 @@ public class MenuTests
     public void ChangeName_SavesShowsAndSetsTheOnlineProperties()
     {
         using var g = new GameRun();
-        string sOut = Output(g, "changeName", "name Ann ann@x.org");
+        string sOut = g.Printed("changeName", "name Ann ann@x.org");
         Assert.Contains("[android] name dialog (, )", sOut);
         Assert.Contains("[photon] player properties: device=1, gamecenter=0, id=no id, maxscore=0, name=Ann", sOut);
         Assert.Equal("onChangeName(Ann)", g.LastCall("onChangeName"));
@@ -135,7 +118,7 @@ public class MenuTests
     public void FeedbackAndMoreGames_ReachTheAndroidBridge()
     {
         using var g = new GameRun();
-        string sOut = Output(g, "feedback", "moreGames");
+        string sOut = g.Printed("feedback", "moreGames");
         Assert.Contains("[android] would open the e-mail composer: to feedback@studio.example", sOut);
         Assert.Contains("[android] would open the 'more games' page", sOut);
     }
@@ -171,7 +154,7 @@ public class MenuTests
     public void PauseAndShop_ShowTheirAdsOnIPhone()
     {
         using var g = new GameRun("iphone");
-        string sOut = Output(g, "enterShop", "leaveShop", "startGame 1", "wait 8", "pauseGame");
+        string sOut = g.Printed("enterShop", "leaveShop", "startGame 1", "wait 8", "pauseGame");
         Assert.Contains("[ads] full-screen ad at ECP_ShopEnter", sOut);
         Assert.Contains("[ads] full-screen ad at ECP_PauseEnter", sOut);
         Assert.Equal(EGameState.EGS_Pause, StaticInfo.m_pGame.GetState());
@@ -309,7 +292,7 @@ public class MenuTests
     {
         using var g = new GameRun("iphone");
         EGameState eState = StaticInfo.m_pGame.GetState();
-        string sOut = Output(g, "pauseGame");
+        string sOut = g.Printed("pauseGame");
         Assert.Contains("[ads] full-screen ad at ECP_PauseEnter", sOut);
         Assert.Equal(eState, StaticInfo.m_pGame.GetState());
         Assert.Null(g.LastCall("changePage"));

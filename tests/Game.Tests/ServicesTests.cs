@@ -71,23 +71,6 @@ public class ServicesTests : IDisposable
         Assert.NotNull(g.LastCall(sName));
     }
 
-    // What the program prints while the commands run.
-    private static string Printed(GameRun g, params string[] sLines)
-    {
-        TextWriter pOld = Console.Out;
-        StringWriter pOut = new StringWriter();
-        Console.SetOut(pOut);
-        try
-        {
-            g.Run(sLines);
-        }
-        finally
-        {
-            Console.SetOut(pOld);
-        }
-        return pOut.ToString();
-    }
-
     // ---- issue 7: store ----
 
     [Fact]
@@ -278,8 +261,8 @@ public class ServicesTests : IDisposable
     public void AchievementAndRankButtonsReachGameCenter(string sPlatform, string sAchievement, string sRank)
     {
         using GameRun g = new GameRun(sPlatform);
-        Assert.Contains(sAchievement, Printed(g, "achievement"));
-        Assert.Contains(sRank, Printed(g, "rank"));
+        Assert.Contains(sAchievement, g.Printed("achievement"));
+        Assert.Contains(sRank, g.Printed("rank"));
         Assert.Empty(g.Calls("noGameCenter"));
     }
 
@@ -315,8 +298,8 @@ public class ServicesTests : IDisposable
         using GameRun g = new GameRun();
         g.Run(sBefore.Split('|'));
 
-        Assert.Contains("Open URL: " + sPage, Printed(g, "follow"));
-        Assert.Contains("[social] " + sNetwork + " log-out", Printed(g, "logout"));
+        Assert.Contains("Open URL: " + sPage, g.Printed("follow"));
+        Assert.Contains("[social] " + sNetwork + " log-out", g.Printed("logout"));
     }
 
     [Theory]
