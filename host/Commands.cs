@@ -135,26 +135,22 @@ public static class Commands
                 m_v2TouchPos = v2Step;
             }
         }
-        Input.SetTouches(StillTouch());
+        Input.SetTouches(NewTouch(TouchPhase.Stationary, m_v2TouchPos, new Vector2(0f, 0f)));
     }
 
     private static void TouchFrame(TouchPhase ePhase, Vector2 v2Pos, Vector2 v2Delta)
+    {
+        Input.SetTouches(NewTouch(ePhase, v2Pos, v2Delta));
+        EngineLoop.Step();
+    }
+
+    private static Touch NewTouch(TouchPhase ePhase, Vector2 v2Pos, Vector2 v2Delta)
     {
         Touch pTouch = new Touch();
         pTouch.fingerId = 0;
         pTouch.phase = ePhase;
         pTouch.position = v2Pos;
         pTouch.deltaPosition = v2Delta;
-        Input.SetTouches(pTouch);
-        EngineLoop.Step();
-    }
-
-    private static Touch StillTouch()
-    {
-        Touch pTouch = new Touch();
-        pTouch.fingerId = 0;
-        pTouch.phase = TouchPhase.Stationary;
-        pTouch.position = m_v2TouchPos;
         return pTouch;
     }
 
