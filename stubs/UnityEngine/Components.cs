@@ -752,14 +752,12 @@ namespace UnityEngine
 
     // ---------------------------------------------------------------- camera
 
-    /// <summary>A camera: viewport and projection settings, with a simple perspective (or orthographic) projection.</summary>
+    /// <summary>A camera: viewport and projection settings, with a simple perspective projection.</summary>
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
-        public bool orthographic;
-        public float orthographicSize = 5f;
         public float depth;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         private Rect m_rRect = new Rect(0f, 0f, 1f, 1f);
@@ -816,22 +814,18 @@ namespace UnityEngine
             m_bAspectSet = false;
         }
 
+        // Half the view's height at distance 1.
+        private float HalfHeight()
+        {
+            return (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
+        }
+
         public Vector3 WorldToViewportPoint(Vector3 position)
         {
             Transform t = transform;
             Vector3 vLocal = Quaternion.Inverse(t.rotation) * (position - t.position);
-            float fHalfHeight;
-            float fDepth;
-            if (orthographic)
-            {
-                fHalfHeight = orthographicSize;
-                fDepth = 1f;
-            }
-            else
-            {
-                fHalfHeight = (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
-                fDepth = vLocal.z;
-            }
+            float fHalfHeight = HalfHeight();
+            float fDepth = vLocal.z;
             if (fDepth == 0f)
             {
                 fDepth = 1e-6f;
@@ -850,18 +844,8 @@ namespace UnityEngine
 
         public Vector3 ViewportToWorldPoint(Vector3 position)
         {
-            float fHalfHeight;
-            float fDepth;
-            if (orthographic)
-            {
-                fHalfHeight = orthographicSize;
-                fDepth = 1f;
-            }
-            else
-            {
-                fHalfHeight = (float)Math.Tan(fieldOfView * 0.5f * Math.PI / 180.0);
-                fDepth = position.z;
-            }
+            float fHalfHeight = HalfHeight();
+            float fDepth = position.z;
             Vector3 vLocal = new Vector3((position.x - 0.5f) * 2f * fDepth * fHalfHeight * aspect,
                                          (position.y - 0.5f) * 2f * fDepth * fHalfHeight, position.z);
             Transform t = transform;
