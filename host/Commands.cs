@@ -48,6 +48,18 @@ public static class Commands
                     // The gamepads the engine reports, by name: "joysticks OUYA Game Controller,XBOX 360 Wireless Receiver".
                     Input.SetJoystickNames(sLine.Trim().Substring(9).Trim().Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries));
                     break;
+                case "axis":
+                    // A gamepad stick or trigger, by the engine's axis name: "axis j21 0.8".
+                    Input.SetAxis(sArgs[0], Number(sArgs[1]));
+                    break;
+                case "ouyapause":
+                    // The Ouya console's pause button.
+                    GameObject.Find("OuyaEvent").GetComponent<OuyaEvent>().m_bPause = true;
+                    break;
+                case "followpage":
+                    // The player follows the game's page on a network (facebook, twitter, sina), outside the game.
+                    SocialServices.Following.Add(sArgs[0]);
+                    break;
                 case "name":
                     AndroidWarper.AnswerNameDialog(sArgs[0], sArgs.Length > 1 ? sArgs[1] : "");
                     break;
@@ -78,8 +90,14 @@ public static class Commands
         }
     }
 
+    /// <summary>Leaves the app as a phone does: it goes to the background (the game saves there), then PlayerPrefs are written.</summary>
     public static void Quit()
     {
+        if (!m_bInBackground)
+        {
+            m_bInBackground = true;
+            EngineLoop.SendApplicationPause(true);
+        }
         PlayerPrefs.Save();
     }
 

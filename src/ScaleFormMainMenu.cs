@@ -1748,6 +1748,7 @@ public class ScaleFormMainMenu : Movie
 		}
 		else
 		{
+			m_sIAPLast = ((EIAPType)(byte)((int)EIAPType.EIAPT_Star01 + result - 1)).ToString();
 			AndroidWarper.CallIAP(result, num);
 		}
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the social networks (Facebook, Twitter, Sina Weibo): posts are accepted and logged; nobody follows the game's page unless a test sets Following.
+// Stand-in for the social networks (Facebook, Twitter, Sina Weibo): posts are accepted and logged; the game's page is followed on a network when the player does so outside the game (the start's "followpage" command).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -7,8 +7,8 @@ public static class SocialServices
     /// <summary>Every accepted post as "network: message", for tests.</summary>
     public static readonly List<string> Posts = new List<string>();
 
-    /// <summary>Whether the player follows (likes) the game's page. False unless a test sets it.</summary>
-    public static bool Following;
+    /// <summary>The networks on which the player follows (likes) the game's page.</summary>
+    public static readonly HashSet<string> Following = new HashSet<string>();
 
     private static readonly HashSet<string> s_pLoggedIn = new HashSet<string>();
 
@@ -41,8 +41,8 @@ public static class SocialServices
 
     public static bool Follows(string sNetwork)
     {
-        Debug.Log("[social] " + sNetwork + " follows the page: " + (Following ? "yes" : "no"));
-        return Following;
+        Debug.Log("[social] " + sNetwork + " follows the page: " + (Following.Contains(sNetwork) ? "yes" : "no"));
+        return Following.Contains(sNetwork);
     }
 
     public static void Logout(string sNetwork)

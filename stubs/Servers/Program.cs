@@ -3,6 +3,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Net;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 public static class ServersProgram
@@ -50,16 +51,14 @@ public static class ServersProgram
         }
         Console.WriteLine("[servers] HTTP services on http://" + sHttp + "/ (ads " + iAds.ToString(CultureInfo.InvariantCulture) + ", data " + sData + "), match relay on " + sRelay);
 
+        // Runs until Ctrl+C or SIGTERM; standard input is not read, so it runs as a background job too.
         ManualResetEvent pDone = new ManualResetEvent(false);
-        Console.CancelKeyPress += (s, e) => { e.Cancel = true; pDone.Set(); };
-        Thread pStdin = new Thread(() =>
+        Action<PosixSignalContext> pStop = c => { c.Cancel = true; pDone.Set(); };
+        using (PosixSignalRegistration.Create(PosixSignal.SIGINT, pStop))
+        using (PosixSignalRegistration.Create(PosixSignal.SIGTERM, pStop))
         {
-            try { while (Console.In.ReadLine() != null) { } } catch (Exception) { }
-            pDone.Set();
-        });
-        pStdin.IsBackground = true;
-        pStdin.Start();
-        pDone.WaitOne();
+            pDone.WaitOne();
+        }
 
         Relay.Stop();
         Http.Stop();

@@ -41,12 +41,16 @@ public class GameRun : IDisposable
         Scene.Build(pSettings);
     }
 
-    /// <summary>Runs typed commands, one a line, as the host reads them.</summary>
+    /// <summary>Runs typed commands, one a line, as the host reads them ("quit" leaves the app).</summary>
     public void Run(params string[] sLines)
     {
         foreach (string sLine in sLines)
         {
-            Commands.Run(sLine);
+            if (!Commands.Run(sLine))
+            {
+                Commands.Quit();
+                return;
+            }
         }
     }
 

@@ -75,8 +75,7 @@ public class MenuTests
         using var g = new GameRun();
         g.Run("startGame 3", "wait 8");
         Assert.Equal(EGameState.EGS_Gaming, StaticInfo.m_pGame.GetState());
-        GameObject.Find("OuyaEvent").GetComponent<OuyaEvent>().m_bPause = true;
-        g.Run("wait 0.2");
+        g.Run("ouyapause", "wait 0.2");
         Assert.Equal(EGameState.EGS_Pause, StaticInfo.m_pGame.GetState());
         Assert.Equal("changePage(pause)", g.LastCall("changePage"));
         Assert.False(GameObject.Find("OuyaEvent").GetComponent<OuyaEvent>().m_bPause);
@@ -257,8 +256,7 @@ public class MenuTests
     public void ConsolePause_InTheMenu_DoesNotPause()
     {
         using var g = new GameRun();
-        GameObject.Find("OuyaEvent").GetComponent<OuyaEvent>().m_bPause = true;
-        g.Run("wait 0.2");
+        g.Run("ouyapause", "wait 0.2");
         Assert.NotEqual(EGameState.EGS_Pause, StaticInfo.m_pGame.GetState());
         Assert.Null(g.LastCall("changePage"));
     }

@@ -405,6 +405,21 @@ public class PlayTests
         Assert.Equal("onLocalGameOver(" + sResult + ")", g.LastCall("onLocalGameOver"));
     }
 
+    [Fact]
+    public void LocalDuelTheSecondPlayerOnAPad()
+    {
+        using GameRun g = Returning();
+        g.Run("joysticks OUYA Game Controller,OUYA Game Controller", "getHas2P",
+              "sendJoystickAxisState 1", "axis j11 0.5", "wait 0.1", "sendJoystickAxisState 0", "axis j11 0");
+        Assert.Equal("updateJoyAxisState(0.5, 0)", g.LastCall("updateJoyAxisState"));
+
+        Start(g, "3");
+        APlayer p2 = Game.m_pOpPlayer;
+        g.Run("axis j21 -1", "wait 0.5", "axis j21 0");
+        Assert.True(p2.transform.position.x < 2f);
+        Assert.Equal(-3f, Player.transform.position.x, 2);
+    }
+
     // ---- Rules and refusals the jobs rest on
 
     [Theory]

@@ -92,6 +92,15 @@ public class RunTests
     }
 
     [Fact]
+    public void Quit_SavesAsLeavingTheAppDoes()
+    {
+        using var g = new GameRun();
+        g.Run("startGame 1", "wait 5", "useGrenade 0", "exitGame", "quit");
+        g.Start();
+        Assert.Equal(19, StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].GetNumber());
+    }
+
+    [Fact]
     public void FirstRunTraining_TeachesTiltCoinsBombsAndTheAiThenKeepsPlaying()
     {
         using var g = new GameRun();

@@ -18,7 +18,7 @@ public class ServicesTests : IDisposable
     {
         StoreService.Pays = false;
         AndroidWarper.StorePays = false;
-        SocialServices.Following = false;
+        SocialServices.Following.Clear();
         SocialServices.Posts.Clear();
         GameCenterService.ReportedAchievements.Clear();
         GameCenterService.ReportedScores.Clear();
@@ -30,7 +30,7 @@ public class ServicesTests : IDisposable
     {
         StoreService.Pays = false;
         AndroidWarper.StorePays = false;
-        SocialServices.Following = false;
+        SocialServices.Following.Clear();
     }
 
     // ---- helpers ----
@@ -123,7 +123,7 @@ public class ServicesTests : IDisposable
         AndroidWarper.StorePays = true;
         g.Run("buyIAPAndroid 1,1");
 
-        Assert.StartsWith("onBuyIAPItemComplete(0,", g.Calls("onBuyIAPItemComplete")[0]);
+        Assert.Equal("onBuyIAPItemComplete(0,EIAPT_Star01,1)", g.Calls("onBuyIAPItemComplete")[0]);
         Assert.Equal("onBuyIAPItemComplete(1,EIAPT_Star01,1)", g.Calls("onBuyIAPItemComplete")[1]);
         // The counter answers its new count; each look adds one.
         string sCounter = "http://127.0.0.1:" + g.m_iHttpPort + "/counter/addcounter.php?name=c" + DateTime.Now.ToString("yyyyMM", CultureInfo.InvariantCulture) + "1";
@@ -141,11 +141,12 @@ public class ServicesTests : IDisposable
     public void FreeCoinsForAFollowedPageArePaidOncePerNetwork()
     {
         using GameRun g = new GameRun();
-        SocialServices.Following = true;
-        g.Run("getFreeCoins EIAPT_Twitter", "getFreeCoins EIAPT_Twitter", "getFreeCoins EIAPT_Sina");
+        g.Run("followpage twitter", "getFreeCoins EIAPT_Twitter", "getFreeCoins EIAPT_Twitter", "getFreeCoins EIAPT_Sina",
+              "followpage sina", "getFreeCoins EIAPT_Sina");
 
         Assert.Equal(new[] { "showFreeCoinsResult(1500)", "showFreeCoinsResult(1500)" }, g.Calls("showFreeCoinsResult"));
         Assert.Equal(new[] { "noFreeCoinsCauseHadGotten(1)" }, g.Calls("noFreeCoinsCauseHadGotten"));
+        Assert.Single(g.Calls("noFreeCoinsCauseNoFollow"));
         Assert.Equal(3000, PlayerPrefs.GetInt("player_currentcoin", 0));
     }
 
