@@ -24,9 +24,6 @@ public class AndroidWarper : MonoBehaviour
 	/// by default every purchase comes back unpaid.
 	public static bool StorePays = false;
 
-	/// True while the name dialog waits for AnswerNameDialog.
-	public static bool NameDialogOpen = false;
-
 	public static void Initial()
 	{
 		m_sAppID = "YOUR_APP_ID";
@@ -77,14 +74,12 @@ public class AndroidWarper : MonoBehaviour
 	/// Shows the name dialog; it waits for the host's AnswerNameDialog.
 	public static void CallChangeName(string sName, string sEmail, bool bNameSet)
 	{
-		NameDialogOpen = true;
 		Console.WriteLine("[android] name dialog (" + sName + ", " + sEmail + ")");
 	}
 
 	/// The person's answer to the name dialog (a host command).
 	public static void AnswerNameDialog(string sName, string sEmail)
 	{
-		NameDialogOpen = false;
 		if (_ChangeName != null)
 			_ChangeName(sName, sEmail);
 	}

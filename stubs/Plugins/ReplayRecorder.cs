@@ -1,43 +1,26 @@
-// Stand-in for the gameplay replay recorder: start/pause/resume/stop a recording, attach metadata, show the last replay; records nothing, logs each step.
-using System.Collections.Generic;
+// Stand-in for the gameplay replay recorder: start/resume/stop a recording, attach metadata, show the last replay; records nothing, logs each step.
 using UnityEngine;
 
 public static class ReplayRecorder
 {
     public static bool IsRecording;
-    public static bool IsPaused;
     /// <summary>A finished recording can be shown.</summary>
     public static bool HasReplay;
-    /// <summary>Metadata of the current (or last) recording.</summary>
-    public static readonly Dictionary<string, string> Metadata = new Dictionary<string, string>();
     /// <summary>How many times a replay was shown, for tests.</summary>
     public static int ShowCount;
 
     public static void StartRecording()
     {
         IsRecording = true;
-        IsPaused = false;
-        Metadata.Clear();
         Debug.Log("[replay] start");
-    }
-
-    public static void Pause()
-    {
-        if (!IsRecording || IsPaused)
-        {
-            return;
-        }
-        IsPaused = true;
-        Debug.Log("[replay] pause");
     }
 
     public static void Resume()
     {
-        if (!IsRecording || !IsPaused)
+        if (!IsRecording)
         {
             return;
         }
-        IsPaused = false;
         Debug.Log("[replay] resume");
     }
 
@@ -48,14 +31,12 @@ public static class ReplayRecorder
             return;
         }
         IsRecording = false;
-        IsPaused = false;
         HasReplay = true;
         Debug.Log("[replay] stop");
     }
 
     public static void SetMetadata(string sKey, string sValue)
     {
-        Metadata[sKey] = sValue;
         Debug.Log("[replay] metadata " + sKey + " = " + sValue);
     }
 

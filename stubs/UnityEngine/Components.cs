@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: renderers, materials, textures, particles, animation, audio and camera (state only; nothing is drawn or played).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -34,14 +33,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A material: named colour, float, texture and texture offset/scale properties.</summary>
+    /// <summary>A material: named colour, texture and texture offset properties (floats are not kept).</summary>
     public class Material : Object
     {
         private readonly Dictionary<string, Color> m_pColors = new Dictionary<string, Color>();
-        private readonly Dictionary<string, float> m_pFloats = new Dictionary<string, float>();
         private readonly Dictionary<string, Texture> m_pTextures = new Dictionary<string, Texture>();
         private readonly Dictionary<string, Vector2> m_pOffsets = new Dictionary<string, Vector2>();
-        private readonly Dictionary<string, Vector2> m_pScales = new Dictionary<string, Vector2>();
 
         public Material()
         {
@@ -52,39 +49,14 @@ namespace UnityEngine
         {
             name = source.name;
             m_pColors = new Dictionary<string, Color>(source.m_pColors);
-            m_pFloats = new Dictionary<string, float>(source.m_pFloats);
             m_pTextures = new Dictionary<string, Texture>(source.m_pTextures);
             m_pOffsets = new Dictionary<string, Vector2>(source.m_pOffsets);
-            m_pScales = new Dictionary<string, Vector2>(source.m_pScales);
-        }
-
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
         }
 
         public Vector2 mainTextureOffset
         {
             get { return GetTextureOffset("_MainTex"); }
             set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
-        }
-
-        public bool HasProperty(string propertyName)
-        {
-            return true;
         }
 
         public void SetColor(string propertyName, Color color)
@@ -105,13 +77,6 @@ namespace UnityEngine
 
         public void SetFloat(string propertyName, float value)
         {
-            m_pFloats[propertyName] = value;
-        }
-
-        public float GetFloat(string propertyName)
-        {
-            float f;
-            return m_pFloats.TryGetValue(propertyName, out f) ? f : 0f;
         }
 
         public void SetTexture(string propertyName, Texture texture)
@@ -134,17 +99,6 @@ namespace UnityEngine
         {
             Vector2 v;
             return m_pOffsets.TryGetValue(propertyName, out v) ? v : new Vector2(0f, 0f);
-        }
-
-        public void SetTextureScale(string propertyName, Vector2 scale)
-        {
-            m_pScales[propertyName] = scale;
-        }
-
-        public Vector2 GetTextureScale(string propertyName)
-        {
-            Vector2 v;
-            return m_pScales.TryGetValue(propertyName, out v) ? v : new Vector2(1f, 1f);
         }
     }
 
@@ -178,16 +132,6 @@ namespace UnityEngine
             }
         }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_pSharedMaterials.Clone(); }
-            set
-            {
-                m_pSharedMaterials = value == null ? new Material[0] : (Material[])value.Clone();
-                m_bInstanced = false;
-            }
-        }
-
         public Material material
         {
             get
@@ -198,20 +142,6 @@ namespace UnityEngine
             set
             {
                 sharedMaterial = value;
-                m_bInstanced = true;
-            }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                Instance();
-                return (Material[])m_pSharedMaterials.Clone();
-            }
-            set
-            {
-                sharedMaterials = value;
                 m_bInstanced = true;
             }
         }
@@ -252,79 +182,29 @@ namespace UnityEngine
 
     public class TrailRenderer : Renderer
     {
-        public float time = 5f;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-        public bool autodestruct;
     }
 
+    /// <summary>A line: positions and colours are not kept.</summary>
     public class LineRenderer : Renderer
     {
-        private Vector3[] m_pPositions = new Vector3[2];
-        public bool useWorldSpace = true;
-        public Color startColor = new Color(1f, 1f, 1f, 1f);
-        public Color endColor = new Color(1f, 1f, 1f, 1f);
-        public float startWidth = 1f;
-        public float endWidth = 1f;
-
-        public void SetVertexCount(int count)
-        {
-            Array.Resize(ref m_pPositions, Math.Max(0, count));
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
-            if (index >= 0 && index < m_pPositions.Length)
-            {
-                m_pPositions[index] = position;
-            }
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return m_pPositions[index];
         }
 
         public void SetColors(Color start, Color end)
         {
-            startColor = start;
-            endColor = end;
-        }
-
-        public void SetWidth(float start, float end)
-        {
-            startWidth = start;
-            endWidth = end;
         }
     }
 
     /// <summary>Legacy particle emitter: settings only, no particles.</summary>
     public class ParticleEmitter : Component
     {
-        private bool m_bEnabled = true;
         public bool emit = true;
-        public float minSize = 0.1f;
-        public float maxSize = 0.1f;
-        public float minEnergy = 3f;
-        public float maxEnergy = 3f;
         public float minEmission = 50f;
         public float maxEmission = 50f;
-        public Vector3 worldVelocity;
         public Vector3 localVelocity;
-        public Vector3 rndVelocity;
-        public bool useWorldSpace;
-
-        public bool enabled
-        {
-            get { return m_bEnabled; }
-            set { m_bEnabled = value; }
-        }
 
         public void Emit()
-        {
-        }
-
-        public void Emit(int count)
         {
         }
 
@@ -401,7 +281,7 @@ namespace UnityEngine
     /// time. A state asked for by name is created if missing. The host gives a clip its real length with
     /// <c>AddClip(name, length)</c>; <c>DefaultClipLength</c> (1 s) is the placeholder length.
     /// </summary>
-    public sealed class Animation : Behaviour, IEnumerable
+    public sealed class Animation : Behaviour
     {
         /// <summary>Length in seconds of a clip that was never given one.</summary>
         public static float DefaultClipLength = 1f;
@@ -424,11 +304,6 @@ namespace UnityEngine
             m_pOrder.Add(pState);
         }
 
-        public int GetClipCount()
-        {
-            return m_pOrder.Count;
-        }
-
         public AnimationState this[string name]
         {
             get { return GetState(name); }
@@ -445,11 +320,6 @@ namespace UnityEngine
             return pState;
         }
 
-        public IEnumerator GetEnumerator()
-        {
-            return m_pOrder.ToArray().GetEnumerator();
-        }
-
         public bool isPlaying
         {
             get
@@ -463,21 +333,6 @@ namespace UnityEngine
                 }
                 return false;
             }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState pState;
-            return m_pStates.TryGetValue(name, out pState) && pState.enabled;
-        }
-
-        public bool Play()
-        {
-            if (m_pOrder.Count == 0)
-            {
-                return false;
-            }
-            return Play(m_pOrder[0].name, PlayMode.StopSameLayer);
         }
 
         public bool Play(string animation)
@@ -501,16 +356,6 @@ namespace UnityEngine
             return true;
         }
 
-        public void CrossFade(string animation)
-        {
-            Play(animation, PlayMode.StopSameLayer);
-        }
-
-        public void CrossFade(string animation, float fadeLength)
-        {
-            Play(animation, PlayMode.StopSameLayer);
-        }
-
         public void CrossFade(string animation, float fadeLength, PlayMode mode)
         {
             Play(animation, mode);
@@ -521,24 +366,6 @@ namespace UnityEngine
             foreach (AnimationState pState in m_pOrder)
             {
                 pState.enabled = false;
-                pState.time = 0f;
-            }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState pState;
-            if (m_pStates.TryGetValue(name, out pState))
-            {
-                pState.enabled = false;
-                pState.time = 0f;
-            }
-        }
-
-        public void Rewind()
-        {
-            foreach (AnimationState pState in m_pOrder)
-            {
                 pState.time = 0f;
             }
         }
@@ -599,7 +426,6 @@ namespace UnityEngine
     {
         private int m_iSamples;
         private int m_iFrequency;
-        private int m_iChannels;
 
         public AudioClip() : this("AudioClip", 1f)
         {
@@ -609,17 +435,7 @@ namespace UnityEngine
         {
             this.name = name;
             m_iFrequency = 44100;
-            m_iChannels = 1;
             m_iSamples = Math.Max(1, (int)Math.Round(lengthSeconds * m_iFrequency));
-        }
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool _3D, bool stream)
-        {
-            AudioClip pClip = new AudioClip(name, 1f);
-            pClip.m_iSamples = Math.Max(1, lengthSamples);
-            pClip.m_iChannels = channels;
-            pClip.m_iFrequency = Math.Max(1, frequency);
-            return pClip;
         }
 
         public float length
@@ -636,11 +452,6 @@ namespace UnityEngine
         {
             get { return m_iFrequency; }
         }
-
-        public int channels
-        {
-            get { return m_iChannels; }
-        }
     }
 
     /// <summary>An audio source: settings and play state. Time runs in real (unscaled) time; a clip that does not loop stops at its end.</summary>
@@ -650,14 +461,12 @@ namespace UnityEngine
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
-        public bool mute;
         public int priority = 128;
         public float minDistance = 1f;
         public float maxDistance = 500f;
         public AudioRolloffMode rolloffMode = AudioRolloffMode.Logarithmic;
         public bool ignoreListenerVolume;
         public float dopplerLevel = 1f;
-        public bool playOnAwake = true;
         private bool m_bPlaying;
         private float m_fTime;
 
@@ -697,23 +506,10 @@ namespace UnityEngine
             Play();
         }
 
-        public void PlayOneShot(AudioClip clip)
-        {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
-        {
-        }
-
         public void Stop()
         {
             m_bPlaying = false;
             m_fTime = 0f;
-        }
-
-        public void Pause()
-        {
-            m_bPlaying = false;
         }
 
         internal void Advance(float fRealDeltaTime)
@@ -747,7 +543,6 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
     // ---------------------------------------------------------------- camera
@@ -756,25 +551,9 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         private Rect m_rRect = new Rect(0f, 0f, 1f, 1f);
         private float m_fAspect;
         private bool m_bAspectSet;
-
-        /// <summary>The first enabled camera of an active object of the scene.</summary>
-        public static Camera main
-        {
-            get { return (Camera)FindObjectOfType(typeof(Camera)); }
-        }
-
-        public Rect rect
-        {
-            get { return m_rRect; }
-            set { m_rRect = value; }
-        }
 
         public Rect pixelRect
         {
@@ -807,11 +586,6 @@ namespace UnityEngine
                 m_fAspect = value;
                 m_bAspectSet = true;
             }
-        }
-
-        public void ResetAspect()
-        {
-            m_bAspectSet = false;
         }
 
         // Half the view's height at distance 1.

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal enum EWait
         {
             NextFrame,
-            Seconds,
             Child,
             Download,
             EndOfFrame
@@ -24,26 +23,14 @@ namespace UnityEngine
 
         internal MonoBehaviour m_pOwner;
         internal IEnumerator m_pRoutine;
-        internal string m_sMethodName;
         internal bool m_bDone;
         internal EWait m_eWait;
-        internal float m_fWaitUntil;
         internal Coroutine m_pChild;
         internal WWW m_pDownload;
         internal int m_iLastStepFrame;
 
         internal Coroutine()
         {
-        }
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float m_fSeconds;
-
-        public WaitForSeconds(float seconds)
-        {
-            m_fSeconds = seconds;
         }
     }
 
@@ -83,7 +70,7 @@ namespace UnityEngine
                     IEnumerator pRoutine = pResult as IEnumerator;
                     if (pRoutine != null)
                     {
-                        StartCoroutine(pBehaviour, pRoutine, "Start");
+                        StartCoroutine(pBehaviour, pRoutine);
                     }
                 }
             }
@@ -284,33 +271,6 @@ namespace UnityEngine
             return null;
         }
 
-        /// <summary>SendMessage to one script: true if it has a method of that name that takes the value (or nothing).</summary>
-        internal static bool SendMessageTo(MonoBehaviour pBehaviour, string sName, object pValue)
-        {
-            for (Type t = pBehaviour.GetType(); !(t is null) && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                foreach (MethodInfo pMethod in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (pMethod.Name != sName || pMethod.IsGenericMethodDefinition)
-                    {
-                        continue;
-                    }
-                    ParameterInfo[] pParams = pMethod.GetParameters();
-                    if (pParams.Length == 0)
-                    {
-                        Invoke(pBehaviour, pMethod, s_pNoArgs);
-                        return true;
-                    }
-                    if (pParams.Length == 1 && (pValue == null ? !pParams[0].ParameterType.IsValueType : pParams[0].ParameterType.IsInstanceOfType(pValue)))
-                    {
-                        Invoke(pBehaviour, pMethod, new object[] { pValue });
-                        return true;
-                    }
-                }
-            }
-            return false;
-        }
-
         /// <summary>Awake (once) for a component whose object is in the scene and active.</summary>
         internal static void Awaken(Component pComp)
         {
@@ -362,7 +322,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour pOwner, IEnumerator pRoutine, string sMethodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour pOwner, IEnumerator pRoutine)
         {
             if (pRoutine == null)
             {
@@ -376,30 +336,9 @@ namespace UnityEngine
             Coroutine pCoroutine = new Coroutine();
             pCoroutine.m_pOwner = pOwner;
             pCoroutine.m_pRoutine = pRoutine;
-            pCoroutine.m_sMethodName = sMethodName;
             s_pCoroutines.Add(pCoroutine);
             Advance(pCoroutine);
             return pCoroutine;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour pOwner, string sMethodName, IEnumerator pRoutine)
-        {
-            foreach (Coroutine pCoroutine in s_pCoroutines)
-            {
-                if (!ReferenceEquals(pCoroutine.m_pOwner, pOwner))
-                {
-                    continue;
-                }
-                if (sMethodName != null && pCoroutine.m_sMethodName != sMethodName)
-                {
-                    continue;
-                }
-                if (pRoutine != null && !ReferenceEquals(pCoroutine.m_pRoutine, pRoutine))
-                {
-                    continue;
-                }
-                pCoroutine.m_bDone = true;
-            }
         }
 
         /// <summary>Runs the coroutine up to its next yield and records what it waits for.</summary>
@@ -425,12 +364,7 @@ namespace UnityEngine
             pCoroutine.m_pChild = null;
             pCoroutine.m_pDownload = null;
             pCoroutine.m_eWait = Coroutine.EWait.NextFrame;
-            if (pYielded is WaitForSeconds)
-            {
-                pCoroutine.m_eWait = Coroutine.EWait.Seconds;
-                pCoroutine.m_fWaitUntil = Time.time + ((WaitForSeconds)pYielded).m_fSeconds;
-            }
-            else if (pYielded is WaitForEndOfFrame)
+            if (pYielded is WaitForEndOfFrame)
             {
                 pCoroutine.m_eWait = Coroutine.EWait.EndOfFrame;
             }
@@ -441,7 +375,7 @@ namespace UnityEngine
             }
             else if (pYielded is IEnumerator)
             {
-                Coroutine pChild = StartCoroutine(pCoroutine.m_pOwner, (IEnumerator)pYielded, null);
+                Coroutine pChild = StartCoroutine(pCoroutine.m_pOwner, (IEnumerator)pYielded);
                 if (pChild != null)
                 {
                     pCoroutine.m_eWait = Coroutine.EWait.Child;
@@ -479,9 +413,6 @@ namespace UnityEngine
                 {
                     switch (pCoroutine.m_eWait)
                     {
-                        case Coroutine.EWait.Seconds:
-                            bReady = Time.time >= pCoroutine.m_fWaitUntil;
-                            break;
                         case Coroutine.EWait.Child:
                             bReady = pCoroutine.m_pChild.m_bDone;
                             break;

@@ -18,8 +18,6 @@ namespace UnityEngine
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -123,19 +121,9 @@ namespace UnityEngine
             return !IsReset && s_pUp.Contains(key);
         }
 
-        public static bool GetKey(string name)
-        {
-            return GetKey(KeyFromName(name));
-        }
-
         public static bool GetKeyDown(string name)
         {
             return GetKeyDown(KeyFromName(name));
-        }
-
-        public static bool GetKeyUp(string name)
-        {
-            return GetKeyUp(KeyFromName(name));
         }
 
         public static bool GetMouseButton(int button)
@@ -160,11 +148,6 @@ namespace UnityEngine
             return !IsReset && s_pAxes.TryGetValue(axisName, out f) ? f : 0f;
         }
 
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
-        }
-
         /// <summary>Axes and keys read as zero for the rest of the current frame.</summary>
         public static void ResetInputAxes()
         {
@@ -174,16 +157,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return (Touch[])s_pTouches.Clone(); }
-        }
-
-        public static int touchCount
-        {
-            get { return s_pTouches.Length; }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return s_pTouches[index];
         }
 
         public static string[] GetJoystickNames()

@@ -19,16 +19,6 @@ namespace UnityEngine
         /// <summary>Set by Quit(); the host then exits.</summary>
         public static bool isQuitRequested { get; private set; }
 
-        public static bool isEditor
-        {
-            get { return false; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         public static void Quit()
         {
             isQuitRequested = true;
@@ -64,7 +54,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Log lines go to standard output (warnings and errors with a prefix).</summary>
+    /// <summary>Log lines go to standard output (errors with a prefix).</summary>
     public static class Debug
     {
         private static string Text(object message)
@@ -77,39 +67,14 @@ namespace UnityEngine
             Write(Text(message), LogType.Log);
         }
 
-        public static void Log(object message, Object context)
-        {
-            Log(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Write(Text(message), LogType.Warning);
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             Write(Text(message), LogType.Error);
         }
 
-        public static void LogError(object message, Object context)
-        {
-            LogError(message);
-        }
-
-        public static void LogException(Exception exception)
-        {
-            EngineLoop.LogException(exception);
-        }
-
         private static void Write(string sText, LogType eType)
         {
-            string sPrefix = eType == LogType.Warning ? "Warning: " : eType == LogType.Error ? "Error: " : "";
+            string sPrefix = eType == LogType.Error ? "Error: " : "";
             Console.Out.WriteLine(sPrefix + sText);
             Application.CallLogCallback(sText, "", eType);
         }
@@ -168,17 +133,10 @@ namespace UnityEngine
         public static int width { get; set; } = 960;
         public static int height { get; set; } = 640;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
     }
 
     public sealed class SleepTimeout
     {
-        public const int NeverSleep = -1;
         public const int SystemSetting = -2;
     }
 
@@ -187,7 +145,6 @@ namespace UnityEngine
     {
         public static string deviceUniqueIdentifier { get; set; } = "0123456789abcdef0123456789abcdef01234567";
         public static string deviceModel { get; set; } = "Generic Android Device";
-        public static string deviceName { get; set; } = "android";
         public static string operatingSystem { get; set; } = "Android OS 4.0.4 / API-15";
         public static string graphicsDeviceName { get; set; } = "Generic GPU";
         public static int systemMemorySize { get; set; } = 1024;
@@ -196,21 +153,6 @@ namespace UnityEngine
     /// <summary>Immediate-mode GUI: draws nothing.</summary>
     public static class GUI
     {
-        public static Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
-        public static int depth { get; set; }
-
-        public static void DrawTexture(Rect position, Texture image)
-        {
-        }
-
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
-        {
-        }
-
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
-        {
-        }
-
         public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
         {
         }
@@ -225,12 +167,10 @@ namespace UnityEngine
 
     public static class RenderSettings
     {
-        public static bool fog { get; set; }
         public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
         public static float fogDensity { get; set; } = 0.01f;
         public static float fogStartDistance { get; set; }
         public static float fogEndDistance { get; set; } = 300f;
-        public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
     }
 
     /// <summary>

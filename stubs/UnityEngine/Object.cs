@@ -26,11 +26,6 @@ namespace UnityEngine
             set { m_sName = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return m_iInstanceId;
-        }
-
         public override string ToString()
         {
             return name + " (" + GetType().FullName + ")";
@@ -112,15 +107,6 @@ namespace UnityEngine
             EngineLoop.QueueDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj is null || obj.m_bDestroyed)
-            {
-                return;
-            }
-            EngineLoop.DestroyNow(obj);
-        }
-
         /// <summary>The first live object of the type in the scene (components on active objects only).</summary>
         public static Object FindObjectOfType(Type type)
         {
@@ -156,12 +142,6 @@ namespace UnityEngine
         }
     }
 
-    public enum SendMessageOptions
-    {
-        RequireReceiver = 0,
-        DontRequireReceiver = 1
-    }
-
     /// <summary>A scene object: a name, an active flag, a Transform and a list of components.</summary>
     public sealed class GameObject : Object
     {
@@ -169,10 +149,6 @@ namespace UnityEngine
         internal bool m_bActiveSelf = true;
         internal bool m_bAsset;
         private Transform m_pTransform;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {
@@ -185,22 +161,9 @@ namespace UnityEngine
             EngineLoop.s_pComponents.Add(m_pTransform);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         public Transform transform
         {
             get { return m_pTransform; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         /// <summary>Not destroyed and not part of an asset (a prefab registered with Resources).</summary>
@@ -223,11 +186,6 @@ namespace UnityEngine
             }
         }
 
-        public bool activeSelf
-        {
-            get { return m_bActiveSelf; }
-        }
-
         public bool activeInHierarchy
         {
             get
@@ -243,12 +201,6 @@ namespace UnityEngine
             }
         }
 
-        public bool active
-        {
-            get { return activeInHierarchy; }
-            set { SetActive(value); }
-        }
-
         public void SetActive(bool value)
         {
             if (m_bActiveSelf == value)
@@ -259,24 +211,6 @@ namespace UnityEngine
             if (value)
             {
                 EngineLoop.OnActivated(this);
-            }
-        }
-
-        public void SetActiveRecursively(bool state)
-        {
-            SetActiveRecursivelyInner(m_pTransform, state);
-            if (state)
-            {
-                EngineLoop.OnActivated(this);
-            }
-        }
-
-        private static void SetActiveRecursivelyInner(Transform t, bool state)
-        {
-            t.m_pGameObject.m_bActiveSelf = state;
-            foreach (Transform pChild in t.m_pChildren)
-            {
-                SetActiveRecursivelyInner(pChild, state);
             }
         }
 
@@ -297,44 +231,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public Component GetComponent(string type)
-        {
-            foreach (Component pComp in m_pComponents)
-            {
-                if (pComp.GetType().Name == type)
-                {
-                    return pComp;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetComponents<T>() where T : Component
-        {
-            List<T> pResult = new List<T>();
-            foreach (Component pComp in m_pComponents)
-            {
-                if (pComp is T)
-                {
-                    pResult.Add((T)pComp);
-                }
-            }
-            return pResult.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> pResult = new List<Component>();
-            foreach (Component pComp in m_pComponents)
-            {
-                if (type.IsInstanceOfType(pComp))
-                {
-                    pResult.Add(pComp);
-                }
-            }
-            return pResult.ToArray();
         }
 
         /// <summary>First component of the type on this object or a descendant that is active (depth first).</summary>
@@ -365,18 +261,6 @@ namespace UnityEngine
                 pResult[i] = (T)pFound[i];
             }
             return pResult;
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return GetComponentsInChildren(type, false);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> pFound = new List<Component>();
-            CollectInChildren(m_pTransform, type, includeInactive, pFound, false);
-            return pFound.ToArray();
         }
 
         private static bool CollectInChildren(Transform t, Type type, bool bIncludeInactive, List<Component> pResult, bool bFirstOnly)
@@ -435,54 +319,10 @@ namespace UnityEngine
             return pComp;
         }
 
-        // ---- messages ----
-
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            SendMessage(methodName, null, options);
-        }
-
-        /// <summary>Calls the method of that name on every script of this object (not sent to inactive objects).</summary>
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            if (!activeInHierarchy)
-            {
-                return;
-            }
-            bool bReceived = false;
-            foreach (Component pComp in m_pComponents.ToArray())
-            {
-                MonoBehaviour pBehaviour = pComp as MonoBehaviour;
-                if (pBehaviour is null || pBehaviour.m_bDestroyed)
-                {
-                    continue;
-                }
-                if (EngineLoop.SendMessageTo(pBehaviour, methodName, value))
-                {
-                    bReceived = true;
-                }
-            }
-            if (!bReceived && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-            }
-        }
-
         // ---- Unity 4 shortcuts ----
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
 
@@ -573,79 +413,10 @@ namespace UnityEngine
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public T GetComponent<T>() where T : Component
         {
             return m_pGameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_pGameObject.GetComponent(type);
-        }
-
-        public Component GetComponent(string type)
-        {
-            return m_pGameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>() where T : Component
-        {
-            return m_pGameObject.GetComponents<T>();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            return m_pGameObject.GetComponents(type);
-        }
-
-        public T GetComponentInChildren<T>() where T : Component
-        {
-            return m_pGameObject.GetComponentInChildren<T>();
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return m_pGameObject.GetComponentInChildren(type);
-        }
-
-        public T[] GetComponentsInChildren<T>() where T : Component
-        {
-            return m_pGameObject.GetComponentsInChildren<T>();
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-        {
-            return m_pGameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public Component[] GetComponentsInChildren(Type type)
-        {
-            return m_pGameObject.GetComponentsInChildren(type);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            return m_pGameObject.GetComponentsInChildren(type, includeInactive);
-        }
-
-        public void SendMessage(string methodName)
-        {
-            m_pGameObject.SendMessage(methodName);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            m_pGameObject.SendMessage(methodName, value);
-        }
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
-        {
-            m_pGameObject.SendMessage(methodName, value, options);
         }
 
         /// <summary>Called on the copy after Instantiate copied the fields (engine components fix their own state).</summary>
@@ -678,11 +449,6 @@ namespace UnityEngine
             set { m_bUseGUILayout = value; }
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return EngineLoop.StartCoroutine(this, routine, null);
-        }
-
         /// <summary>Starts the coroutine method of that name (any visibility, found on this type or a base type).</summary>
         public Coroutine StartCoroutine(string methodName)
         {
@@ -707,27 +473,7 @@ namespace UnityEngine
             {
                 return null;
             }
-            return EngineLoop.StartCoroutine(this, pRoutine, methodName);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            EngineLoop.StopCoroutines(this, methodName, null);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            EngineLoop.StopCoroutines(this, null, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this, null, null);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
+            return EngineLoop.StartCoroutine(this, pRoutine);
         }
     }
 

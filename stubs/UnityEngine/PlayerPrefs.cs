@@ -8,7 +8,7 @@ using System.Text;
 namespace UnityEngine
 {
     /// <summary>
-    /// Saved preferences. Loaded from <c>FilePath</c> on first use, written there by Save() (and Flush()).
+    /// Saved preferences. Loaded from <c>FilePath</c> on first use, written there by Save().
     /// File: one line a key, "key TAB type TAB value" (type int, float or string; \\, \t, \n, \r escaped).
     /// With FilePath null the prefs live in memory only.
     /// </summary>
@@ -110,11 +110,6 @@ namespace UnityEngine
             Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             string s;
@@ -138,24 +133,6 @@ namespace UnityEngine
             return TryGet(key, "string", out s) ? s : defaultValue;
         }
 
-        public static bool HasKey(string key)
-        {
-            EnsureLoaded();
-            return s_pEntries.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            EnsureLoaded();
-            s_pEntries.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            EnsureLoaded();
-            s_pEntries.Clear();
-        }
-
         /// <summary>Writes every key to FilePath (nothing if FilePath is null).</summary>
         public static void Save()
         {
@@ -177,12 +154,6 @@ namespace UnityEngine
             string sTemp = s_sFilePath + ".tmp";
             File.WriteAllText(sTemp, pText.ToString(), new UTF8Encoding(false));
             File.Move(sTemp, s_sFilePath, true);
-        }
-
-        /// <summary>Same as Save (the host calls it at quit).</summary>
-        public static void Flush()
-        {
-            Save();
         }
 
         private static string Escape(string s)

@@ -24,11 +24,6 @@ namespace UnityEngine
         public float yMax { get { return m_fY + m_fHeight; } }
 
         // Min edges inside, max edges outside (as Unity).
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
         public bool Contains(Vector3 point)
         {
             return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;

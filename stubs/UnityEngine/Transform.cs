@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: Transform (hierarchy, local and world position, rotation and scale).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +8,7 @@ namespace UnityEngine
     /// Position, rotation and scale of a GameObject relative to its parent; world values are composed from
     /// the parent chain, and setting a world value recomputes the local one.
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 m_vLocalPosition = Vector3.zero;
         internal Quaternion m_qLocalRotation = Quaternion.identity;
@@ -27,11 +26,6 @@ namespace UnityEngine
         {
             get { return m_pParent; }
             set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)
@@ -81,54 +75,6 @@ namespace UnityEngine
             EngineLoop.OnActivated(m_pGameObject);
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (!(t.m_pParent is null))
-                {
-                    t = t.m_pParent;
-                }
-                return t;
-            }
-        }
-
-        public int childCount
-        {
-            get { return m_pChildren.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return m_pChildren[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return m_pChildren.ToArray().GetEnumerator();
-        }
-
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; !(t is null); t = t.m_pParent)
-            {
-                if (ReferenceEquals(t, parent))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform pChild in m_pChildren.ToArray())
-            {
-                pChild.SetParent(null, true);
-            }
-        }
-
         /// <summary>The descendant at the relative path "a/b/c" (inactive children included); null if none.</summary>
         public Transform Find(string name)
         {
@@ -161,23 +107,12 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string name)
-        {
-            return Find(name);
-        }
-
         // ---- local values ----
 
         public Vector3 localPosition
         {
             get { return m_vLocalPosition; }
             set { m_vLocalPosition = value; }
-        }
-
-        public Quaternion localRotation
-        {
-            get { return m_qLocalRotation; }
-            set { m_qLocalRotation = value; }
         }
 
         public Vector3 localScale
@@ -228,22 +163,12 @@ namespace UnityEngine
             get { return rotation * Vector3.up; }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
         // ---- conversions ----
 
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 v = m_vLocalPosition + m_qLocalRotation * Vector3.Scale(m_vLocalScale, point);
             return m_pParent is null ? v : m_pParent.TransformPoint(v);
-        }
-
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
         }
 
         public Vector3 InverseTransformPoint(Vector3 point)
@@ -253,27 +178,7 @@ namespace UnityEngine
             return new Vector3(Div(v.x, m_vLocalScale.x), Div(v.y, m_vLocalScale.y), Div(v.z, m_vLocalScale.z));
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         // ---- LookAt: forward (+Z) toward the target, up toward worldUp ----
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target, Vector3.up);
-        }
 
         public void LookAt(Transform target, Vector3 worldUp)
         {

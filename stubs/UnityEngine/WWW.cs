@@ -13,14 +13,13 @@ namespace UnityEngine
     /// The host runs game time faster than real time, so the first isDone waits for the answer: a request
     /// is answered within the frame that next polls it, the same in every run.
     /// </summary>
-    public sealed class WWW : IDisposable
+    public sealed class WWW
     {
         private static readonly HttpClient s_pClient = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
         /// <summary>Host setting: where every request goes (scheme, host and port).</summary>
         public static string ServerAddress { get; set; } = "http://127.0.0.1:8765";
 
-        private readonly string m_sUrl;
         private volatile bool m_bDone;
         private byte[] m_pBytes = new byte[0];
         private string m_sError;
@@ -28,7 +27,6 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            m_sUrl = url;
             string sTarget = ServerAddress.TrimEnd('/') + PathAndQuery(url);
             m_pFetch = Task.Run(() => Fetch(sTarget));
         }
@@ -70,11 +68,6 @@ namespace UnityEngine
             return sRest.StartsWith("/", StringComparison.Ordinal) ? sRest : "/" + sRest;
         }
 
-        public string url
-        {
-            get { return m_sUrl; }
-        }
-
         public bool isDone
         {
             get
@@ -82,11 +75,6 @@ namespace UnityEngine
                 m_pFetch.Wait();
                 return m_bDone;
             }
-        }
-
-        public float progress
-        {
-            get { return m_bDone ? 1f : 0f; }
         }
 
         public string error
@@ -112,10 +100,6 @@ namespace UnityEngine
                 int iStart = p.Length >= 3 && p[0] == 0xEF && p[1] == 0xBB && p[2] == 0xBF ? 3 : 0;
                 return Encoding.UTF8.GetString(p, iStart, p.Length - iStart);
             }
-        }
-
-        public void Dispose()
-        {
         }
 
         /// <summary>Form encoding as Unity: UTF-8, spaces as '+', other reserved characters as %XX.</summary>
