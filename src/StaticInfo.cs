@@ -82,12 +82,10 @@ public static class StaticInfo
 		return sText.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
 	}
 
-	/// <summary>
-	/// Opening a browser or store page is not possible here, so the address is logged.
-	/// </summary>
+	/// <summary>Opens a web or store page in the browser.</summary>
 	public static void ShowURL(string sUrl)
 	{
-		Debug.Log("Open URL: " + sUrl);
+		Application.OpenURL(sUrl);
 	}
 
 	public static string GetBase64FromData(byte[] data)

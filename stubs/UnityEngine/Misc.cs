@@ -24,6 +24,12 @@ namespace UnityEngine
             isQuitRequested = true;
         }
 
+        /// <summary>No browser is here: the page is printed.</summary>
+        public static void OpenURL(string url)
+        {
+            Console.WriteLine("Open URL: " + url);
+        }
+
         public static void RegisterLogCallback(LogCallback handler)
         {
             s_pLogCallback = handler;
