@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using Scaleform.GFx;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Starts the game as the host does (scene, frames, typed commands), with its own PlayerPrefs file
@@ -69,6 +70,20 @@ public class GameRun : IDisposable
             Console.SetOut(pOld);
         }
         return pOut.ToString();
+    }
+
+    /// <summary>
+    /// Runs game time frame by frame until the run is over (EGS_GameOver, a little after the player
+    /// is down: a single run's game-over page or a duel's result is shown by then) and asserts it
+    /// came within fSeconds. A player left falling without steering is shot down in about a minute.
+    /// </summary>
+    public void PlayUntilOver(float fSeconds = 300f)
+    {
+        for (int i = 0; i < fSeconds / Time.frameStep && StaticInfo.m_pGame.GetState() != EGameState.EGS_GameOver; i++)
+        {
+            EngineLoop.Step();
+        }
+        Assert.Equal(EGameState.EGS_GameOver, StaticInfo.m_pGame.GetState());
     }
 
     /// <summary>The calls the game made to the menu movie whose name is sName, newest last.</summary>

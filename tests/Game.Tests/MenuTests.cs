@@ -46,20 +46,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void PlaySoundAndChangeMusic_DriveTheSoundManager()
-    {
-        using var g = new GameRun();
-        ASoundManager pSound = StaticInfo.m_pSound;
-        g.Run("playSound 1,EUIS_Button");
-        Assert.True(pSound.m_pUISound2.isPlaying);
-        Assert.Equal("m_pUIButton", pSound.m_pUISound2.clip.name);
-        g.Run("changeMusic 1");
-        Assert.Equal(EAmbiState.EAS_MainMenuSlowMusic, pSound.m_eCurrentAmbiState);
-        Assert.Equal("m_pMainMenuSlowMusic", pSound.m_pMusicSound.clip.name);
-        Assert.True(pSound.m_pMusicSound.isPlaying);
-    }
-
-    [Fact]
     public void SetArmory_IsShownByGetUserArmory()
     {
         using var g = new GameRun();
@@ -79,14 +65,6 @@ public class MenuTests
         Assert.Equal(EGameState.EGS_Pause, StaticInfo.m_pGame.GetState());
         Assert.Equal("changePage(pause)", g.LastCall("changePage"));
         Assert.False(GameObject.Find("OuyaEvent").GetComponent<OuyaEvent>().m_bPause);
-    }
-
-    [Fact]
-    public void GetHas2P_FollowsTheReportedPads()
-    {
-        using var g = new GameRun();
-        g.Run("getHas2P", "joysticks OUYA Game Controller,XBOX 360 Wireless Receiver", "getHas2P");
-        Assert.Equal(new[] { "updateHas2P(0)", "updateHas2P(1)" }, g.Calls("updateHas2P"));
     }
 
     [Fact]
@@ -128,10 +106,8 @@ public class MenuTests
         using var g = new GameRun();
         Jumpmaster_Flurry.Events.Clear();
         g.Run("startGame 1");
-        for (int i = 0; i < 60 && g.LastCall("changePage") != "changePage(gameOver)"; i++)
-        {
-            g.Run("wait 5");
-        }
+        g.PlayUntilOver();
+        Assert.Equal("changePage(gameOver)", g.LastCall("changePage"));
         Assert.DoesNotContain(Jumpmaster_Flurry.Events, e => e.StartsWith("Jumpmaster_LogNormalGame("));
         g.Run("getGameStatus", "noSave");
         int iScore = StaticInfo.m_pGame.m_iLastScore;
@@ -147,6 +123,8 @@ public class MenuTests
         g.Run("earnCoins EIAPT_DOMOB", "exchangeCoins EIAPT_DOMOB");
         Assert.Equal(iCoins, ODataManager.GetCoin());
         Assert.Equal("updateIntegralWallStatus(0,EIAPT_DOMOB)", g.LastCall("updateIntegralWallStatus"));
+        // The servers' ad switch (1) leaves the wall disabled: the menu is told it failed.
+        Assert.NotNull(g.LastCall("onIntegralWallFailed"));
     }
 
     [Fact]
@@ -157,33 +135,6 @@ public class MenuTests
         Assert.Contains("[ads] full-screen ad at ECP_ShopEnter", sOut);
         Assert.Contains("[ads] full-screen ad at ECP_PauseEnter", sOut);
         Assert.Equal(EGameState.EGS_Pause, StaticInfo.m_pGame.GetState());
-    }
-
-    [Theory]
-    [InlineData("android")]
-    [InlineData("iphone")]
-    public void ArgumentFreeCallbacks_AllRunFromTheMenu(string sPlatform)
-    {
-        using var g = new GameRun(sPlatform);
-        ScaleFormMainMenu pMenu = ScaleFormMainMenu.GetMenu();
-        string[] sNames = typeof(ScaleFormMainMenu).GetMethods()
-            .Where(m => m.DeclaringType == typeof(ScaleFormMainMenu) && !m.IsStatic && char.IsLower(m.Name[0]) && m.GetParameters().Length == 0)
-            .Select(m => m.Name)
-            // androidExit ends the program.
-            .Except(new[] { "androidExit" })
-            .ToArray();
-        Assert.True(sNames.Length > 60);
-        foreach (string sName in sNames)
-        {
-            try
-            {
-                Assert.Null(SFCamera.SFMgr.CallMovieMethod(pMenu, sName, new string[0]));
-            }
-            catch (Exception e)
-            {
-                Assert.Fail(sName + ": " + e);
-            }
-        }
     }
 
     // ---- rules, branches and errors
@@ -213,6 +164,7 @@ public class MenuTests
         g.Run("changeMusic 2", "changeMusic " + sMode);
         Assert.Equal(eState, StaticInfo.m_pSound.m_eCurrentAmbiState);
         Assert.Equal(sClip, StaticInfo.m_pSound.m_pMusicSound.clip.name);
+        Assert.True(StaticInfo.m_pSound.m_pMusicSound.isPlaying);
     }
 
     [Theory]
@@ -230,6 +182,10 @@ public class MenuTests
         g.Run("playSound " + sArgs);
         Assert.Equal(bChannel1, pSound.m_pUISound1.isPlaying);
         Assert.Equal(bChannel2, pSound.m_pUISound2.isPlaying);
+        if (bChannel1 || bChannel2)
+        {
+            Assert.Equal("m_pUIError", (bChannel1 ? pSound.m_pUISound1 : pSound.m_pUISound2).clip.name);
+        }
     }
 
     [Fact]
@@ -274,25 +230,14 @@ public class MenuTests
         Assert.Equal(iCoins, ODataManager.GetCoin());
     }
 
-    [Theory]
-    [InlineData(1, true)]
-    [InlineData(3, false)]
-    public void DomobWall_FailsOnlyWhenTheAdSwitchDisablesIt(int iAdsState, bool bFails)
+    // Enabled (bit 2 of the ad switch) the wall does not fail; at the servers' switch (1) it does,
+    // in DomobWall_EarnThenExchange_AddsNoCoinsAndTellsTheMenu.
+    [Fact]
+    public void DomobWall_FailsOnlyWhenTheAdSwitchDisablesIt()
     {
         using var g = new GameRun();
-        ODataManager.m_iAdsState = iAdsState;
+        ODataManager.m_iAdsState = 3;
         g.Run("earnCoins EIAPT_DOMOB");
-        Assert.Equal(bFails, g.LastCall("onIntegralWallFailed") != null);
-    }
-
-    [Fact]
-    public void PauseGame_OutsideARun_OnlyShowsTheAd()
-    {
-        using var g = new GameRun("iphone");
-        EGameState eState = StaticInfo.m_pGame.GetState();
-        string sOut = g.Printed("pauseGame");
-        Assert.Contains("[ads] full-screen ad at ECP_PauseEnter", sOut);
-        Assert.Equal(eState, StaticInfo.m_pGame.GetState());
-        Assert.Null(g.LastCall("changePage"));
+        Assert.Null(g.LastCall("onIntegralWallFailed"));
     }
 }

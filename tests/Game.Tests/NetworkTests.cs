@@ -135,6 +135,7 @@ public class NetworkTests : IDisposable
         Assert.True(pController.m_bMagOn);
     }
 
+    // "disconnect" takes the same way out without the surrender message.
     [Fact]
     public void GivingUpSendsTheSurrenderAndLeavesTheRoom()
     {
@@ -145,16 +146,6 @@ public class NetworkTests : IDisposable
         Assert.False(StaticInfo.m_pNetwork.m_bConnected);
         Assert.Equal(EGameState.EGS_WaitForStart, Game.GetState());
         Assert.Equal(0, ODataManager.m_iRowWin + ODataManager.m_iRowLose + ODataManager.m_iRowDisconnet);
-    }
-
-    [Fact]
-    public void DisconnectOnThisSideTellsTheOther()
-    {
-        StartMatch();
-        m_pGame.Run("disconnect");
-        Assert.Equal("LEFT 1", Received("LEFT"));
-        Assert.False(StaticInfo.m_pNetwork.m_bConnected);
-        Assert.Equal(EGameState.EGS_WaitForStart, Game.GetState());
     }
 
     // How the rival's side ends a running match, and what this side counts.

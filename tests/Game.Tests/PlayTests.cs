@@ -75,16 +75,6 @@ public class PlayTests
             && p.m_eItemState == ItemBase.EItemState.EIS_Flying && p.transform.position.y - Player.transform.position.y is > -110f and < -60f);
     }
 
-    /// <summary>Runs until the game is in the state (or the time is up).</summary>
-    private static void WaitFor(EGameState eState, float fSeconds)
-    {
-        for (int i = 0; i < fSeconds / Time.frameStep && Game.GetState() != eState; i++)
-        {
-            EngineLoop.Step();
-        }
-        Assert.Equal(eState, Game.GetState());
-    }
-
     [Fact]
     public void SteerByTiltDashBySwipeSteerByTouchJoystick()
     {
@@ -113,39 +103,6 @@ public class PlayTests
         g.Run("touch up", "key Escape", "wait 0.1");
         Assert.Equal(EGameState.EGS_Pause, Game.GetState());
         Assert.Equal("changePage(pause)", g.LastCall("changePage"));
-    }
-
-    [Fact]
-    public void PlayThroughTheTrainingByTiltAndTheSlots()
-    {
-        using GameRun g = new GameRun();
-        g.Run("joystick 0", "startBtnPushed", "wait 5", Buttons);
-        Assert.True(Game.m_bTrainningMode);
-        for (int i = 0; i < 60 / Time.frameStep && Game.m_bTrainningMode; i++)
-        {
-            // Tilt toward the nearest training coin; throw from the slot each step asks for.
-            ItemBase pCoin = Game.m_pItemPool.Where(p => p.m_eItemType == ItemBase.EItemType.EIT_Coin20 && p.m_eItemState == ItemBase.EItemState.EIS_Flying)
-                .OrderBy(p => (p.transform.position - Player.transform.position).sqrMagnitude).FirstOrDefault();
-            Vector3 v = pCoin != null && Game.m_eTrainningState == ETrainningState.ETS_Move ? pCoin.transform.position - Player.transform.position : Vector3.zero;
-            g.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tilt {0} {1}", Mathf.Clamp(v.x * 0.03f, -0.2f, 0.2f), Mathf.Clamp(v.z * 0.02f, -0.2f, 0.2f)));
-            int iStep = Game.m_iTrainSubProgress;
-            bool bAI = Game.m_pOpPlayer != null && Game.m_pOpPlayer.m_bGoGoGo;
-            if (Game.m_eTrainningState == ETrainningState.ETS_Bomb && (iStep == 1 || iStep == 3 && PlaneBelow()) && Player.m_pEquipedProps[0].m_fColdDown <= 0f)
-            {
-                g.Run("touch 840 100", "touch up");
-            }
-            if (Game.m_eTrainningState == ETrainningState.ETS_Bomb && (iStep == 5 || iStep == 7 && bAI) && Player.m_pEquipedProps[1].m_fColdDown <= 0f)
-            {
-                g.Run("touch 840 200", "touch up");
-            }
-            EngineLoop.Step();
-        }
-        Assert.Contains("updateTrainningProgress(ETS_Move,2,1)", g.Calls("updateTrainningProgress"));
-        Assert.Equal(new[] { "endTrainning(ETS_Move)", "endTrainning(ETS_Bomb)" }, g.Calls("endTrainning"));
-        Assert.Equal("showTrainning(ETS_Over,1)", g.LastCall("showTrainning"));
-        Assert.Equal(1, PlayerPrefs.GetInt("TrainningFirstIn", 0));
-        // The run goes on as a normal one.
-        Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
     }
 
     [Fact]
@@ -263,7 +220,7 @@ public class PlayTests
         using GameRun g = Returning();
         Start(g);
         // Standing still in the middle, the planes' bullets take the hearts one by one.
-        WaitFor(EGameState.EGS_GameOver, 60);
+        g.PlayUntilOver(60);
         Assert.Equal(0, Player.GetHp());
         Assert.NotEmpty(g.Calls("addBulletHole"));
         Assert.Equal("changePage(gameOver)", g.LastCall("changePage"));
@@ -333,7 +290,7 @@ public class PlayTests
             g.Calls("showTaskCompleteInGame"));
 
         // Only a finished run counts: all three done raises the grade, which multiplies the score.
-        WaitFor(EGameState.EGS_GameOver, 60);
+        g.PlayUntilOver(60);
         g.Run("noSave", "getCurrentMissionGameOver", "getScoreMultiplier", "gameOver");
         Assert.Equal("updateHasMissionComplete(1)", g.LastCall("updateHasMissionComplete"));
         Assert.StartsWith("updateCurrentMission(EMT_Play,0,3,3,Nothing,1;EMT_Dash,0,15,15,Nothing,1;EMT_Score,1,1000,1000,Nothing,1;&&", g.LastCall("updateCurrentMission"));
@@ -400,7 +357,7 @@ public class PlayTests
         Assert.Equal(sTaken.Replace(",1)", ",0)"), g.LastCall("updatePlayAgainstArmory"));
 
         // The one left with hearts wins.
-        WaitFor(EGameState.EGS_GameOver, 120);
+        g.PlayUntilOver(120);
         string sResult = Player.GetHp() > 0 && p2.GetHp() <= 0 ? "ERT_NativeDeul1P" : Player.GetHp() <= 0 && p2.GetHp() > 0 ? "ERT_NativeDeul2P" : "ERT_NativeDeulDeuce";
         Assert.Equal("onLocalGameOver(" + sResult + ")", g.LastCall("onLocalGameOver"));
     }
@@ -486,8 +443,8 @@ public class PlayTests
         Assert.Equal(20, StaticInfo.m_pPropManager.m_pAllProps[5].GetNumber());
     }
 
+    // A Bird of Paradise is offered first (HitByBulletsDieAndComeBackWithABirdOfParadise).
     [Theory]
-    [InlineData("1", 5, 0, "1,5")]  // a Bird of Paradise
     [InlineData("1", 0, 2, "2,2")]  // else a star
     [InlineData("1", 0, 0, "0")]
     [InlineData("3", 5, 2, "0")]    // never in the duel
@@ -502,7 +459,7 @@ public class PlayTests
         if (sStatus == "2,2")
         {
             // Paid with a star: the player comes back after 6 s.
-            WaitFor(EGameState.EGS_GameOver, 60);
+            g.PlayUntilOver(60);
             g.Run("saveMe 2", "wait 6.5");
             Assert.Equal(1, ODataManager.GetStar());
             Assert.Equal(EGameState.EGS_Gaming, Game.GetState());
@@ -518,7 +475,7 @@ public class PlayTests
         Start(g, "3");
         // A rocket strikes one of them.
         (bPlayer1Hit ? Player : Game.m_pOpPlayer).HitToCamera(true);
-        WaitFor(EGameState.EGS_GameOver, 5);
+        g.PlayUntilOver(5);
         Assert.Equal("onLocalGameOver(" + sResult + ")", g.LastCall("onLocalGameOver"));
     }
 
@@ -534,7 +491,7 @@ public class PlayTests
         Start(g, "3");
         g.Run("touch 600 300", "touch 300 300", "touch up", "wait 10");
         Game.m_pOpPlayer.HitToCamera(true);
-        WaitFor(EGameState.EGS_GameOver, 5);
+        g.PlayUntilOver(5);
         g.Run("getCurrentMission");
         Assert.Equal("updateCurrentMission(EMT_Play,0,0,3,Nothing,0;EMT_Dash,0,0,15,Nothing,0;EMT_Score,1,0,1000,Nothing,0;)", g.LastCall("updateCurrentMission"));
         Assert.Empty(g.Calls("showTaskCompleteInGame"));

@@ -48,7 +48,7 @@ public class RunTests
         g.Run("wait 5");
         Assert.Equal(EGameState.EGS_Gaming, State());
         Assert.Equal("changePage(gamingTest)", g.LastCall("changePage"));
-        Die(g);
+        g.PlayUntilOver();
         Assert.Equal("changePage(gameOver)", g.LastCall("changePage"));
 
         g.Run("getGameStatus", "noSave", "getCurrentScore", "getCurrentEarn", "getScoreDetails");
@@ -76,7 +76,7 @@ public class RunTests
         using var g = new GameRun();
         g.Run("startGame 1", "wait 5", "useGrenade 0");
         Assert.Equal(19, StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].GetNumber());
-        Die(g);
+        g.PlayUntilOver();
         g.Run("noSave", "getCurrentScore", "getCurrentEarn", "gameOver", "quit");
         int iScore = Arg(g.LastCall("updateCurrentScore"));
         int iEarn = Arg(g.LastCall("updateCurrentEarn"));
@@ -113,11 +113,12 @@ public class RunTests
         Assert.Equal("updateTrainningProgress(ETS_Move,2,1)", g.Calls("updateTrainningProgress").First(c => c.Contains("ETS_Move,2,1")));
         Assert.Contains("updateTrainningProgress(ETS_Bomb,3,0)", g.Calls("updateTrainningProgress"));
         Assert.Equal(new[] { "endTrainning(ETS_Move)", "endTrainning(ETS_Bomb)" }, g.Calls("endTrainning"));
+        Assert.Equal("showTrainning(ETS_Over,1)", g.LastCall("showTrainning"));
         Assert.Equal(1, PlayerPrefs.GetInt("TrainningFirstIn"));
         Assert.Equal(EGameState.EGS_Gaming, State());
         Assert.False(StaticInfo.m_pGame.m_bTrainningMode);
 
-        Die(g);
+        g.PlayUntilOver();
         g.Run("noSave", "gameOver", "startBtnPushed");
         Assert.Equal("player()", g.LastCall("player"));
     }
@@ -141,9 +142,10 @@ public class RunTests
     [Fact]
     public void MasterMode_ChosenByChanceHasNoGrenadesNoReviveAndItsOwnBestScore()
     {
-        using var g = new GameRun();
+        // On iPhone, where Game Center takes the score to the survival board.
+        using var g = new GameRun("iphone");
         g.Run("startGame 1");
-        Die(g);
+        g.PlayUntilOver();
         g.Run("noSave");
         int iBest = PlayerPrefs.GetInt("player_bestscore");
 
@@ -158,12 +160,13 @@ public class RunTests
         g.Run("useGrenade 0");
         Assert.Equal(iThrows, g.Calls("refreshGrenade").Length);
 
-        Die(g);
+        g.PlayUntilOver();
         g.Run("getGameStatus", "noSave", "getCurrentScore");
         Assert.Equal("updateGameStatus(0)", g.LastCall("updateGameStatus"));
         Assert.Equal("updateGameResult(ERT_MasterMode)", g.LastCall("updateGameResult"));
         Assert.Equal(Arg(g.LastCall("updateCurrentScore")), PlayerPrefs.GetInt("player_masterbestscore"));
         Assert.Equal(iBest, PlayerPrefs.GetInt("player_bestscore"));
+        Assert.Equal("ELB_survival_mode=" + StaticInfo.m_pGame.m_iLastScore, GameCenterService.ReportedScores.Last());
     }
 
     [Fact]
@@ -201,7 +204,7 @@ public class RunTests
             int iRecords = g.Calls("hasNewRecord").Length;
             UnityEngine.Random.seed = iSeeds[i];
             g.Run("startGame 1");
-            Die(g);
+            g.PlayUntilOver();
             g.Run("noSave", "getCurrentScore", "gameOver");
             iScores[i] = Arg(g.LastCall("updateCurrentScore"));
             Assert.Equal(i == 1 ? 1 : 0, g.Calls("hasNewRecord").Length - iRecords);
@@ -209,21 +212,6 @@ public class RunTests
             Assert.Equal(iScores[i], PlayerPrefs.GetInt("player_lastscore"));
         }
         Assert.True(iScores[1] > iScores[0] && iScores[2] < iScores[1]);
-    }
-
-    [Theory]
-    [InlineData(5, 0, "1,5")]
-    [InlineData(0, 1, "2,1")]
-    [InlineData(0, 0, "0")]
-    public void GetGameStatus_OffersABirdThenAStarThenNoRevive(int iBirds, int iStars, string sStatus)
-    {
-        using var g = new GameRun();
-        StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_ParidiseBird].SetNumber(iBirds);
-        ODataManager.SetStar(iStars);
-        g.Run("startGame 1");
-        Die(g);
-        g.Run("getGameStatus");
-        Assert.Equal("updateGameStatus(" + sStatus + ")", g.LastCall("updateGameStatus"));
     }
 
     [Theory]
@@ -240,7 +228,7 @@ public class RunTests
         }
         else
         {
-            Die(g);
+            g.PlayUntilOver();
             g.Run("noSave");
         }
         UnityEngine.Random.seed = SeedWhoseFirstDraw(bBelow);
@@ -266,16 +254,6 @@ public class RunTests
     private static EGameState State()
     {
         return StaticInfo.m_pGame.GetState();
-    }
-
-    /// <summary>Falls without steering until the hazards kill the player (about a minute).</summary>
-    private static void Die(GameRun g)
-    {
-        for (int i = 0; i < 300 && State() != EGameState.EGS_GameOver; i++)
-        {
-            g.Run("wait 1");
-        }
-        Assert.Equal(EGameState.EGS_GameOver, State());
     }
 
     /// <summary>

@@ -9,14 +9,23 @@ using Xunit;
 /// </summary>
 public class ServersTests
 {
-    // One single-player run, from the main menu to the game-over page.
-    static readonly string[] s_aRun = { "startBtnPushed", "wait 5", "startGame 1", "wait 60", "getGameStatus", "noSave", "getCurrentScore", "gameOver", "wait 1" };
+    // One single-player run, from the armoury until the player is shot down, through the game-over page.
+    static void PlayARun(GameRun g)
+    {
+        g.Run("startGame 1");
+        g.PlayUntilOver();
+        g.Run("getGameStatus", "noSave", "getCurrentScore", "gameOver", "wait 1");
+    }
 
+    // The four-day cycle: consecutive days give rewards 1..4 (100 coins, crate, bird, 5000 coins)
+    // and start again; a missed day starts again at 1.
     [Fact]
-    public void Bonus_TakenOnceAndThenSaysTaken()
+    public void Bonus_TakenOnceAndThenSaysTaken_ConsecutiveDaysCycle_MissedDayRestarts()
     {
         using var g = new GameRun();
-        g.Run("wait 1", "getBonus", "wait 0.2");
+        g.Run("wait 1");
+        int iBirds = StaticInfo.m_pPropManager.m_pAllProps[14].GetNumber();
+        g.Run("getBonus", "wait 0.2");
         Assert.Equal("updateBonus(1,1)", g.LastCall("updateBonus"));
         g.Run("takeBonus", "wait 0.2", "getUserCoins");
         Assert.Equal("updateTakeBonusResult(1,1)", g.LastCall("updateTakeBonusResult"));
@@ -26,6 +35,18 @@ public class ServersTests
         g.Run("getBonus", "wait 0.2", "getUserCoins");
         Assert.Equal("updateBonus(0)", g.LastCall("updateBonus"));
         Assert.Equal("updateUserCoins(100, 0)", g.LastCall("updateUserCoins"));
+
+        foreach (int iDay in new[] { 1, 2, 3, 4, 6 })
+        {
+            Http.ClockOffset = TimeSpan.FromDays(iDay);
+            g.Run("getBonus", "wait 0.2", "takeBonus", "wait 0.2");
+        }
+        Assert.Equal(new[] { "updateBonus(1,1)", "updateBonus(0)", "updateBonus(1,2)", "updateBonus(1,3)", "updateBonus(1,4)", "updateBonus(1,1)", "updateBonus(1,1)" },
+            g.Calls("updateBonus"));
+        Assert.Equal(g.Calls("updateBonus").Where(s => s != "updateBonus(0)").Select(s => s.Replace("updateBonus", "updateTakeBonusResult")), g.Calls("updateTakeBonusResult"));
+        Assert.Equal(5300, ODataManager.GetCoin());
+        Assert.Equal(iBirds + 1, StaticInfo.m_pPropManager.m_pAllProps[14].GetNumber());
+        Assert.Equal(0, PlayerPrefs.GetInt("reward_last", -1));
     }
 
     [Fact]
@@ -56,7 +77,7 @@ public class ServersTests
         Assert.Equal("updateRankAndroid(1,Falcon,0,152300;2,Sky Wolf,0,131050;3,Kestrel,0,98700;4,Nimbus,0,76420;"
             + "5,Gale,0,54010;6,Osprey,0,32990;7,Rookie,0,1200;&&)", g.LastCall("updateRankAndroid"));
 
-        g.Run(s_aRun);
+        PlayARun(g);
         g.Run("getLeaderBoard", "wait 0.2");
         Assert.Equal("updateLeaderBoard(1,Falcon,152300,0;2,Sky Wolf,131050,0;3,Kestrel,98700,0;4,Nimbus,76420,0;5,Gale,54010,0;)",
             g.LastCall("updateLeaderBoard"));
@@ -75,7 +96,7 @@ public class ServersTests
         g.Start();
         g.Run("wait 1");
         Assert.Empty(g.Calls("showActivationDialog"));
-        g.Run(s_aRun);
+        PlayARun(g);
         Assert.True(ODataManager.m_iTotalCoin >= 2000);
         Assert.Single(g.Calls("showActivationDialog"));
 
@@ -85,7 +106,7 @@ public class ServersTests
         Assert.Equal(new[] { "updateActivationStatus(1)", "updateActivationStatus(1)" }, g.Calls("updateActivationStatus"));
 
         // Until activated, every later run end asks again.
-        g.Run(s_aRun);
+        PlayARun(g);
         Assert.Equal(2, g.Calls("showActivationDialog").Length);
     }
 
@@ -103,31 +124,10 @@ public class ServersTests
         Assert.Equal("updateActivationStatus(0)", g.LastCall("updateActivationStatus"));
         Assert.Equal("updateUserCoins(0, 0)", g.LastCall("updateUserCoins"));
 
-        g.Run(s_aRun);
+        PlayARun(g);
         g.Run("getLeaderBoard", "wait 0.2");
         Assert.Equal("updateLeaderBoard()", g.LastCall("updateLeaderBoard"));
         Assert.Equal("updateGameResult(ERT_SinglePlayer)", g.LastCall("updateGameResult"));
-    }
-
-    // The four-day cycle: consecutive days give rewards 1..4 (100 coins, crate, bird, 5000 coins)
-    // and start again; a missed day starts again at 1.
-    [Fact]
-    public void Bonus_ConsecutiveDaysCycle_MissedDayRestarts()
-    {
-        using var g = new GameRun();
-        g.Run("wait 1");
-        int iBirds = StaticInfo.m_pPropManager.m_pAllProps[14].GetNumber();
-        foreach (int iDay in new[] { 0, 1, 2, 3, 4, 6 })
-        {
-            Http.ClockOffset = TimeSpan.FromDays(iDay);
-            g.Run("getBonus", "wait 0.2", "takeBonus", "wait 0.2");
-        }
-        Assert.Equal(new[] { "updateBonus(1,1)", "updateBonus(1,2)", "updateBonus(1,3)", "updateBonus(1,4)", "updateBonus(1,1)", "updateBonus(1,1)" },
-            g.Calls("updateBonus"));
-        Assert.Equal(g.Calls("updateBonus").Select(s => s.Replace("updateBonus", "updateTakeBonusResult")), g.Calls("updateTakeBonusResult"));
-        Assert.Equal(5300, ODataManager.GetCoin());
-        Assert.Equal(iBirds + 1, StaticInfo.m_pPropManager.m_pAllProps[14].GetNumber());
-        Assert.Equal(0, PlayerPrefs.GetInt("reward_last", -1));
     }
 
     [Theory]
@@ -138,7 +138,7 @@ public class ServersTests
         using var g = new GameRun(sPlatform);
         g.Run("wait 1");
         ODataManager.m_iTotalCoin = iTotalCoin;
-        g.Run(s_aRun);
+        PlayARun(g);
         g.Run("getActivationStatus");
         Assert.Empty(g.Calls("showActivationDialog"));
         Assert.Equal("updateActivationStatus(0)", g.LastCall("updateActivationStatus"));

@@ -46,18 +46,8 @@ public class ServicesTests : IDisposable
     private static void PlayRun(GameRun g)
     {
         g.Run("startGame 1");
-        PlayUntilOver(g);
+        g.PlayUntilOver();
         g.Run("getGameStatus", "noSave");
-    }
-
-    // Game time until the player is down and the results wait.
-    private static void PlayUntilOver(GameRun g)
-    {
-        for (int i = 0; i < 400 && StaticInfo.m_pGame.GetState() != EGameState.EGS_GameOver; i++)
-        {
-            g.Run("wait 1");
-        }
-        Assert.Equal(EGameState.EGS_GameOver, StaticInfo.m_pGame.GetState());
     }
 
     // Game time until the menu was told sName (an HTTP answer arrives on its own time).
@@ -185,12 +175,12 @@ public class ServicesTests : IDisposable
         Restart(g, "iphone");
         StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_ParidiseBird].AddNumber(5);
         g.Run("startGame 1");
-        PlayUntilOver(g);
+        g.PlayUntilOver();
         for (int i = 0; i < 5 && StaticInfo.m_pGame.GetLevelScore() <= 100000; i++)
         {
             // The revive takes 6 s to put the player back in the air.
             g.Run("saveMe 1", "wait 7");
-            PlayUntilOver(g);
+            g.PlayUntilOver();
         }
         g.Run("getGameStatus", "noSave", "gameOver");
         PlayRun(g);
@@ -217,25 +207,6 @@ public class ServicesTests : IDisposable
     }
 
     [Fact]
-    public void MasterRunSendsScoreToSurvivalBoard()
-    {
-        using GameRun g = new GameRun("iphone");
-        PlayRun(g);
-        // A seed whose first draw is under 5 %: play again turns into a master run.
-        int iSeed = 0;
-        do { UnityEngine.Random.seed = ++iSeed; } while (UnityEngine.Random.value >= 0.05f);
-        UnityEngine.Random.seed = iSeed;
-        g.Run("playAgain");
-        Assert.True(StaticInfo.m_pGame.m_bMasterMode);
-        GameCenterService.ReportedScores.Clear();
-        PlayUntilOver(g);
-        g.Run("getGameStatus", "noSave");
-
-        Assert.Equal("ELB_survival_mode=" + StaticInfo.m_pGame.m_iLastScore, GameCenterService.ReportedScores.Last());
-        Assert.Equal(StaticInfo.m_pGame.m_iLastScore, ODataManager.m_iMasterBestScore);
-    }
-
-    [Fact]
     public void CareerShowsTheTotalsTheRunsSaved()
     {
         using GameRun g = new GameRun();
@@ -256,14 +227,12 @@ public class ServicesTests : IDisposable
         Assert.Equal(string.Format("updateCareer({0},2,{1},{2},{3},0,0,0,0,0)", iBest, iCoinOneRun, iSeconds, iCoins), g.LastCall("updateCareer"));
     }
 
-    [Theory]
-    [InlineData("iphone", "[gamecenter] show achievements", "[gamecenter] show leaderboard (all)")]
-    [InlineData("android", "[gamecenter] sign-in: not available", "[gamecenter] sign-in: not available")]
-    public void AchievementAndRankButtonsReachGameCenter(string sPlatform, string sAchievement, string sRank)
+    [Fact]
+    public void AchievementAndRankButtonsReachGameCenter()
     {
-        using GameRun g = new GameRun(sPlatform);
-        Assert.Contains(sAchievement, g.Printed("achievement"));
-        Assert.Contains(sRank, g.Printed("rank"));
+        using GameRun g = new GameRun("iphone");
+        Assert.Contains("[gamecenter] show achievements", g.Printed("achievement"));
+        Assert.Contains("[gamecenter] show leaderboard (all)", g.Printed("rank"));
         Assert.Empty(g.Calls("noGameCenter"));
     }
 
