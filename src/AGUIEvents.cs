@@ -29,7 +29,7 @@ public class AGUIEvents : MonoBehaviour {
             float fFlareScreenNormalDistance = 1.0f;
             float fZoomRate = 1.0f;
 
-            if(vFlareMoveDir.magnitude <= 0.0f)
+            if(vFlareMoveDir.magnitude > 0.0f)
             {
                 fFlareScreenNormalDistance = vFlareMoveDir.magnitude / (vFlareCenterScreen - vScreenRightTop).magnitude;
                 fZoomRate = 1.0f / fFlareScreenNormalDistance;
