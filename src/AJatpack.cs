@@ -25,6 +25,7 @@ public class AJatpack : MonoBehaviour
 		if( null == pBone )
 		{
 			GameObject.Destroy(gameObject);
+			return;
 		}
 		m_pBone = pBone;
 		transform.position = m_pBone.transform.position;
