@@ -245,11 +245,12 @@ public class ALocalNotificationAndNews : MonoBehaviour
 
     public void ShowOfferWallDomob()
     {
-        // Bit 2 of m_iAdsState enables this wall. When the bit is off, the failure callback fires,
-        // but the wall is still requested below.
+        // Bit 2 of m_iAdsState enables this wall. When the bit is off, the failure callback fires
+        // and the wall is not requested.
         if ((ODataManager.m_iAdsState & 2) == 0)
         {
             OnDomobWallDone(false);
+            return;
         }
         HideBannerAds();
         m_iEarned = 0;
@@ -308,6 +309,7 @@ public class ALocalNotificationAndNews : MonoBehaviour
         if ((ODataManager.m_iAdsState & 4) == 0)
         {
             OnLimeiWallDone(false);
+            return;
         }
         if (Application.platform != RuntimePlatform.IPhonePlayer)
         {
