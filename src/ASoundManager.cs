@@ -536,7 +536,7 @@ public class ASoundManager : MonoBehaviour
 		
 		if(pSound1.isPlaying)
 		{
-			if(pSound1.timeSamples*fSampleRate > fLength - fSep)
+			if(pSound1.timeSamples/fSampleRate > fLength - fSep)
 			{
 				if(!pSound2.isPlaying)
 				{
@@ -552,7 +552,7 @@ public class ASoundManager : MonoBehaviour
 				// fPer goes from 0 to 1 across the fade window. With fSep 0.5 and the position
 				// 0.25 before the end, fPer is 0.5 and both sources play at half of fMah. The tiny
 				// addend avoids dividing by zero when fSep is 0.
-				float fPer = (pSound1.timeSamples*fSampleRate - (fLength-fSep))/(fSep+0.0000001f);
+				float fPer = (pSound1.timeSamples/fSampleRate - (fLength-fSep))/(fSep+0.0000001f);
 				
 				pSound1.volume = Mathf.Clamp01(1 - fPer)*fMah;
 				pSound2.volume = Mathf.Clamp01(fPer)*fMah;
@@ -565,7 +565,7 @@ public class ASoundManager : MonoBehaviour
 		
 		if(pSound2.isPlaying)
 		{
-			if(pSound2.time*fSampleRate > fLength - fSep)
+			if(pSound2.time > fLength - fSep)
 			{
 				if(!pSound1.isPlaying)
 				{
@@ -576,7 +576,7 @@ public class ASoundManager : MonoBehaviour
 					pSound1.volume = 0;
 					pSound1.Play();
 				}
-				float fPer = (pSound2.time*fSampleRate - (fLength-fSep))/(fSep+0.0000001f);
+				float fPer = (pSound2.time - (fLength-fSep))/(fSep+0.0000001f);
 				
 				pSound2.volume = Mathf.Clamp01(1 - fPer)*fMah;
 				pSound1.volume = Mathf.Clamp01(fPer)*fMah;
