@@ -124,9 +124,9 @@ public class GameState_StartMovie: GameState
 	
         public override void Update(OGameManager pObj, float fDeltaTime)
         {
-            // Starts the 3-second jump countdown only once: it requires the countdown to be at or
-            // below zero, so later frames while jumping do not restart it.
-            if(pObj.m_pJumpPlayer.m_bOnJumpReady && pObj.m_bJump && pObj.m_fBeforeJumpCount<=0)
+            // Starts the 3-second jump countdown only once: it requires the countdown to be at its
+            // entry value of zero, so later frames while jumping do not restart it.
+            if(pObj.m_pJumpPlayer.m_bOnJumpReady && pObj.m_bJump && pObj.m_fBeforeJumpCount==0)
             {
 		pObj.m_pJumpPlayer.PlayerAnimation(APlayer.EAnimationState.EAS_JumpOff);
             	pObj.m_fBeforeJumpCount = 3f;

@@ -102,6 +102,7 @@ public class NetworkTests : IDisposable
         m_pGame.Run("wait 1");
         Assert.Equal(EGameState.EGS_StartMovie, Game.GetState());   // waits for the rival
         Assert.Equal("waitToStart()", m_pGame.LastCall("waitToStart"));
+        Assert.True(Game.m_fBeforeJumpCount < 0f);   // the jump is not replayed while waiting
         m_pRival.Send("MSG 0 4");
         Until(() => Game.GetState() == EGameState.EGS_Gaming);
         m_pGame.Run("wait 1");
