@@ -702,7 +702,7 @@ public class GameState_Gaming : GameState {
 		pObj.m_fFrozenCameraTime = 0f;
 		
 		pObj.m_iLastScore = Mathf.FloorToInt( pObj.GetLevelScore() );
-		pObj.m_iLastCoin = Mathf.FloorToInt( -(pObj.m_fLevelY + 500 ) / 2 ) + pObj.GetGainCoin();
+		pObj.m_iLastCoin = Mathf.FloorToInt( -(pObj.m_fLevelY + 500 ) / 5 ) + pObj.GetGainCoin();
 		pObj.m_iLastRunTime = Mathf.FloorToInt( pObj.m_fLevelTime );
 		
 	}
