@@ -280,15 +280,24 @@ public class ItemBird : ItemBullet {
 					if( m_fFlyingTime <= 0 )
 					{
 						m_iCurrentStatus = 5;
+						m_fMoveAwayTime = 0;
 					}
 				}
 				else if( m_iCurrentStatus == 5 )
 				{
 					transform.position = new Vector3( 0, StaticInfo.m_pGame.GetLevelY(), 0 ) + Vector3.Scale(m_vSpeed*fDeltaTime + transform.position, new Vector3( 1, 0, 1 ));
-					if( IsInPlane() != 0 )
+					// Once the meat leaves the area, a 5 s countdown starts and Gone follows when
+					// it ends.
+					if( m_fMoveAwayTime > 0 )
 					{
-						// Status 5 sets the countdown but never counts it down, so Gone happens
-						// only through other calls such as HitPlayer.
+						m_fMoveAwayTime -= fDeltaTime;
+						if( m_fMoveAwayTime <= 0 )
+						{
+							Gone();
+						}
+					}
+					else if( IsInPlane() != 0 )
+					{
 						m_fMoveAwayTime = 5.0f;
 					}
 				}

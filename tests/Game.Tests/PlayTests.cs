@@ -166,6 +166,29 @@ public class PlayTests
     }
 
     [Fact]
+    public void StruckMeatNobodyEatsDriftsOutOfTheSkyAndIsGone()
+    {
+        using GameRun g = Returning();
+        Start(g);
+        ItemBird pBird = null;
+        for (int i = 0; i < 25 / Time.frameStep && (pBird == null || !pBird.m_pMeat1.renderer.enabled); i++)
+        {
+            pBird = pBird ?? Game.m_pItemPool.OfType<ItemBird>().FirstOrDefault(p => p.m_eItemState == ItemBase.EItemState.EIS_Flying);
+            if (pBird != null)
+            {
+                Player.transform.position = new Vector3(pBird.transform.position.x, Game.GetLevelY(), pBird.transform.position.z);
+            }
+            EngineLoop.Step();
+        }
+        Assert.True(pBird.m_pMeat1.renderer.enabled);
+        // Left alone in a corner, the meat bounces, then drifts out of the area and is gone 5 s later.
+        Player.transform.position = new Vector3(-ConstantValues.m_v2PlayerLimit.x, Game.GetLevelY(), -ConstantValues.m_v2PlayerLimit.y);
+        g.Run("wait 20");
+        Assert.Equal(ItemBase.EItemState.EIS_Hide, pBird.m_eItemState);
+        Assert.Equal(0, Game.m_iEatBirdOneRun);
+    }
+
+    [Fact]
     public void FireGrenadesDownPlanesAndEveryFifthPlaneDropsAGiftBox()
     {
         using GameRun g = Returning();
