@@ -167,7 +167,7 @@ public class ItemRing : ItemBullet
                                 {
                                     // Bombs are kept until they are more than 30 above the wave,
                                     // so bombs near its front survive.
-                                    if ( !( pItem.transform.position.y < m_pExplodePlane.transform.position.y - 30 ) )
+                                    if ( !( pItem.transform.position.y > m_pExplodePlane.transform.position.y + 30 ) )
                                     {
                                         continue;
                                     }
