@@ -182,7 +182,9 @@ public class OCameraManager : MonoBehaviour
             FadeDownEffect(fDeltaTime);
         }
 		
-		if(m_fInRing > 0.0f)
+		if(m_fInRing > 0.0f && StaticInfo.m_pGame.GetState() != EGameState.EGS_Gaming
+            && StaticInfo.m_pGame.GetState() != EGameState.EGS_BeforeQuit
+            && StaticInfo.m_pGame.GetState() != EGameState.EGS_GameOver)
 			m_fInRing -= fDeltaTime;
 	}
 	
