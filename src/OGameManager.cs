@@ -2194,10 +2194,10 @@ public class OGameManager : MonoBehaviour
         m_iLastRunTime = Mathf.FloorToInt(m_fLevelTime);
 
         m_iScoreScores[(int)EScoreReson.ESR_BirdFlu] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_BirdFlu]);
-        m_iScoreScores[(int)EScoreReson.ESR_BirdFlu] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_FrontFlip]);
-        m_iScoreScores[(int)EScoreReson.ESR_BirdFlu] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_XMasBox]);
-        m_iScoreScores[(int)EScoreReson.ESR_BirdFlu] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_StarCloud]);
-        m_iScoreScores[(int)EScoreReson.ESR_BirdFlu] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_BackFlip]);
+        m_iScoreScores[(int)EScoreReson.ESR_FrontFlip] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_FrontFlip]);
+        m_iScoreScores[(int)EScoreReson.ESR_XMasBox] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_XMasBox]);
+        m_iScoreScores[(int)EScoreReson.ESR_StarCloud] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_StarCloud]);
+        m_iScoreScores[(int)EScoreReson.ESR_BackFlip] = Mathf.FloorToInt(m_iScoreScores[(int)EScoreReson.ESR_BackFlip]);
 
         m_iScoreScores[(int)EScoreReson.ESR_Down] = m_iLastScore - m_iScoreScores[(int)EScoreReson.ESR_StarCloud] 
                                                                       - m_iScoreScores[(int)EScoreReson.ESR_XMasBox]
