@@ -824,13 +824,13 @@ public class OInputManager  {
         if(eJoyType == EGameJoyType.EGJT_Max){return 0;}
         float fResult = 0;
         string sAxis = m_sStickOrder[(int)eJoyType, (int)eAxis];
-        if(!string.IsNullOrEmpty(sAxis)){
+        if(eAxis == EJoyStickAxis.EJSA_LT || eAxis == EJoyStickAxis.EJSA_RT ){
+            fResult = GetLTRT(iPlayer, eAxis);
+        }else if(!string.IsNullOrEmpty(sAxis)){
             string axisName = "j" + iPlayer.ToString(CultureInfo.InvariantCulture) + sAxis;
             fResult = Input.GetAxis(axisName);
         }else if(eAxis == EJoyStickAxis.EJSA_MX || eAxis == EJoyStickAxis.EJSA_MY){
             fResult = GetDPad(iPlayer, eAxis);
-        }else if(eAxis == EJoyStickAxis.EJSA_LT || eAxis == EJoyStickAxis.EJSA_RT ){
-            fResult = GetLTRT(iPlayer, eAxis);
         }
         return fResult;
     }
