@@ -191,11 +191,11 @@ public class ItemBullet : ItemBase
 	{
 		// Time to reach the level is height difference / (down speed + vertical velocity); when
 		// not descending the method returns a far point, (1000,0,0), so nothing counts as near.
-		float num = ConstantValues.m_fDownSpeed + m_vBulletV.y;
-		float num2 = StaticInfo.m_pGame.GetLevelY() - base.transform.position.y;
-		if (num > 0f)
+		float fClosingSpeed = ConstantValues.m_fDownSpeed + m_vBulletV.y;
+		float fHeightToLevel = StaticInfo.m_pGame.GetLevelY() - base.transform.position.y;
+		if (fClosingSpeed > 0f)
 		{
-			m_vOnPlanePos = m_vBulletV * (num2 / num) + base.transform.position;
+			m_vOnPlanePos = m_vBulletV * (fHeightToLevel / fClosingSpeed) + base.transform.position;
 			return m_vOnPlanePos;
 		}
 		return new Vector3(1000f, 0f, 0f);
