@@ -61,7 +61,7 @@ public class ServicesTests : IDisposable
         Assert.NotNull(g.LastCall(sName));
     }
 
-    // ---- issue 7: store ----
+    // ---- store ----
 
     [Fact]
     public void UnpaidPackAndUnfollowedFreeCoinsAddNothing()
@@ -164,7 +164,7 @@ public class ServicesTests : IDisposable
         }
     }
 
-    // ---- issue 8: achievements, leaderboards, career ----
+    // ---- achievements, leaderboards, career ----
 
     [Fact]
     public void RunAchievementIsReportedOnceAndListedAfterRestart()
@@ -236,7 +236,7 @@ public class ServicesTests : IDisposable
         Assert.Empty(g.Calls("noGameCenter"));
     }
 
-    // ---- issue 9: share, follow, replays ----
+    // ---- share, follow, replays ----
 
     [Theory]
     [InlineData("android", "facebook", 1)]
