@@ -51,9 +51,9 @@ public partial class APlayer : MonoBehaviour {
 			return false;
 		}
 
-		if(StaticInfo.m_pPropManager.m_pAllProps[4].GetGrade() > 0 && !m_pOwner.m_bNativeDeul)
+		if(StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet].GetGrade() > 0 && !m_pOwner.m_bNativeDeul)
 		{ 
-			Upgrade_Helmet pHelmet = StaticInfo.m_pPropManager.m_pAllProps[4] as Upgrade_Helmet;
+			Upgrade_Helmet pHelmet = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet] as Upgrade_Helmet;
 			float fRate = pHelmet.m_iValues[pHelmet.GetGrade() - 1] * 0.01f;
 			// Helmet dodge chance is its grade value in percent.
 			if(UnityEngine.Random.Range(0f, 1f) < fRate)

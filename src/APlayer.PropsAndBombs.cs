@@ -254,9 +254,9 @@ public partial class APlayer : MonoBehaviour {
 		}
 
         float fScale = 1;
-		if(StaticInfo.m_pPropManager.m_pAllProps[3].GetGrade() > 0 && !m_pOwner.m_bNativeDeul)
+		if(StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth].GetGrade() > 0 && !m_pOwner.m_bNativeDeul)
 		{
-			Upgrade_Cloth pCloth = StaticInfo.m_pPropManager.m_pAllProps[3] as Upgrade_Cloth;
+			Upgrade_Cloth pCloth = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth] as Upgrade_Cloth;
 			float fRate = pCloth.m_iValues[pCloth.GetGrade()-1] * 0.01f;
 			fScale = 1 - fRate;
 		}

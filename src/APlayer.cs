@@ -1244,9 +1244,9 @@ public partial class APlayer : MonoBehaviour
 			{ 
 				m_fPoisonOn -= fDeltaTime; 
 				float fScale = 1;
-				if(m_eRole == EPlayerRole.EPR_Player && StaticInfo.m_pPropManager.m_pAllProps[3].GetGrade() > 0 && !m_pOwner.m_bNativeDeul)
+				if(m_eRole == EPlayerRole.EPR_Player && StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth].GetGrade() > 0 && !m_pOwner.m_bNativeDeul)
 				{
-					Upgrade_Cloth pCloth = StaticInfo.m_pPropManager.m_pAllProps[3] as Upgrade_Cloth;
+					Upgrade_Cloth pCloth = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth] as Upgrade_Cloth;
 					// The cloth upgrade grade indexes m_iValues (grade-1), each a percentage.
 					// fScale shrinks with it.
 					float fRate = pCloth.m_iValues[pCloth.GetGrade()-1] * 0.01f;

@@ -758,8 +758,8 @@ public class GameState_Gaming : GameState {
 	public void TrainOver( OGameManager pObj ) {
 		if ( pObj.m_bShouldTrainOverEndGame ) {
 			// Restores the bomb counts held before training, in prop slots 5 and 6.
-			StaticInfo.m_pPropManager.m_pAllProps[5].SetNumber(pObj.m_iOldFireBombNumber);
-			StaticInfo.m_pPropManager.m_pAllProps[6].SetNumber(pObj.m_iOldIceBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].SetNumber(pObj.m_iOldFireBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].SetNumber(pObj.m_iOldIceBombNumber);
 			pObj.SetState( EGameState.EGS_BeforeQuit );
 		} else {
 			pObj.m_bTrainningMode = false;

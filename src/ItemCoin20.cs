@@ -87,7 +87,7 @@ public class ItemCoin20 : ItemEatable
 				// Weaker 8 units per second pull toward the local player, only when nobody is
 				// dashing, the typhoon is in cover mode and unusable, and prop slot 11 is
 				// equipped.
-				if (!bOpDashing && !StaticInfo.m_pGame.m_pTyphoon.CanUse() && StaticInfo.m_pGame.m_pTyphoon.m_eMode == ItemTyphoon.ETyphoon_State.ETS_Cover && StaticInfo.m_pPropManager.m_pAllProps[11].m_iEquiptedGird > -1)
+				if (!bOpDashing && !StaticInfo.m_pGame.m_pTyphoon.CanUse() && StaticInfo.m_pGame.m_pTyphoon.m_eMode == ItemTyphoon.ETyphoon_State.ETS_Cover && StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Magnet].m_iEquiptedGird > -1)
 				{
 					Vector3 vMove = fDeltaTime * 8f * (StaticInfo.m_pGame.m_pPlayer.GetPosition() - this.transform.position).normalized;
 					this.transform.position += vMove;

@@ -152,7 +152,7 @@ public class OMissionManager
         OnGameNotFinish();
         
         // 刷新任务花铜币。
-		StaticInfo.m_pPropManager.m_pAllProps[15].m_iPrices[0] = this.GetRefreshMissionCoin();
+		StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_SkipMission].m_iPrices[0] = this.GetRefreshMissionCoin();
         m_bJustFinish1M = false;
     }
     
@@ -434,7 +434,7 @@ public class OMissionManager
             Save();
             
             // 刷新任务花铜币。
-            StaticInfo.m_pPropManager.m_pAllProps[15].m_iPrices[0] = this.GetRefreshMissionCoin();
+            StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_SkipMission].m_iPrices[0] = this.GetRefreshMissionCoin();
         } // end if(not MasterMode, result == single player.)
     }
     

@@ -45,19 +45,19 @@ public class OOpenBoxManager
         m_pAllRewards[(int)EOpenBoxReward.EOBR_SmallMoney].m_iValue = 300;                  // coin
         m_pAllRewards[(int)EOpenBoxReward.EOBR_BigMoney].m_iValue = 750;                    // coin
         m_pAllRewards[(int)EOpenBoxReward.EOBR_Star].m_iValue = 1000;                       // star
-        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombFire].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[5].GetPriceNow() * 3;
-        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombIce].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[6].GetPriceNow() * 3;
-        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombFlash].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[7].GetPriceNow() * 3;
-        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombConfuse].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[8].GetPriceNow() * 3;
-        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombStum].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[10].GetPriceNow() * 3;
-        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombPoison].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[9].GetPriceNow() * 3;
+        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombFire].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].GetPriceNow() * 3;
+        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombIce].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].GetPriceNow() * 3;
+        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombFlash].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Flash].GetPriceNow() * 3;
+        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombConfuse].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Confuse].GetPriceNow() * 3;
+        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombStum].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Stum].GetPriceNow() * 3;
+        m_pAllRewards[(int)EOpenBoxReward.EOBR_BombPoison].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Poison].GetPriceNow() * 3;
         // Multiplying by 1000 makes these rewards about a thousand times rarer than their plain
         // price would make them.
-        m_pAllRewards[(int)EOpenBoxReward.EOBR_SuperNature].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[12].GetPriceNow() * 3 * 1000;
-        m_pAllRewards[(int)EOpenBoxReward.EOBR_Egg].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[14].GetPriceNow() * 1000;
+        m_pAllRewards[(int)EOpenBoxReward.EOBR_SuperNature].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_SupperNature].GetPriceNow() * 3 * 1000;
+        m_pAllRewards[(int)EOpenBoxReward.EOBR_Egg].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_ParidiseBird].GetPriceNow() * 1000;
         if (StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet))
         {
-            m_pAllRewards[(int)EOpenBoxReward.EOBR_Magnet].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[11].GetPriceNow() * 3;
+            m_pAllRewards[(int)EOpenBoxReward.EOBR_Magnet].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Magnet].GetPriceNow() * 3;
         }
         else
         {
@@ -65,33 +65,33 @@ public class OOpenBoxManager
             // range -1 to -1.
             m_pAllRewards[(int)EOpenBoxReward.EOBR_Magnet].m_iValue = -1;
         }
-        if(StaticInfo.m_pPropManager.m_pAllProps[1].CanGet())
+        if(StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].CanGet())
         {
-            m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeHP].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[1].GetPriceNow();
+            m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeHP].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetPriceNow();
         }
         else
         {
             m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeHP].m_iValue = -1;
         }
-        if(StaticInfo.m_pPropManager.m_pAllProps[4].CanGet())
+        if(StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet].CanGet())
         {
-            m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeHelmet].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[4].GetPriceNow();
+            m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeHelmet].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet].GetPriceNow();
         }
         else
         {
             m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeHelmet].m_iValue = -1;
         }
-        if(StaticInfo.m_pPropManager.m_pAllProps[3].CanGet())
+        if(StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth].CanGet())
         {
-            m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeCloth].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[3].GetPriceNow();
+            m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeCloth].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth].GetPriceNow();
         }
         else
         {
             m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradeCloth].m_iValue = -1;
         }
-        if(StaticInfo.m_pPropManager.m_pAllProps[2].CanGet() && StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank))
+        if(StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].CanGet() && StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank))
         {
-            m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradePiggy].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[2].GetPriceNow();
+            m_pAllRewards[(int)EOpenBoxReward.EOBR_UpgradePiggy].m_iValue = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].GetPriceNow();
         }
         else
         {
@@ -173,19 +173,19 @@ public class OOpenBoxManager
             pMust.Add(EOpenBoxReward.EOBR_BigMoney);
             pMust.Add(EOpenBoxReward.EOBR_Egg);
 
-            if(StaticInfo.m_pPropManager.m_pAllProps[4].CanGet())
+            if(StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet].CanGet())
             {
                 pMust.Add(EOpenBoxReward.EOBR_UpgradeHelmet);
             }
-            if (StaticInfo.m_pPropManager.m_pAllProps[3].CanGet())
+            if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth].CanGet())
             {
                 pMust.Add(EOpenBoxReward.EOBR_UpgradeCloth);
             }
-            if (StaticInfo.m_pPropManager.m_pAllProps[1].CanGet())
+            if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].CanGet())
             {
                 pMust.Add(EOpenBoxReward.EOBR_UpgradeHP);
             }
-            if (StaticInfo.m_pPropManager.m_pAllProps[2].CanGet() && StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank))
+            if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].CanGet() && StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank))
             {
                 pMust.Add(EOpenBoxReward.EOBR_UpgradePiggy);
             }
@@ -215,56 +215,56 @@ public class OOpenBoxManager
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 3;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[5].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_BombIce:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 3;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[6].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_BombFlash:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 3;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[7].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Flash].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_BombPoison:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 3;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[9].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Poison].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_BombStum:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 3;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[10].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Stum].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_BombConfuse:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 3;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[8].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Confuse].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_Magnet:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 3;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[11].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Magnet].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_SuperNature:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 3;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[12].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_SupperNature].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_UpgradeCloth:
@@ -272,36 +272,36 @@ public class OOpenBoxManager
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 1;
                     // The grade is read before Reward applies AddGrade, so it shows the level from
                     // before the upgrade.
-                    m_pAllRewards[(int)m_eLastResult].m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[3].GetGrade();
-                    m_pAllRewards[(int)m_eLastResult].m_sString = StaticInfo.m_pPropManager.m_pAllProps[3].m_sName + " is upgraded!";
+                    m_pAllRewards[(int)m_eLastResult].m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth].GetGrade();
+                    m_pAllRewards[(int)m_eLastResult].m_sString = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth].m_sName + " is upgraded!";
                 }
                 break;
             case EOpenBoxReward.EOBR_UpgradeHP:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 1;
-                    m_pAllRewards[(int)m_eLastResult].m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade();
-                    m_pAllRewards[(int)m_eLastResult].m_sString = StaticInfo.m_pPropManager.m_pAllProps[1].m_sName + " is upgraded!";
+                    m_pAllRewards[(int)m_eLastResult].m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade();
+                    m_pAllRewards[(int)m_eLastResult].m_sString = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].m_sName + " is upgraded!";
                 }
                 break;
             case EOpenBoxReward.EOBR_UpgradeHelmet:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 1;
-                    m_pAllRewards[(int)m_eLastResult].m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[4].GetGrade();
-                    m_pAllRewards[(int)m_eLastResult].m_sString = StaticInfo.m_pPropManager.m_pAllProps[4].m_sName + " is upgraded!";
+                    m_pAllRewards[(int)m_eLastResult].m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet].GetGrade();
+                    m_pAllRewards[(int)m_eLastResult].m_sString = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet].m_sName + " is upgraded!";
                 }
                 break;
             case EOpenBoxReward.EOBR_UpgradePiggy:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 1;
-                    m_pAllRewards[(int)m_eLastResult].m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[2].GetGrade();
-                    m_pAllRewards[(int)m_eLastResult].m_sString = StaticInfo.m_pPropManager.m_pAllProps[2].m_sName + " is upgraded!";
+                    m_pAllRewards[(int)m_eLastResult].m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].GetGrade();
+                    m_pAllRewards[(int)m_eLastResult].m_sString = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].m_sName + " is upgraded!";
                 }
                 break;
             case EOpenBoxReward.EOBR_Egg:
                 {
                     m_pAllRewards[(int)m_eLastResult].m_iNumber = 1;
                     m_pAllRewards[(int)m_eLastResult].m_iGrade = 0;
-                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[14].m_sName + "!";
+                    m_pAllRewards[(int)m_eLastResult].m_sString = m_pAllRewards[(int)m_eLastResult].m_iNumber + " X " + StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_ParidiseBird].m_sName + "!";
                 }
                 break;
             case EOpenBoxReward.EOBR_BigMoney:
@@ -345,47 +345,47 @@ public class OOpenBoxManager
                 break;
             case EOpenBoxReward.EOBR_BombFire:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[5].AddNumber(3);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].AddNumber(3);
                 }
                 break;
             case EOpenBoxReward.EOBR_BombIce:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[6].AddNumber(3);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].AddNumber(3);
                 }
                 break;
             case EOpenBoxReward.EOBR_BombFlash:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[7].AddNumber(3);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Flash].AddNumber(3);
                 }
                 break;
             case EOpenBoxReward.EOBR_BombPoison:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[9].AddNumber(3);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Poison].AddNumber(3);
                 }
                 break;
             case EOpenBoxReward.EOBR_BombConfuse:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[8].AddNumber(3);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Confuse].AddNumber(3);
                 }
                 break;
             case EOpenBoxReward.EOBR_BombStum:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[10].AddNumber(3);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Stum].AddNumber(3);
                 }
                 break;
             case EOpenBoxReward.EOBR_SuperNature:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[12].AddNumber(3);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_SupperNature].AddNumber(3);
                 }
                 break;
             case EOpenBoxReward.EOBR_Egg:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[14].AddNumber(1);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_ParidiseBird].AddNumber(1);
                 }
                 break;
             case EOpenBoxReward.EOBR_Magnet:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[11].AddNumber(3);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Magnet].AddNumber(3);
                 }
                 break;
             case EOpenBoxReward.EOBR_BigMoney:
@@ -397,22 +397,22 @@ public class OOpenBoxManager
                 break;
             case EOpenBoxReward.EOBR_UpgradeHP:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[1].AddGrade(1);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].AddGrade(1);
                 }
                 break;
             case EOpenBoxReward.EOBR_UpgradeCloth:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[3].AddGrade(1);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeCloth].AddGrade(1);
                 }
                 break;
             case EOpenBoxReward.EOBR_UpgradeHelmet:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[4].AddGrade(1);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet].AddGrade(1);
                 }
                 break;
             case EOpenBoxReward.EOBR_UpgradePiggy:
                 {
-                    StaticInfo.m_pPropManager.m_pAllProps[2].AddGrade(1);
+                    StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].AddGrade(1);
                 }
                 break;
         }

@@ -24,30 +24,30 @@ public class OPropManager
             m_pAllProps[i] = null;
         }
         
-        m_pAllProps[5] = new ItemProp_Fire();
-        m_pAllProps[7] = new ItemProp_Flash();
-        m_pAllProps[6] = new ItemProp_Ice();
-        m_pAllProps[9] = new ItemProp_Poison();
-        m_pAllProps[8] = new ItemProp_Confuse();
-        m_pAllProps[10] = new ItemProp_Stum();
-        m_pAllProps[11] = new ItemProp_Mag();
-        m_pAllProps[12] = new EatProp_Superman();
-        m_pAllProps[3] = new Upgrade_Cloth();// 布丁护盾。
-        m_pAllProps[1] = new Upgrade_HP();// 星仔体质。
-        m_pAllProps[4] = new Upgrade_Helmet();// 烤羊的头盔。
-        m_pAllProps[2] = new Upgrade_PiggyBank();// 微笑的存钱罐。
-        m_pAllProps[15] = new Buyuse_Mission(); // 任务刷新牌。
-        m_pAllProps[18] = new Buyuse_SmallCase();//小宝箱。
-        m_pAllProps[17] = new Buyuse_BigCase(); // 大宝箱。
-        m_pAllProps[16] = new Buyuse_Openbox(); // 开箱器。
-        m_pAllProps[14] = new Prop_Paradise();
+        m_pAllProps[(int)EPropType.EIPT_Grenede_Fire] = new ItemProp_Fire();
+        m_pAllProps[(int)EPropType.EIPT_Grenede_Flash] = new ItemProp_Flash();
+        m_pAllProps[(int)EPropType.EIPT_Grenede_Ice] = new ItemProp_Ice();
+        m_pAllProps[(int)EPropType.EIPT_Grenede_Poison] = new ItemProp_Poison();
+        m_pAllProps[(int)EPropType.EIPT_Grenede_Confuse] = new ItemProp_Confuse();
+        m_pAllProps[(int)EPropType.EIPT_Grenede_Stum] = new ItemProp_Stum();
+        m_pAllProps[(int)EPropType.EIPT_Magnet] = new ItemProp_Mag();
+        m_pAllProps[(int)EPropType.EIPT_SupperNature] = new EatProp_Superman();
+        m_pAllProps[(int)EPropType.EIPT_UpgradeCloth] = new Upgrade_Cloth();// 布丁护盾。
+        m_pAllProps[(int)EPropType.EIPT_UpgradeHP] = new Upgrade_HP();// 星仔体质。
+        m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet] = new Upgrade_Helmet();// 烤羊的头盔。
+        m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank] = new Upgrade_PiggyBank();// 微笑的存钱罐。
+        m_pAllProps[(int)EPropType.EIPT_SkipMission] = new Buyuse_Mission(); // 任务刷新牌。
+        m_pAllProps[(int)EPropType.EIPT_SmallCase] = new Buyuse_SmallCase();//小宝箱。
+        m_pAllProps[(int)EPropType.EIPT_BigCase] = new Buyuse_BigCase(); // 大宝箱。
+        m_pAllProps[(int)EPropType.EIPT_LuckBox] = new Buyuse_Openbox(); // 开箱器。
+        m_pAllProps[(int)EPropType.EIPT_ParidiseBird] = new Prop_Paradise();
         
         // 利用物品。
-        m_pAllProps[19] = new Buyuse_Star5();
-        m_pAllProps[20] = new Buyuse_Star10();
-        m_pAllProps[21] = new Buyuse_Star20();
-        m_pAllProps[22] = new Buyuse_Star50();
-        m_pAllProps[23] = new Buyuse_Star100();
+        m_pAllProps[(int)EPropType.EIPT_Star5] = new Buyuse_Star5();
+        m_pAllProps[(int)EPropType.EIPT_Star10] = new Buyuse_Star10();
+        m_pAllProps[(int)EPropType.EIPT_Star20] = new Buyuse_Star20();
+        m_pAllProps[(int)EPropType.EIPT_Star50] = new Buyuse_Star50();
+        m_pAllProps[(int)EPropType.EIPT_Star100] = new Buyuse_Star100();
 
         // Initial all props。
         foreach (PropBase pProp in m_pAllProps)
@@ -70,14 +70,14 @@ public class OPropManager
     {
         // Fixed order of the eight equippable props as the UI lists them.
         PropBase[] pProps = new PropBase[8];
-        pProps[0] = m_pAllProps[5];
-        pProps[1] = m_pAllProps[7];
-        pProps[2] = m_pAllProps[9];
-        pProps[3] = m_pAllProps[6];
-        pProps[4] = m_pAllProps[8];
-        pProps[5] = m_pAllProps[10];
-        pProps[6] = m_pAllProps[11];
-        pProps[7] = m_pAllProps[12];
+        pProps[0] = m_pAllProps[(int)EPropType.EIPT_Grenede_Fire];
+        pProps[1] = m_pAllProps[(int)EPropType.EIPT_Grenede_Flash];
+        pProps[2] = m_pAllProps[(int)EPropType.EIPT_Grenede_Poison];
+        pProps[3] = m_pAllProps[(int)EPropType.EIPT_Grenede_Ice];
+        pProps[4] = m_pAllProps[(int)EPropType.EIPT_Grenede_Confuse];
+        pProps[5] = m_pAllProps[(int)EPropType.EIPT_Grenede_Stum];
+        pProps[6] = m_pAllProps[(int)EPropType.EIPT_Magnet];
+        pProps[7] = m_pAllProps[(int)EPropType.EIPT_SupperNature];
         return pProps;    
     }
 
@@ -86,25 +86,25 @@ public class OPropManager
     {
         // Shop display order, filled by position; the comments name each item in that slot.
         PropBase[] pProps = new PropBase[17];
-        pProps[0] = m_pAllProps[17];
-        pProps[16] = m_pAllProps[18];
+        pProps[0] = m_pAllProps[(int)EPropType.EIPT_BigCase];
+        pProps[16] = m_pAllProps[(int)EPropType.EIPT_SmallCase];
 
-        pProps[15] = m_pAllProps[3]; // 布丁
-        pProps[14] = m_pAllProps[2]; // 微笑
-        pProps[13] = m_pAllProps[4]; // 头盔
-        pProps[12] = m_pAllProps[1]; // 星仔
-        pProps[11] = m_pAllProps[15]; // 任务刷新器。
-        pProps[10] = m_pAllProps[11]; // 火莲磁场。
-        pProps[9] = m_pAllProps[9]; // 毒弹。
-        pProps[8] = m_pAllProps[7]; // 闪光弹 
-        pProps[7] = m_pAllProps[10]; // 电磁暴弹
-        pProps[6] = m_pAllProps[8]; // 迷惑弹
-        pProps[5] = m_pAllProps[6]; // 冰弹
-        pProps[4] = m_pAllProps[5]; // 火弹
-        pProps[3] = m_pAllProps[16]; // 开箱器
-        pProps[2] = m_pAllProps[12]; // 无敌原子甜甜圈。
+        pProps[15] = m_pAllProps[(int)EPropType.EIPT_UpgradeCloth]; // 布丁
+        pProps[14] = m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank]; // 微笑
+        pProps[13] = m_pAllProps[(int)EPropType.EIPT_UpgradeHelmet]; // 头盔
+        pProps[12] = m_pAllProps[(int)EPropType.EIPT_UpgradeHP]; // 星仔
+        pProps[11] = m_pAllProps[(int)EPropType.EIPT_SkipMission]; // 任务刷新器。
+        pProps[10] = m_pAllProps[(int)EPropType.EIPT_Magnet]; // 火莲磁场。
+        pProps[9] = m_pAllProps[(int)EPropType.EIPT_Grenede_Poison]; // 毒弹。
+        pProps[8] = m_pAllProps[(int)EPropType.EIPT_Grenede_Flash]; // 闪光弹 
+        pProps[7] = m_pAllProps[(int)EPropType.EIPT_Grenede_Stum]; // 电磁暴弹
+        pProps[6] = m_pAllProps[(int)EPropType.EIPT_Grenede_Confuse]; // 迷惑弹
+        pProps[5] = m_pAllProps[(int)EPropType.EIPT_Grenede_Ice]; // 冰弹
+        pProps[4] = m_pAllProps[(int)EPropType.EIPT_Grenede_Fire]; // 火弹
+        pProps[3] = m_pAllProps[(int)EPropType.EIPT_LuckBox]; // 开箱器
+        pProps[2] = m_pAllProps[(int)EPropType.EIPT_SupperNature]; // 无敌原子甜甜圈。
 
-        pProps[1] = m_pAllProps[14]; // 天园通行证。
+        pProps[1] = m_pAllProps[(int)EPropType.EIPT_ParidiseBird]; // 天园通行证。
         return pProps;
     }
 
