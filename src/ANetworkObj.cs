@@ -32,7 +32,7 @@ public class ANetworkObj : MonoBehaviour
 
 	void Start()
 	{
-		m_eSettingServer = (EServerChoose)(byte)Mathf.Clamp(PlayerPrefs.GetInt("server_choose", 0), 0, 2);
+		m_eSettingServer = (EServerChoose)Mathf.Clamp(PlayerPrefs.GetInt("server_choose", 0), 0, 2);
 		m_eCurrentServer = m_eSettingServer;
 		ResetMatch();
 	}

@@ -115,6 +115,6 @@ public class Mission_HitAI : IMissions
 	//--------------------------------
 	public override string GetItemName()
 	{
-		return ((EPropType)(byte)m_iItemType).ToString();
+		return ((EPropType)m_iItemType).ToString();
 	}
 }

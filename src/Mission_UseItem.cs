@@ -144,6 +144,6 @@ public class Mission_UseItem : IMissions
 	public override string GetItemName()
 	{
 		// Cast through byte to undo the narrowing applied when the item was picked.
-		return ((EPropType)(byte)m_iItemType).ToString();
+		return ((EPropType)m_iItemType).ToString();
 	}
 }

@@ -76,7 +76,7 @@ public class OGameCenterManager
         {
             if (m_bSRArchievements[i])
             {
-                GameCenterService.ReportAchievement(((EArchievmentsType)(byte)i).ToString());
+                GameCenterService.ReportAchievement(((EArchievmentsType)i).ToString());
             }
         }
         LoadFriendScores();

@@ -1593,7 +1593,7 @@ public class OGameManager : MonoBehaviour
     {
         // The die way is cast through byte before being used as the index. It must be below
         // EPD_Max, because only those slots are filled.
-        return m_sDieQuote[(int)((byte)m_eDieWay)];
+        return m_sDieQuote[(int)m_eDieWay];
     }
 
     //游戏Over

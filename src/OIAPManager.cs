@@ -74,7 +74,7 @@ public class OIAPManager
         m_iRewardQuantity = new int[iCount];
         for (int i = 0; i < iCount; ++i)
         {
-            EIAPType eType = (EIAPType)(byte)i;
+            EIAPType eType = (EIAPType)i;
             bool bListed;
             if (Application.platform == RuntimePlatform.Android)
             {
@@ -227,7 +227,7 @@ public class OIAPManager
         {
             return;
         }
-        EIAPType eType = (EIAPType)(byte)((int)EIAPType.EIAPT_Star01 + iIAP - 1);
+        EIAPType eType = (EIAPType)((int)EIAPType.EIAPT_Star01 + iIAP - 1);
         // OnIAPDone counts a sale of the SMS tier on the rank server, so an unpaid one goes to OnIAPFail.
         OnStoreAnswer(eType, bPaid);
     }

@@ -26,7 +26,7 @@ public class OOpenBoxManager
         for (int i = 0; i < (int)EOpenBoxReward.EOBR_Max; i++)
         {
             m_pAllRewards[i] = new SOpenBuxResoult();
-            m_pAllRewards[i].m_eResult = (EOpenBoxReward)(byte)i;
+            m_pAllRewards[i].m_eResult = (EOpenBoxReward)i;
         }
 
         m_bHasResult = false;
