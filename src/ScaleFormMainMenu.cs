@@ -164,49 +164,49 @@ public class ScaleFormMainMenu : Movie
 		if (m_pCheckRwardRewardHttp != null && m_pCheckRwardRewardHttp.isDone && m_iRewardResultSend == 0)
 		{
 			m_iRewardResultSend = 1;
-			int num = 0;
+			int iReward = 0;
 			if (m_pCheckRwardRewardHttp.error == null)
 			{
-				if (!int.TryParse(m_pCheckRwardRewardHttp.text, out num))
+				if (!int.TryParse(m_pCheckRwardRewardHttp.text, out iReward))
 				{
-					num = -1;
+					iReward = -1;
 				}
-				else if (num == 1)
+				else if (iReward == 1)
 				{
-					num = 1;
+					iReward = 1;
 				}
-				else if (num == 2)
+				else if (iReward == 2)
 				{
-					int @int = PlayerPrefs.GetInt("reward_last", 0);
-					@int++;
-					if (@int > 3)
+					int iRewardLast = PlayerPrefs.GetInt("reward_last", 0);
+					iRewardLast++;
+					if (iRewardLast > 3)
 					{
-						@int = 0;
+						iRewardLast = 0;
 					}
-					num = @int + 1;
+					iReward = iRewardLast + 1;
 				}
-				else if (num == 3)
+				else if (iReward == 3)
 				{
-					num = 0;
+					iReward = 0;
 				}
 				else
 				{
-					num = -1;
+					iReward = -1;
 				}
 				m_pCheckRwardRewardHttp = null;
 			}
 			else
 			{
-				num = -1;
+				iReward = -1;
 			}
-			m_iRewardShoudGet = num;
-			if (num > 0)
+			m_iRewardShoudGet = iReward;
+			if (iReward > 0)
 			{
-				CallFlashI1("updateBonus", "1," + num.ToString(CultureInfo.InvariantCulture));
+				CallFlashI1("updateBonus", "1," + iReward.ToString(CultureInfo.InvariantCulture));
 			}
 			else
 			{
-				CallFlashI1("updateBonus", num.ToString(CultureInfo.InvariantCulture));
+				CallFlashI1("updateBonus", iReward.ToString(CultureInfo.InvariantCulture));
 				StaticInfo.m_pNews.FetchNews();
 			}
 		}
@@ -231,10 +231,10 @@ public class ScaleFormMainMenu : Movie
 				ODataManager.m_iTotalCoin += 100;
 				ODataManager.AddCoin(100);
 				PlayerPrefs.SetInt("reward_last", 0);
-				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 				Jumpmaster_Flurry.Jumpmaster_Reward("500coins");
-				DateTime now = DateTime.Now;
-				PlayerPrefs.SetString("get_reward_time", now.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				DateTime dtNow = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", dtNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt("get_reward_push", 2);
 				PlayerPrefs.Save();
 			}
@@ -243,8 +243,8 @@ public class ScaleFormMainMenu : Movie
 				UpdateBonusResult(2);
 				PlayerPrefs.SetInt("reward_last", 1);
 				Jumpmaster_Flurry.Jumpmaster_Reward("SupplyCrate");
-				DateTime now2 = DateTime.Now;
-				PlayerPrefs.SetString("get_reward_time", now2.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				DateTime dtNow = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", dtNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt("get_reward_push", 3);
 				PlayerPrefs.Save();
 			}
@@ -252,11 +252,11 @@ public class ScaleFormMainMenu : Movie
 			{
 				UpdateBonusResult(3);
 				PlayerPrefs.SetInt("reward_last", 2);
-				StaticInfo.m_pPropManager.m_pAllProps[14].AddNumber(1);
-				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_ParidiseBird].AddNumber(1);
+				StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 				Jumpmaster_Flurry.Jumpmaster_Reward("paradisebird");
-				DateTime now3 = DateTime.Now;
-				PlayerPrefs.SetString("get_reward_time", now3.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				DateTime dtNow = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", dtNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt("get_reward_push", 4);
 				PlayerPrefs.Save();
 			}
@@ -266,10 +266,10 @@ public class ScaleFormMainMenu : Movie
 				ODataManager.m_iTotalCoin += 5000;
 				ODataManager.AddCoin(5000);
 				PlayerPrefs.SetInt("reward_last", 3);
-				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 				Jumpmaster_Flurry.Jumpmaster_Reward("5000coins");
-				DateTime now4 = DateTime.Now;
-				PlayerPrefs.SetString("get_reward_time", now4.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				DateTime dtNow = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", dtNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt("get_reward_push", 1);
 				PlayerPrefs.Save();
 			}
@@ -310,51 +310,51 @@ public class ScaleFormMainMenu : Movie
 			}
 			else
 			{
-				int[] array = new int[10];
+				int[] pInGameStatus = new int[10];
 				if (null != StaticInfo.m_pGame && null != StaticInfo.m_pGame.m_pPlayer && StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming)
 				{
 					if (ODataManager.m_iUseJoyStick == 0)
 					{
-						array[5] = -1;
-						array[6] = 0;
-						array[7] = 0;
-						array[8] = 0;
-						array[9] = 0;
+						pInGameStatus[5] = -1;
+						pInGameStatus[6] = 0;
+						pInGameStatus[7] = 0;
+						pInGameStatus[8] = 0;
+						pInGameStatus[9] = 0;
 					}
 					else if (!StaticInfo.m_pInput.m_bHasJoyStickTouch)
 					{
-						array[5] = 0;
-						array[6] = 0;
-						array[7] = 0;
-						array[8] = 0;
-						array[9] = 0;
+						pInGameStatus[5] = 0;
+						pInGameStatus[6] = 0;
+						pInGameStatus[7] = 0;
+						pInGameStatus[8] = 0;
+						pInGameStatus[9] = 0;
 					}
 					else
 					{
-						Vector2 vector = new Vector2(StaticInfo.m_pInput.m_vJoyStickAnche.x, StaticInfo.m_pInput.m_vJoyStickAnche.y);
-						Vector2 vector2 = new Vector2(StaticInfo.m_pInput.m_vJoyStickMid.x, StaticInfo.m_pInput.m_vJoyStickMid.y);
-						array[5] = 1;
-						array[6] = Mathf.RoundToInt(vector.x * 100f);
-						array[7] = Mathf.RoundToInt(vector.y * 100f);
-						array[8] = Mathf.RoundToInt(vector2.x * 100f);
-						array[9] = Mathf.RoundToInt(vector2.y * 100f);
+						Vector2 v2Anchor = new Vector2(StaticInfo.m_pInput.m_vJoyStickAnche.x, StaticInfo.m_pInput.m_vJoyStickAnche.y);
+						Vector2 v2Mid = new Vector2(StaticInfo.m_pInput.m_vJoyStickMid.x, StaticInfo.m_pInput.m_vJoyStickMid.y);
+						pInGameStatus[5] = 1;
+						pInGameStatus[6] = Mathf.RoundToInt(v2Anchor.x * 100f);
+						pInGameStatus[7] = Mathf.RoundToInt(v2Anchor.y * 100f);
+						pInGameStatus[8] = Mathf.RoundToInt(v2Mid.x * 100f);
+						pInGameStatus[9] = Mathf.RoundToInt(v2Mid.y * 100f);
 					}
-					array[0] = StaticInfo.m_pGame.m_pPlayer.GetHp();
-					array[1] = StaticInfo.m_pGame.m_iXmasBoxCount;
-					array[2] = Mathf.RoundToInt(StaticInfo.m_pGame.m_pPlayer.m_fPower * 100f);
-					array[3] = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
-					array[4] = StaticInfo.m_pGame.GetGainCoin();
-					CallFlashI10("updateInGameStatus", array);
+					pInGameStatus[0] = StaticInfo.m_pGame.m_pPlayer.GetHp();
+					pInGameStatus[1] = StaticInfo.m_pGame.m_iXmasBoxCount;
+					pInGameStatus[2] = Mathf.RoundToInt(StaticInfo.m_pGame.m_pPlayer.m_fPower * 100f);
+					pInGameStatus[3] = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
+					pInGameStatus[4] = StaticInfo.m_pGame.GetGainCoin();
+					CallFlashI10("updateInGameStatus", pInGameStatus);
 				}
 			}
 			if (m_bInCalibrate)
 			{
-				Vector2 vector3 = StaticInfo.m_pInput.m_v2ArrawAxe / 3f;
-				if (vector3.sqrMagnitude > 1f)
+				Vector2 v2Axis = StaticInfo.m_pInput.m_v2ArrawAxe / 3f;
+				if (v2Axis.sqrMagnitude > 1f)
 				{
-					vector3.Normalize();
+					v2Axis.Normalize();
 				}
-				CallFlashI2("updatePoint", Mathf.RoundToInt(vector3.x * 100f), Mathf.RoundToInt(vector3.y * 100f));
+				CallFlashI2("updatePoint", Mathf.RoundToInt(v2Axis.x * 100f), Mathf.RoundToInt(v2Axis.y * 100f));
 			}
 			if (m_bSendAxis && null != StaticInfo.m_pGame && StaticInfo.m_pGame.GetState() != EGameState.EGS_Gaming)
 			{
