@@ -558,7 +558,7 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (m_pLeaderboardTable.ContainsKey(sLeaderBoard))
 		{
-			ELeaderBoard eLeaderBoard = (ELeaderBoard)(byte)m_pLeaderboardTable[sLeaderBoard];
+			ELeaderBoard eLeaderBoard = (ELeaderBoard)m_pLeaderboardTable[sLeaderBoard];
 			m_iLeaderboardState = 1;
 			m_eBoard = eLeaderBoard;
 			string url = "http://rank.example/rank/showrank.php?nameid=" + StaticInfo.m_pGameCenter.m_sUserID + "&rank=" + StaticInfo.EscapeURL(eLeaderBoard.ToString()) + "&start=0&end=99";
@@ -572,35 +572,35 @@ public class ScaleFormMainMenu : Movie
 	
 	public void ParseLeaderBoard(string sText)
 	{
-		int num = sText.IndexOf("</sep>", StringComparison.Ordinal);
-		if (num < 1)
+		int iSepIndex = sText.IndexOf("</sep>", StringComparison.Ordinal);
+		if (iSepIndex < 1)
 		{
 			Debug.Log("1");
 			LeaderBoardReturnError();
 			return;
 		}
-		string sText2 = sText.Substring(0, num + 1);
-		string sText3 = sText.Substring(num);
-		string[] array = StaticInfo.XmlReader(sText2, "rnk");
-		string[] array2 = StaticInfo.XmlReader(sText2, "name");
-		string[] array3 = StaticInfo.XmlReader(sText2, "id");
-		string[] array4 = StaticInfo.XmlReader(sText2, "score");
-		string text = string.Empty;
-		if (array.Length > 0 && array.Length == array2.Length && array.Length == array4.Length && array.Length == array3.Length)
+		string sBoardPart = sText.Substring(0, iSepIndex + 1);
+		string sMyPart = sText.Substring(iSepIndex);
+		string[] pRanks = StaticInfo.XmlReader(sBoardPart, "rnk");
+		string[] pNames = StaticInfo.XmlReader(sBoardPart, "name");
+		string[] pIDs = StaticInfo.XmlReader(sBoardPart, "id");
+		string[] pScores = StaticInfo.XmlReader(sBoardPart, "score");
+		string sRankText = string.Empty;
+		if (pRanks.Length > 0 && pRanks.Length == pNames.Length && pRanks.Length == pScores.Length && pRanks.Length == pIDs.Length)
 		{
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < pRanks.Length; i++)
 			{
-				text = text + array[i] + ",";
-				text = text + WWW.UnEscapeURL(array2[i]) + ",";
-				if (array3[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				sRankText = sRankText + pRanks[i] + ",";
+				sRankText = sRankText + WWW.UnEscapeURL(pNames[i]) + ",";
+				if (pIDs[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
 				{
-					text += "1,";
+					sRankText += "1,";
 				}
 				else
 				{
-					text += "0,";
+					sRankText += "0,";
 				}
-				text = text + array4[i] + ";";
+				sRankText = sRankText + pScores[i] + ";";
 			}
 		}
 		else
@@ -609,42 +609,42 @@ public class ScaleFormMainMenu : Movie
 			LeaderBoardReturnError();
 			return;
 		}
-		string[] array5 = StaticInfo.XmlReader(sText3, "rnk");
-		string[] array6 = StaticInfo.XmlReader(sText3, "name");
-		string[] array7 = StaticInfo.XmlReader(sText3, "id");
-		string[] array8 = StaticInfo.XmlReader(sText3, "score");
-		string text2 = string.Empty;
-		bool flag = false;
-		if (array5.Length > 0 && array5.Length == array6.Length && array5.Length == array7.Length && array5.Length == array8.Length)
+		string[] pMyRanks = StaticInfo.XmlReader(sMyPart, "rnk");
+		string[] pMyNames = StaticInfo.XmlReader(sMyPart, "name");
+		string[] pMyIDs = StaticInfo.XmlReader(sMyPart, "id");
+		string[] pMyScores = StaticInfo.XmlReader(sMyPart, "score");
+		string sMyRankText = string.Empty;
+		bool bHasMyScore = false;
+		if (pMyRanks.Length > 0 && pMyRanks.Length == pMyNames.Length && pMyRanks.Length == pMyIDs.Length && pMyRanks.Length == pMyScores.Length)
 		{
-			for (int j = 0; j < array5.Length; j++)
+			for (int j = 0; j < pMyRanks.Length; j++)
 			{
-				text2 = text2 + array5[j] + ",";
-				text2 = text2 + WWW.UnEscapeURL(array6[j]) + ",";
-				if (array7[j].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				sMyRankText = sMyRankText + pMyRanks[j] + ",";
+				sMyRankText = sMyRankText + WWW.UnEscapeURL(pMyNames[j]) + ",";
+				if (pMyIDs[j].Equals(StaticInfo.m_pGameCenter.m_sUserID))
 				{
-					text2 += "1,";
-					int result = 0;
-					int.TryParse(array8[j], out result);
-					if (result > 0)
+					sMyRankText += "1,";
+					int iMyScore = 0;
+					int.TryParse(pMyScores[j], out iMyScore);
+					if (iMyScore > 0)
 					{
-						flag = true;
+						bHasMyScore = true;
 					}
 				}
 				else
 				{
-					text2 += "0,";
+					sMyRankText += "0,";
 				}
-				text2 = text2 + array8[j] + ";";
+				sMyRankText = sMyRankText + pMyScores[j] + ";";
 			}
 		}
-		if (!flag)
+		if (!bHasMyScore)
 		{
-			CallFlashI1("updateRankAndroid", text + "&&");
+			CallFlashI1("updateRankAndroid", sRankText + "&&");
 		}
 		else
 		{
-			CallFlashI1("updateRankAndroid", text + "&&" + text2);
+			CallFlashI1("updateRankAndroid", sRankText + "&&" + sMyRankText);
 		}
 	}
 	
@@ -662,28 +662,28 @@ public class ScaleFormMainMenu : Movie
 	
 	public void GameOverParseLeaderBoard(string sText)
 	{
-		string[] array = StaticInfo.XmlReader(sText, "rnk");
-		string[] array2 = StaticInfo.XmlReader(sText, "name");
-		string[] array3 = StaticInfo.XmlReader(sText, "id");
-		string[] array4 = StaticInfo.XmlReader(sText, "score");
-		string text = string.Empty;
-		if (array.Length > 0 && array.Length == array2.Length && array.Length == array4.Length && array.Length == array3.Length)
+		string[] pRanks = StaticInfo.XmlReader(sText, "rnk");
+		string[] pNames = StaticInfo.XmlReader(sText, "name");
+		string[] pIDs = StaticInfo.XmlReader(sText, "id");
+		string[] pScores = StaticInfo.XmlReader(sText, "score");
+		string sRankText = string.Empty;
+		if (pRanks.Length > 0 && pRanks.Length == pNames.Length && pRanks.Length == pScores.Length && pRanks.Length == pIDs.Length)
 		{
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < pRanks.Length; i++)
 			{
-				text = text + array[i] + ",";
-				text = text + WWW.UnEscapeURL(array2[i]) + ",";
-				text = text + array4[i] + ",";
-				if (array3[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				sRankText = sRankText + pRanks[i] + ",";
+				sRankText = sRankText + WWW.UnEscapeURL(pNames[i]) + ",";
+				sRankText = sRankText + pScores[i] + ",";
+				if (pIDs[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
 				{
-					text += "1;";
+					sRankText += "1;";
 				}
 				else
 				{
-					text += "0;";
+					sRankText += "0;";
 				}
 			}
-			CallFlashI1("updateLeaderBoard", text);
+			CallFlashI1("updateLeaderBoard", sRankText);
 		}
 		else
 		{
@@ -2455,31 +2455,31 @@ public class ScaleFormMainMenu : Movie
 			}
 			return;
 		}
-		string text = string.Empty;
+		string sRankText = string.Empty;
 		for (int i = 0; i < StaticInfo.m_pGame.m_pShowUserScore.Length; i++)
 		{
 			if (StaticInfo.m_pGame.m_pShowUserScore[i].m_bHasScore)
 			{
-				string text2 = StaticInfo.m_pGame.m_pShowUserScore[i].m_sID;
-				if (!string.IsNullOrEmpty(text2))
+				string sID = StaticInfo.m_pGame.m_pShowUserScore[i].m_sID;
+				if (!string.IsNullOrEmpty(sID))
 				{
-					text2 = StaticInfo.EscapeURL(text2);
-					text2 = text2.Replace(";", "%3B");
-					text2 = text2.Replace(",", "%2C");
+					sID = StaticInfo.EscapeURL(sID);
+					sID = sID.Replace(";", "%3B");
+					sID = sID.Replace(",", "%2C");
 				}
-				string text3 = StaticInfo.m_pGame.m_pShowUserScore[i].m_sName;
-				if (!string.IsNullOrEmpty(text3))
+				string sName = StaticInfo.m_pGame.m_pShowUserScore[i].m_sName;
+				if (!string.IsNullOrEmpty(sName))
 				{
-					text3 = StaticInfo.EscapeURL(text3);
-					text3 = text3.Replace(";", "%3B");
-					text3 = text3.Replace(",", "%2C");
+					sName = StaticInfo.EscapeURL(sName);
+					sName = sName.Replace(";", "%3B");
+					sName = sName.Replace(",", "%2C");
 				}
-				text = text + text2 + "," + text3 + ",";
-				text += StaticInfo.m_pGame.m_pShowUserScore[i].m_iScore.ToString(CultureInfo.InvariantCulture);
-				text += ((!StaticInfo.m_pGame.m_pShowUserScore[i].m_bIsPlayer) ? ",0;" : ",1;");
+				sRankText = sRankText + sID + "," + sName + ",";
+				sRankText += StaticInfo.m_pGame.m_pShowUserScore[i].m_iScore.ToString(CultureInfo.InvariantCulture);
+				sRankText += ((!StaticInfo.m_pGame.m_pShowUserScore[i].m_bIsPlayer) ? ",0;" : ",1;");
 			}
 		}
-		CallFlashI1("updateLeaderBoard", text);
+		CallFlashI1("updateLeaderBoard", sRankText);
 	}
 	
 	public void enterScore()
