@@ -878,7 +878,7 @@ public class ScaleFormMainMenu : Movie
 		{
 			return;
 		}
-		string text = string.Empty;
+		string sNews = string.Empty;
 		for (int i = 0; i < pNews.Length; i++)
 		{
 			if (pNews[i].m_bNativePush)
@@ -887,51 +887,51 @@ public class ScaleFormMainMenu : Movie
 				{
 					continue;
 				}
-				text = text + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
-				text += ((!pNews[i].m_bWithURL) ? "0," : "1,");
+				sNews = sNews + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
+				sNews += ((!pNews[i].m_bWithURL) ? "0," : "1,");
 				if (ODataManager.m_iLaunguage == 1)
 				{
-					text = text + pNews[i].m_sTitleCN + ",";
-					text = text + pNews[i].m_sContentCN + ",";
+					sNews = sNews + pNews[i].m_sTitleCN + ",";
+					sNews = sNews + pNews[i].m_sContentCN + ",";
 				}
 				else
 				{
-					text = text + pNews[i].m_sTitleEN + ",";
-					text = text + pNews[i].m_sContentEN + ",";
+					sNews = sNews + pNews[i].m_sTitleEN + ",";
+					sNews = sNews + pNews[i].m_sContentEN + ",";
 				}
-				text = text + pNews[i].m_sURL + ";";
+				sNews = sNews + pNews[i].m_sURL + ";";
 			}
 			else if (ALocalNotificationAndNews.IsNewsEverShow(pNews[i].m_iNewsID) == 0)
 			{
-				text = text + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
-				text += ((!pNews[i].m_bWithURL) ? "0," : "1,");
+				sNews = sNews + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
+				sNews += ((!pNews[i].m_bWithURL) ? "0," : "1,");
 				if (ODataManager.m_iLaunguage == 1)
 				{
-					text = text + pNews[i].m_sContentCN + ",";
+					sNews = sNews + pNews[i].m_sContentCN + ",";
 				}
 				else
 				{
-					text = text + pNews[i].m_sContentEN + ",";
+					sNews = sNews + pNews[i].m_sContentEN + ",";
 				}
-				text = text + pNews[i].m_sURL + ";";
+				sNews = sNews + pNews[i].m_sURL + ";";
 			}
 		}
-		if (!string.IsNullOrEmpty(text))
+		if (!string.IsNullOrEmpty(sNews))
 		{
-			CallFlashI1("showNews", text);
+			CallFlashI1("showNews", sNews);
 		}
 	}
 	
 	public void readNews(string sNewsID)
 	{
-		string[] array = sNewsID.Split(',');
-		int result = -1;
-		for (int i = 0; i < array.Length; i++)
+		string[] pNewsIDs = sNewsID.Split(',');
+		int iNewsID = -1;
+		for (int i = 0; i < pNewsIDs.Length; i++)
 		{
-			int.TryParse(array[i], out result);
-			if (result >= 0)
+			int.TryParse(pNewsIDs[i], out iNewsID);
+			if (iNewsID >= 0)
 			{
-				PlayerPrefs.SetInt("news_state_" + result.ToString(CultureInfo.InvariantCulture), 1);
+				PlayerPrefs.SetInt("news_state_" + iNewsID.ToString(CultureInfo.InvariantCulture), 1);
 			}
 		}
 		PlayerPrefs.Save();
@@ -954,12 +954,12 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getCurrentMission()
 	{
-		string text = string.Empty;
+		string sMissions = string.Empty;
 		if (StaticInfo.m_pMission.m_iCurrentGrade > 30)
 		{
 			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 			{
-				text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
+				sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
 			}
 		}
 		else
@@ -968,34 +968,34 @@ public class ScaleFormMainMenu : Movie
 			{
 				if (StaticInfo.m_pMission.m_pCurrentMissions[i] != null)
 				{
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ",0;";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ",0;";
 				}
 			}
 		}
-		CallFlashI1("updateCurrentMission", text);
+		CallFlashI1("updateCurrentMission", sMissions);
 	}
 	
 	public void getCurrentMissionGameOver()
 	{
-		bool lashHasAllMissionFinished = StaticInfo.m_pMission.m_bLashHasAllMissionFinished;
-		string text = string.Empty;
-		string text2 = ",1;";
-		string text3 = ",0;";
-		if (!lashHasAllMissionFinished)
+		bool bAllMissionFinished = StaticInfo.m_pMission.m_bLashHasAllMissionFinished;
+		string sMissions = string.Empty;
+		string sFinished = ",1;";
+		string sUnfinished = ",0;";
+		if (!bAllMissionFinished)
 		{
 			if (StaticInfo.m_pMission.m_iCurrentGrade > 30)
 			{
 				if (StaticInfo.m_pMission.m_pOldMissions[0] != null && StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 				{
-					text = text + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + text3;
-					text += "&&";
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+					sMissions = sMissions + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + sUnfinished;
+					sMissions += "&&";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
 				}
 				else
 				{
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
-					text += "&&";
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
+					sMissions += "&&";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
 				}
 			}
 			else
@@ -1004,88 +1004,88 @@ public class ScaleFormMainMenu : Movie
 				{
 					if (StaticInfo.m_pMission.m_pCurrentMissions[i] != null)
 					{
-						text = text + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[i]) ? text3 : text2);
+						sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[i]) ? sUnfinished : sFinished);
 					}
 				}
 			}
-			CallFlashI1("updateCurrentMission", text);
+			CallFlashI1("updateCurrentMission", sMissions);
 		}
 		else if (StaticInfo.m_pMission.m_bJustFinish1M)
 		{
-			string text4 = string.Empty;
-			string text5 = string.Empty;
+			string sOldMissions = string.Empty;
+			string sNewMissions = string.Empty;
 			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
 			{
-				text4 = text4 + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + text2;
+				sOldMissions = sOldMissions + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + sFinished;
 			}
 			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 			{
-				text5 = text5 + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+				sNewMissions = sNewMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
 			}
-			CallFlashI1("onMillionComplete", text4 + "&&" + text5);
+			CallFlashI1("onMillionComplete", sOldMissions + "&&" + sNewMissions);
 		}
 		else
 		{
-			string text6 = string.Empty;
-			string text7 = string.Empty;
+			string sOldMissions = string.Empty;
+			string sNewMissions = string.Empty;
 			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
 			{
-				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[0]) ? text3 : text2);
+				sOldMissions = sOldMissions + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[0]) ? sUnfinished : sFinished);
 			}
 			if (StaticInfo.m_pMission.m_pOldMissions[1] != null && StaticInfo.m_pMission.m_iCurrentGrade < 32)
 			{
-				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[1].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[1]) ? text3 : text2);
+				sOldMissions = sOldMissions + StaticInfo.m_pMission.m_pOldMissions[1].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[1]) ? sUnfinished : sFinished);
 			}
 			if (StaticInfo.m_pMission.m_pOldMissions[2] != null && StaticInfo.m_pMission.m_iCurrentGrade < 32)
 			{
-				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[2].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[2]) ? text3 : text2);
+				sOldMissions = sOldMissions + StaticInfo.m_pMission.m_pOldMissions[2].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[2]) ? sUnfinished : sFinished);
 			}
 			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 			{
-				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+				sNewMissions = sNewMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
 			}
 			if (StaticInfo.m_pMission.m_pCurrentMissions[1] != null && StaticInfo.m_pMission.m_iCurrentGrade < 31)
 			{
-				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[1].GetMissionFlashString() + text3;
+				sNewMissions = sNewMissions + StaticInfo.m_pMission.m_pCurrentMissions[1].GetMissionFlashString() + sUnfinished;
 			}
 			if (StaticInfo.m_pMission.m_pCurrentMissions[2] != null && StaticInfo.m_pMission.m_iCurrentGrade < 31)
 			{
-				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[2].GetMissionFlashString() + text3;
+				sNewMissions = sNewMissions + StaticInfo.m_pMission.m_pCurrentMissions[2].GetMissionFlashString() + sUnfinished;
 			}
-			CallFlashI1("updateCurrentMission", text6 + "&&" + text7);
+			CallFlashI1("updateCurrentMission", sOldMissions + "&&" + sNewMissions);
 		}
 	}
 	
 	public void skipMission(string sParams)
 	{
-		string[] array = sParams.Split(',');
-		int result = 0;
-		int result2 = 0;
-		if (array.Length != 2 || !int.TryParse(array[0], out result) || !int.TryParse(array[1], out result2))
+		string[] pParams = sParams.Split(',');
+		int iPriceUnit = 0;
+		int iPrice = 0;
+		if (pParams.Length != 2 || !int.TryParse(pParams[0], out iPriceUnit) || !int.TryParse(pParams[1], out iPrice))
 		{
 			return;
 		}
-		if (result == 0)
+		if (iPriceUnit == 0)
 		{
-			if (ODataManager.GetCoin() >= result2)
+			if (ODataManager.GetCoin() >= iPrice)
 			{
-				ODataManager.SubCoin(result2);
+				ODataManager.SubCoin(iPrice);
 			}
 			else
 			{
 				return;
 			}
 		}
-		else if (ODataManager.GetStar() >= result2)
+		else if (ODataManager.GetStar() >= iPrice)
 		{
 			ODataManager.SetCoin(0);
-			ODataManager.SubStar(result2);
+			ODataManager.SubStar(iPrice);
 		}
 		else
 		{
 			return;
 		}
-		string text = string.Empty;
+		string sMissions = string.Empty;
 		StaticInfo.m_pMission.RefreshNoCompleteMission();
 		ODataManager.Save();
 		StaticInfo.m_pMission.Save();
@@ -1095,12 +1095,12 @@ public class ScaleFormMainMenu : Movie
 		{
 			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
 			{
-				text = text + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ",0;";
+				sMissions = sMissions + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ",0;";
 			}
-			text += "&&";
+			sMissions += "&&";
 			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 			{
-				text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
+				sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
 			}
 		}
 		else
@@ -1109,19 +1109,19 @@ public class ScaleFormMainMenu : Movie
 			{
 				if (StaticInfo.m_pMission.m_pOldMissions[i] != null)
 				{
-					text = text + StaticInfo.m_pMission.m_pOldMissions[i].GetMissionFlashString() + ",0;";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pOldMissions[i].GetMissionFlashString() + ",0;";
 				}
 			}
-			text += "&&";
+			sMissions += "&&";
 			for (int j = 0; j < 3; j++)
 			{
 				if (StaticInfo.m_pMission.m_pCurrentMissions[j] != null)
 				{
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[j].GetMissionFlashString() + ",0;";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[j].GetMissionFlashString() + ",0;";
 				}
 			}
 		}
-		CallFlashI1("refreshMission", text);
+		CallFlashI1("refreshMission", sMissions);
 		getUserCoins();
 	}
 	
