@@ -1226,45 +1226,45 @@ public class ScaleFormMainMenu : Movie
 	
 	public void buy(string sParams)
 	{
-		string[] array = sParams.Split(',');
-		if (array.Length == 4)
+		string[] pParams = sParams.Split(',');
+		if (pParams.Length == 4)
 		{
-			int result = -1;
-			int.TryParse(array[1], out result);
-			if (result == 0)
+			int iBuyType = -1;
+			int.TryParse(pParams[1], out iBuyType);
+			if (iBuyType == 0)
 			{
-				if (m_pPropTable.ContainsKey(array[0]))
+				if (m_pPropTable.ContainsKey(pParams[0]))
 				{
-					EPropType eCell = (EPropType)(byte)m_pPropTable[array[0]];
-					bool flag = !(eCell == EPropType.EIPT_UpgradePiggyBank && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank));
-					flag = (flag && !(eCell == EPropType.EIPT_Magnet && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)));
-					int result2 = -1;
-					int result3 = -1;
-					flag = (flag && int.TryParse(array[2], out result3));
-					flag = (flag && int.TryParse(array[3], out result2));
-					if (StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].CanRealyBuy(result2, (result3 != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin) && flag)
+					EPropType eCell = (EPropType)(byte)m_pPropTable[pParams[0]];
+					bool bCanBuy = !(eCell == EPropType.EIPT_UpgradePiggyBank && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank));
+					bCanBuy = (bCanBuy && !(eCell == EPropType.EIPT_Magnet && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)));
+					int iPrice = -1;
+					int iPriceUnit = -1;
+					bCanBuy = (bCanBuy && int.TryParse(pParams[2], out iPriceUnit));
+					bCanBuy = (bCanBuy && int.TryParse(pParams[3], out iPrice));
+					if (StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].CanRealyBuy(iPrice, (iPriceUnit != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin) && bCanBuy)
 					{
 						SOneBuy sData = new SOneBuy();
 						sData.m_iMoney = ODataManager.GetCoin();
-						sData.m_iMoneySpend = ((result3 != 0) ? (-result2) : result2);
+						sData.m_iMoneySpend = ((iPriceUnit != 0) ? (-iPrice) : iPrice);
 						sData.m_sBoughtIitemName = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].m_sName;
 						sData.m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].GetGrade();
 						StaticInfo.m_pOnlineStatics.CommitBuyData(sData);
 						m_iBombBought[(int)(byte)eCell]++;
 						m_iTotalSpend += StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].GetPriceNow();
 						StaticInfo.m_pSound.PlayerUISound((EUISound)6);
-						StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].Buy(result2, (result3 != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin);
+						StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].Buy(iPrice, (iPriceUnit != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin);
 						StaticInfo.m_pPropManager.Save();
 						ODataManager.Save();
 						StaticInfo.m_pCollect.SaveCollectionData();
 					}
 				}
 			}
-			else if (result == 1)
+			else if (iBuyType == 1)
 			{
-				if (m_pResearchTable.ContainsKey(array[0]))
+				if (m_pResearchTable.ContainsKey(pParams[0]))
 				{
-					ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[array[0]];
+					ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[pParams[0]];
 					if (StaticInfo.m_pCollect.Unlock(eType))
 					{
 						StaticInfo.m_pSound.PlayerUISound((EUISound)11);
@@ -1275,13 +1275,13 @@ public class ScaleFormMainMenu : Movie
 					}
 				}
 			}
-			else if (result == 2)
+			else if (iBuyType == 2)
 			{
-				Debug.Log("receive flash call buy" + array);
-				if (m_pIAPTable.ContainsKey(array[0]))
+				Debug.Log("receive flash call buy" + pParams);
+				if (m_pIAPTable.ContainsKey(pParams[0]))
 				{
-					m_sIAPLast = array[0];
-					StaticInfo.m_pIAPManager.BuyIAP((EIAPType)(byte)m_pIAPTable[array[0]]);
+					m_sIAPLast = pParams[0];
+					StaticInfo.m_pIAPManager.BuyIAP((EIAPType)(byte)m_pIAPTable[pParams[0]]);
 					return;
 				}
 			}
@@ -1312,14 +1312,14 @@ public class ScaleFormMainMenu : Movie
 		}
 		if (!m_bGameCenterBombLoverSend)
 		{
-			int num = 0;
-			num += m_iBombBought[5];
-			num += m_iBombBought[6];
-			num += m_iBombBought[7];
-			num += m_iBombBought[9];
-			num += m_iBombBought[8];
-			num += m_iBombBought[10];
-			if (num >= 10)
+			int iGrenadesBought = 0;
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Fire];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Ice];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Flash];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Poison];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Confuse];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Stum];
+			if (iGrenadesBought >= 10)
 			{
 				m_bGameCenterBombLoverSend = true;
 				StaticInfo.m_pGameCenter.ReportArchivement(EArchievmentsType.EAT_grenades_lover);
@@ -1329,7 +1329,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getUserArmory()
 	{
-		string text = string.Empty;
+		string sArmory = string.Empty;
 		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
 		{
 			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
@@ -1337,66 +1337,66 @@ public class ScaleFormMainMenu : Movie
 			{
 				if (propBase.m_eType == EPropType.EIPT_UpgradeCloth || propBase.m_eType == EPropType.EIPT_UpgradeHP || propBase.m_eType == EPropType.EIPT_UpgradePiggyBank || propBase.m_eType == EPropType.EIPT_UpgradeHelmet)
 				{
-					text = text + propBase.m_eType.ToString() + ",";
-					text = text + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
-					text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
-					text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
-					text += "0,";
+					sArmory = sArmory + propBase.m_eType.ToString() + ",";
+					sArmory = sArmory + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory = sArmory + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory = sArmory + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory += "0,";
 					if (propBase.m_eType == EPropType.EIPT_Magnet)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
 					}
 					else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
 					}
 					else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
 					}
 					else
 					{
-						text += "1;";
+						sArmory += "1;";
 					}
 				}
 				else
 				{
-					text = text + propBase.m_eType.ToString() + ",";
-					text = text + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
-					text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
-					text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
-					text += "0,";
+					sArmory = sArmory + propBase.m_eType.ToString() + ",";
+					sArmory = sArmory + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory = sArmory + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory = sArmory + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory += "0,";
 					if (propBase.m_eType == EPropType.EIPT_Magnet)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
 					}
 					else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
 					}
 					else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
 					}
 					else
 					{
-						text += "1;";
+						sArmory += "1;";
 					}
 				}
 			}
 		}
-		CallFlashI1("updateUserArmory", text);
+		CallFlashI1("updateUserArmory", sArmory);
 	}
 	
 	public void getItemCount(object iCollum, string sItems)
 	{
-		int num = 0;
-		string[] array = sItems.Split(',');
-		foreach (string text in array)
+		int iCount = 0;
+		string[] pItems = sItems.Split(',');
+		foreach (string sItem in pItems)
 		{
-			if (m_pPropTable.ContainsKey(text))
+			if (m_pPropTable.ContainsKey(sItem))
 			{
-				EPropType eProp = (EPropType)(byte)m_pPropTable[text];
+				EPropType eProp = (EPropType)(byte)m_pPropTable[sItem];
 				PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eProp];
 				if (propBase != null && propBase.GetPriceNow() > 0 && propBase.CanBuy() && propBase.CanGet())
 				{
@@ -1404,111 +1404,111 @@ public class ScaleFormMainMenu : Movie
 					{
 						if (StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank))
 						{
-							num++;
+							iCount++;
 						}
 					}
 					else if (eProp == EPropType.EIPT_Magnet)
 					{
 						if (StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet))
 						{
-							num++;
+							iCount++;
 						}
 					}
 					else
 					{
-						num++;
+						iCount++;
 					}
 				}
 			}
-			else if (m_pResearchTable.ContainsKey(text))
+			else if (m_pResearchTable.ContainsKey(sItem))
 			{
-				ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[text];
+				ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[sItem];
 				if (!StaticInfo.m_pCollect.IsUnlocked(eType) && StaticInfo.m_pCollect.m_iUnlockStarNumber[(int)(byte)eType] <= ODataManager.GetStar())
 				{
-					num++;
+					iCount++;
 				}
 			}
 		}
-		CallFlashI1("updateItemCount", string.Format("{0},{1}", iCollum, num));
+		CallFlashI1("updateItemCount", string.Format("{0},{1}", iCollum, iCount));
 	}
 	
 	public void getShopItemList()
 	{
-		string text = string.Empty;
+		string sShopList = string.Empty;
 		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
 		{
 			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
 			if (propBase != null)
 			{
-				text = text + propBase.m_eType.ToString() + ",";
+				sShopList = sShopList + propBase.m_eType.ToString() + ",";
 				if (propBase.m_eType == EPropType.EIPT_UpgradeCloth || propBase.m_eType == EPropType.EIPT_UpgradeHP || propBase.m_eType == EPropType.EIPT_UpgradePiggyBank || propBase.m_eType == EPropType.EIPT_UpgradeHelmet)
 				{
-					text = text + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
+					sShopList = sShopList + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
 				}
 				else
 				{
-					text = text + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
+					sShopList = sShopList + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
 				}
-				text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
-				text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
-				text += "0,";
+				sShopList = sShopList + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+				sShopList = sShopList + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+				sShopList += "0,";
 				if (propBase.m_eType == EPropType.EIPT_Magnet)
 				{
-					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0," : "1,");
+					sShopList += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0," : "1,");
 				}
 				else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
 				{
-					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0," : "1,");
+					sShopList += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0," : "1,");
 				}
 				else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
 				{
-					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0," : "1,");
+					sShopList += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0," : "1,");
 				}
 				else
 				{
-					text += "1,";
+					sShopList += "1,";
 				}
-				text += ((propBase.GetPriceUnit() != default(EPriceUnit)) ? "1," : "0,");
-				text += "0;";
+				sShopList += ((propBase.GetPriceUnit() != default(EPriceUnit)) ? "1," : "0,");
+				sShopList += "0;";
 			}
 		}
 		for (int j = 0; j < 11; j++)
 		{
-			text = text + ((ECollectionType)(byte)j).ToString() + ",";
-			text += "0,";
-			text = text + StaticInfo.m_pCollect.m_iUnlockStarNumber[j].ToString(CultureInfo.InvariantCulture) + ",";
-			text += "-1,";
-			text += "0,";
-			text += ((!StaticInfo.m_pCollect.IsUnlocked((ECollectionType)(byte)j)) ? "0," : "1,");
-			text += "1,";
-			text += "1;";
+			sShopList = sShopList + ((ECollectionType)j).ToString() + ",";
+			sShopList += "0,";
+			sShopList = sShopList + StaticInfo.m_pCollect.m_iUnlockStarNumber[j].ToString(CultureInfo.InvariantCulture) + ",";
+			sShopList += "-1,";
+			sShopList += "0,";
+			sShopList += ((!StaticInfo.m_pCollect.IsUnlocked((ECollectionType)j)) ? "0," : "1,");
+			sShopList += "1,";
+			sShopList += "1;";
 		}
 		for (int k = 0; k < 26; k++)
 		{
 			if (StaticInfo.m_pIAPManager.m_iRewardQuantity[k] > 0)
 			{
-				text = text + ((EIAPType)(byte)k).ToString() + ",";
-				text = text + StaticInfo.m_pIAPManager.m_iRewardQuantity[k].ToString(CultureInfo.InvariantCulture) + ",";
-				text = text + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_fPrices[k]) : GetPriceString(StaticInfo.m_pIAPManager.m_fPricesCN[k])) + ",";
-				text += "-1,";
-				text = text + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
-				text += "0,";
-				text += "2,";
-				text += "2;";
+				sShopList = sShopList + ((EIAPType)k).ToString() + ",";
+				sShopList = sShopList + StaticInfo.m_pIAPManager.m_iRewardQuantity[k].ToString(CultureInfo.InvariantCulture) + ",";
+				sShopList = sShopList + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_fPrices[k]) : GetPriceString(StaticInfo.m_pIAPManager.m_fPricesCN[k])) + ",";
+				sShopList += "-1,";
+				sShopList = sShopList + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
+				sShopList += "0,";
+				sShopList += "2,";
+				sShopList += "2;";
 			}
 		}
 		for (int l = 0; l < StaticInfo.m_pIAPManager.m_sAllNonCusumable.Length; l++)
 		{
-			text = text + StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_eType.ToString() + ",";
-			text += ((!StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_bObtained) ? "0," : "1,");
-			text = text + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPrice) : GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPriceCN)) + ",";
-			text += "-1,";
-			text = text + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
-			text += "0,";
-			text += "2,";
-			text += "2;";
+			sShopList = sShopList + StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_eType.ToString() + ",";
+			sShopList += ((!StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_bObtained) ? "0," : "1,");
+			sShopList = sShopList + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPrice) : GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPriceCN)) + ",";
+			sShopList += "-1,";
+			sShopList = sShopList + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
+			sShopList += "0,";
+			sShopList += "2,";
+			sShopList += "2;";
 		}
-		CallFlashI1("updateShopItemList", text);
+		CallFlashI1("updateShopItemList", sShopList);
 	}
 	
 	public void setArmory(string sParams)
@@ -1520,17 +1520,17 @@ public class ScaleFormMainMenu : Movie
 				StaticInfo.m_pPropManager.m_pAllProps[i].m_iEquiptedGird = -1;
 			}
 		}
-		string[] array = sParams.Split(',');
-		if (array.Length == 3)
+		string[] pItems = sParams.Split(',');
+		if (pItems.Length == 3)
 		{
 			for (int j = 0; j < 3; j++)
 			{
-				if (!string.IsNullOrEmpty(array[j]) && m_pPropTable.ContainsKey(array[j]))
+				if (!string.IsNullOrEmpty(pItems[j]) && m_pPropTable.ContainsKey(pItems[j]))
 				{
-					EPropType eCell = (EPropType)(byte)m_pPropTable[array[j]];
-					if (StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell] != null)
+					EPropType eCell = (EPropType)m_pPropTable[pItems[j]];
+					if (StaticInfo.m_pPropManager.m_pAllProps[(int)eCell] != null)
 					{
-						StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].m_iEquiptedGird = j;
+						StaticInfo.m_pPropManager.m_pAllProps[(int)eCell].m_iEquiptedGird = j;
 					}
 				}
 			}
@@ -1544,10 +1544,10 @@ public class ScaleFormMainMenu : Movie
 	
 	public static string GetPriceString(float fPrice)
 	{
-		int num = Mathf.RoundToInt(fPrice * 100f);
-		int num2 = Mathf.FloorToInt(fPrice);
-		num -= num2 * 100;
-		return string.Format("{0}.{1}", num2, num);
+		int iCents = Mathf.RoundToInt(fPrice * 100f);
+		int iWhole = Mathf.FloorToInt(fPrice);
+		iCents -= iWhole * 100;
+		return string.Format("{0}.{1}", iWhole, iCents);
 	}
 	
 	public void OnIAPDone(EIAPType eIAP, bool bDone, int iMode)
@@ -1555,57 +1555,57 @@ public class ScaleFormMainMenu : Movie
 		Debug.Log("Call Flash IAP Done");
 		if (eIAP == EIAPType.EIAPT_Star01)
 		{
-			DateTime now = DateTime.Now;
-			string text = (now.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text = text.Substring(1, 4);
-			string text2 = (now.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text2 = text2.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text + text2 + "1");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "1");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star03)
 		{
-			DateTime now2 = DateTime.Now;
-			string text3 = (now2.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text3 = text3.Substring(1, 4);
-			string text4 = (now2.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text4 = text4.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text3 + text4 + "2");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "2");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star05)
 		{
-			DateTime now3 = DateTime.Now;
-			string text5 = (now3.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text5 = text5.Substring(1, 4);
-			string text6 = (now3.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text6 = text6.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text5 + text6 + "3");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "3");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star09)
 		{
-			DateTime now4 = DateTime.Now;
-			string text7 = (now4.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text7 = text7.Substring(1, 4);
-			string text8 = (now4.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text8 = text8.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text7 + text8 + "4");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "4");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star15)
 		{
-			DateTime now5 = DateTime.Now;
-			string text9 = (now5.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text9 = text9.Substring(1, 4);
-			string text10 = (now5.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text10 = text10.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text9 + text10 + "5");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "5");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star20)
 		{
-			DateTime now6 = DateTime.Now;
-			string text11 = (now6.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text11 = text11.Substring(1, 4);
-			string text12 = (now6.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text12 = text12.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text11 + text12 + "6");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "6");
 		}
 		CallFlashI1("onBuyIAPItemComplete", ((!bDone) ? "0" : "1") + "," + eIAP.ToString() + "," + iMode.ToString(CultureInfo.InvariantCulture));
 		getUserCoins();
@@ -1625,8 +1625,8 @@ public class ScaleFormMainMenu : Movie
 		if (m_pNonCumsumableIAPTable.ContainsKey(sType))
 		{
 			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)(int)m_pNonCumsumableIAPTable[sType];
-			int num = StaticInfo.m_pIAPManager.BuyNonConsumable(eNonConsumableIAP);
-			switch (num)
+			int iBuyResult = StaticInfo.m_pIAPManager.BuyNonConsumable(eNonConsumableIAP);
+			switch (iBuyResult)
 			{
 			case 0:
 				OnBuyNonCumsumableResult(eNonConsumableIAP, 2);
@@ -1643,8 +1643,8 @@ public class ScaleFormMainMenu : Movie
 		if (m_pNonCumsumableIAPTable.ContainsKey(sType))
 		{
 			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)(int)m_pNonCumsumableIAPTable[sType];
-			int num = StaticInfo.m_pIAPManager.AskForRestore(eNonConsumableIAP);
-			switch (num)
+			int iRestoreResult = StaticInfo.m_pIAPManager.AskForRestore(eNonConsumableIAP);
+			switch (iRestoreResult)
 			{
 			case 0:
 				OnRestoreResult(eNonConsumableIAP, true, 0);
@@ -1694,12 +1694,12 @@ public class ScaleFormMainMenu : Movie
 		if (iType == 0)
 		{
 			CallFlash0("onActivationSucceed");
-			DateTime now = DateTime.Now;
-			string text = (now.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text = text.Substring(1, 4);
-			string text2 = (now.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text2 = text2.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text + text2 + "0");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "0");
 		}
 		else if (Application.internetReachability == NetworkReachability.NotReachable)
 		{
@@ -1724,32 +1724,32 @@ public class ScaleFormMainMenu : Movie
 	public void buyIAPAndroid(string sParams)
 	{
 		Debug.Log(string.Format("===============================buyIAPAndroid==============:sParams{0}", sParams));
-		string[] array = sParams.Split(',');
-		if (array.Length != 2)
+		string[] pParams = sParams.Split(',');
+		if (pParams.Length != 2)
 		{
 			return;
 		}
-		int result = -1;
-		int num = -1;
-		if (!int.TryParse(array[0], out result) || !int.TryParse(array[1], out num))
+		int iIAP = -1;
+		int iParam = -1;
+		if (!int.TryParse(pParams[0], out iIAP) || !int.TryParse(pParams[1], out iParam))
 		{
 			return;
 		}
 		if (AndroidWarper.m_sChannelID.Equals("999998"))
 		{
-			if (result == 0)
+			if (iIAP == 0)
 			{
 				AInitializer.ActivateDone();
 			}
 			else
 			{
-				StaticInfo.m_pIAPManager.AndroidIAPResult(0, result);
+				StaticInfo.m_pIAPManager.AndroidIAPResult(0, iIAP);
 			}
 		}
 		else
 		{
-			m_sIAPLast = ((EIAPType)(byte)((int)EIAPType.EIAPT_Star01 + result - 1)).ToString();
-			AndroidWarper.CallIAP(result, num);
+			m_sIAPLast = ((EIAPType)(byte)((int)EIAPType.EIAPT_Star01 + iIAP - 1)).ToString();
+			AndroidWarper.CallIAP(iIAP, iParam);
 		}
 	}
 	
