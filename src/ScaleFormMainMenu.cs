@@ -436,17 +436,17 @@ public class ScaleFormMainMenu : Movie
 	
 	public void playSound(string sSound)
 	{
-		string[] array = sSound.Split(',');
-		if (array.Length == 2 && m_pUISoundTable.ContainsKey(array[1]))
+		string[] pParams = sSound.Split(',');
+		if (pParams.Length == 2 && m_pUISoundTable.ContainsKey(pParams[1]))
 		{
-			EUISound eUISound = (EUISound)(byte)m_pUISoundTable[array[1]];
-			if ((byte)eUISound < 30)
+			EUISound eUISound = (EUISound)m_pUISoundTable[pParams[1]];
+			if (eUISound < EUISound.EUIS_Max)
 			{
-				int result = 0;
-				int.TryParse(array[0], out result);
-				if (result >= 0 && result <= 1)
+				int iChannel = 0;
+				int.TryParse(pParams[0], out iChannel);
+				if (iChannel >= 0 && iChannel <= 1)
 				{
-					StaticInfo.m_pSound.PlayerUISound(eUISound, result);
+					StaticInfo.m_pSound.PlayerUISound(eUISound, iChannel);
 				}
 			}
 		}
@@ -478,21 +478,21 @@ public class ScaleFormMainMenu : Movie
 	
 	public void changeMusic(string sParams)
 	{
-		int result = 0;
-		int.TryParse(sParams, out result);
-		if (result == 0)
+		int iMusic = 0;
+		int.TryParse(sParams, out iMusic);
+		if (iMusic == 0)
 		{
 			EnterSound(1);
 		}
-		else if (result == 1)
+		else if (iMusic == 1)
 		{
 			EnterSound(2);
 		}
-		else if (result == 2)
+		else if (iMusic == 2)
 		{
 			EnterSound(4);
 		}
-		else if (result == 3)
+		else if (iMusic == 3)
 		{
 			EnterSound(3);
 		}
@@ -545,8 +545,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getHidenIntegralWallList()
 	{
-		string text = "EIAPT_DOMOB,EIAPT_LIME";
-		CallFlashI1("updateHidenIntegralWallList", text);
+		CallFlashI1("updateHidenIntegralWallList", "EIAPT_DOMOB,EIAPT_LIME");
 	}
 	
 	public void getAndroidVersion()
@@ -2632,86 +2631,86 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getSettings()
 	{
-		int num = (byte)StaticInfo.m_pNetwork.m_eSettingServer;
-		string text = string.Concat(new string[]
+		int iServer = (byte)StaticInfo.m_pNetwork.m_eSettingServer;
+		string sSettings = string.Concat(new string[]
 		{
 			ODataManager.m_iLaunguage.ToString(CultureInfo.InvariantCulture),
 			ODataManager.m_iMusicOn.ToString(CultureInfo.InvariantCulture),
 			ODataManager.m_iUseJoyStick.ToString(CultureInfo.InvariantCulture),
 			ODataManager.m_iSoundOn.ToString(CultureInfo.InvariantCulture),
 			ODataManager.m_iShouldReplay.ToString(CultureInfo.InvariantCulture),
-			num.ToString(CultureInfo.InvariantCulture)
+			iServer.ToString(CultureInfo.InvariantCulture)
 		});
-		CallFlashI1("updateSettings", text);
+		CallFlashI1("updateSettings", sSettings);
 	}
 	
 	public void music(string sOn)
 	{
-		int result = 0;
-		int.TryParse(sOn, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iMusicOn = result;
+		int iOn = 0;
+		int.TryParse(sOn, out iOn);
+		iOn = Mathf.Clamp(iOn, 0, 1);
+		ODataManager.m_iMusicOn = iOn;
 		ODataManager.Save();
 	}
 	
 	public void joystick(string sOn)
 	{
-		int result = 0;
-		int.TryParse(sOn, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iUseJoyStick = result;
+		int iOn = 0;
+		int.TryParse(sOn, out iOn);
+		iOn = Mathf.Clamp(iOn, 0, 1);
+		ODataManager.m_iUseJoyStick = iOn;
 		ODataManager.Save();
 	}
 	
 	public void sound(string sOn)
 	{
-		int result = 0;
-		int.TryParse(sOn, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iSoundOn = result;
+		int iOn = 0;
+		int.TryParse(sOn, out iOn);
+		iOn = Mathf.Clamp(iOn, 0, 1);
+		ODataManager.m_iSoundOn = iOn;
 		ODataManager.Save();
 	}
 	
 	public void replay(string sOn)
 	{
 		Debug.Log(sOn);
-		int result = 0;
-		int.TryParse(sOn, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iShouldReplay = result;
+		int iOn = 0;
+		int.TryParse(sOn, out iOn);
+		iOn = Mathf.Clamp(iOn, 0, 1);
+		ODataManager.m_iShouldReplay = iOn;
 		ODataManager.Save();
 	}
 	
 	public void server(string sServer)
 	{
-		int result = 0;
-		int.TryParse(sServer, out result);
-		result = Mathf.Clamp(result, 0, 2);
-		StaticInfo.m_pNetwork.m_eSettingServer = (EServerChoose)(byte)result;
-		PlayerPrefs.SetInt("server_choose", result);
+		int iServer = 0;
+		int.TryParse(sServer, out iServer);
+		iServer = Mathf.Clamp(iServer, 0, 2);
+		StaticInfo.m_pNetwork.m_eSettingServer = (EServerChoose)iServer;
+		PlayerPrefs.SetInt("server_choose", iServer);
 		PlayerPrefs.Save();
 	}
 	
 	public void language(string sLanguage)
 	{
-		int result = 0;
-		int.TryParse(sLanguage, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iLaunguage = result;
+		int iLanguage = 0;
+		int.TryParse(sLanguage, out iLanguage);
+		iLanguage = Mathf.Clamp(iLanguage, 0, 1);
+		ODataManager.m_iLaunguage = iLanguage;
 		ODataManager.Save();
 	}
 	
 	public void feedback()
 	{
-		string text = string.Empty;
-		text += Application.platform.ToString();
-		text += "OS Language:" + Application.systemLanguage + "; ";
-		text = text + "Client Language:" + ((ODataManager.m_iLaunguage != 1) ? "EN" : "CN") + "\n";
-		text = text + "Model:" + SystemInfo.deviceModel + "\n";
-		text = text + "OS:" + SystemInfo.operatingSystem + "\n";
-		text = text + "Mem size:" + SystemInfo.systemMemorySize + "\n";
-		text = text + "GPU:" + SystemInfo.graphicsDeviceName + "\n";
-		text = text + "Version:" + ConstantValues.VERSION + "." + ConstantValues.SUBVERSION.ToString(CultureInfo.InvariantCulture);
+		string sClientInfo = string.Empty;
+		sClientInfo += Application.platform.ToString();
+		sClientInfo += "OS Language:" + Application.systemLanguage + "; ";
+		sClientInfo = sClientInfo + "Client Language:" + ((ODataManager.m_iLaunguage != 1) ? "EN" : "CN") + "\n";
+		sClientInfo = sClientInfo + "Model:" + SystemInfo.deviceModel + "\n";
+		sClientInfo = sClientInfo + "OS:" + SystemInfo.operatingSystem + "\n";
+		sClientInfo = sClientInfo + "Mem size:" + SystemInfo.systemMemorySize + "\n";
+		sClientInfo = sClientInfo + "GPU:" + SystemInfo.graphicsDeviceName + "\n";
+		sClientInfo = sClientInfo + "Version:" + ConstantValues.VERSION + "." + ConstantValues.SUBVERSION.ToString(CultureInfo.InvariantCulture);
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 		}
@@ -2719,11 +2718,11 @@ public class ScaleFormMainMenu : Movie
 		{
 			if (ODataManager.m_iLaunguage == 0)
 			{
-				AndroidWarper.SendEmailMessage("Feedback", "Please write your comments and suggestions below:\n\n\nClient Info:\n" + text, "feedback@studio.example");
+				AndroidWarper.SendEmailMessage("Feedback", "Please write your comments and suggestions below:\n\n\nClient Info:\n" + sClientInfo, "feedback@studio.example");
 			}
 			else
 			{
-				AndroidWarper.SendEmailMessage("反馈", "请您留下宝贵的建议和意见\n\n\n版本信息:\n" + text, "feedback@studio.example");
+				AndroidWarper.SendEmailMessage("反馈", "请您留下宝贵的建议和意见\n\n\n版本信息:\n" + sClientInfo, "feedback@studio.example");
 			}
 		}
 		else
@@ -2842,12 +2841,12 @@ public class ScaleFormMainMenu : Movie
 	
 	public void sensitivity(string sSensitivy)
 	{
-		float result = StaticInfo.m_pInput.m_fSensitivity;
-		if (!float.TryParse(sSensitivy, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+		float fSensitivity = StaticInfo.m_pInput.m_fSensitivity;
+		if (!float.TryParse(sSensitivy, NumberStyles.Float, CultureInfo.InvariantCulture, out fSensitivity))
 		{
-			result = StaticInfo.m_pInput.m_fSensitivity;
+			fSensitivity = StaticInfo.m_pInput.m_fSensitivity;
 		}
-		StaticInfo.m_pInput.SetSensivity(result);
+		StaticInfo.m_pInput.SetSensivity(fSensitivity);
 	}
 	
 	public void resetPoint()
