@@ -730,16 +730,16 @@ public class ScaleFormMainMenu : Movie
 	{
 		StaticInfo.m_pWeather.OnGameEnd();
 		EnterSound(3);
-		int @int = PlayerPrefs.GetInt("TrainningFirstIn", 0);
-		if (@int == 0)
+		int iTrainningFirstIn = PlayerPrefs.GetInt("TrainningFirstIn", 0);
+		if (iTrainningFirstIn == 0)
 		{
-			StaticInfo.m_pSound.PlayerUISound((EUISound)1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_StartButton);
 			StaticInfo.m_pGame.m_bTrainningMode = true;
 			StaticInfo.m_pGame.m_fBeforeTrainTime = 0.5f;
 			StaticInfo.m_pGame.m_bShouldTrainOverEndGame = false;
 			StaticInfo.m_pGame.RestartGameTrain();
-			PropBase[] array = StaticInfo.m_pPropManager.ListAllEquipable();
-			foreach (PropBase propBase in array)
+			PropBase[] pProps = StaticInfo.m_pPropManager.ListAllEquipable();
+			foreach (PropBase propBase in pProps)
 			{
 				if (propBase.m_eType == EPropType.EIPT_Grenede_Fire)
 				{
@@ -814,8 +814,8 @@ public class ScaleFormMainMenu : Movie
 		}
 		else
 		{
-			int int2 = PlayerPrefs.GetInt("first_in_equip1", 0);
-			if (int2 == 0)
+			int iFirstInEquip = PlayerPrefs.GetInt("first_in_equip1", 0);
+			if (iFirstInEquip == 0)
 			{
 				PlayerPrefs.SetInt("first_in_equip1", 1);
 				PlayerPrefs.Save();
@@ -1153,31 +1153,31 @@ public class ScaleFormMainMenu : Movie
 	
 	public void startGame(string sMode)
 	{
-		int result = 0;
-		int.TryParse(sMode, out result);
-		if (result == 1)
+		int iMode = 0;
+		int.TryParse(sMode, out iMode);
+		if (iMode == 1)
 		{
 			StaticInfo.m_pGame.m_bNativeDeul = false;
 			ConstantValues.m_iPlayerFullHP = 4;
-			if (StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() > 0)
+			if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() > 0)
 			{
-				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() * 2 + 4;
+				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() * 2 + 4;
 			}
 			StaticInfo.m_pGame.SetState(EGameState.EGS_StartMovie);
 			StaticInfo.m_pGame.m_bJump = true;
 		}
-		else if (result == 2)
+		else if (iMode == 2)
 		{
 			StaticInfo.m_pGame.m_bNativeDeul = false;
 			ConstantValues.m_iPlayerFullHP = 4;
-			if (StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() > 0)
+			if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() > 0)
 			{
-				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() * 2 + 4;
+				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() * 2 + 4;
 			}
 			StaticInfo.m_pGame.SetState(EGameState.EGS_StartMovie);
 			StaticInfo.m_pGame.m_bJump = true;
 		}
-		else if (result == 3)
+		else if (iMode == 3)
 		{
 			StaticInfo.m_pGame.m_bNativeDeul = true;
 			ConstantValues.m_iPlayerFullHP = 10;
@@ -1188,8 +1188,8 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getCareer()
 	{
-		string text = ODataManager.m_iBestScore.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iJumpTime.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iCoinOneRun.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iPlaySecond.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iTotalCoin.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iItemUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iGrenadeUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSuperPowerUSe.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSencondUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iWarPlaneUse.ToString(CultureInfo.InvariantCulture);
-		CallFlashI1("updateCareer", text);
+		string sCareer = ODataManager.m_iBestScore.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iJumpTime.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iCoinOneRun.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iPlaySecond.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iTotalCoin.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iItemUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iGrenadeUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSuperPowerUSe.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSencondUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iWarPlaneUse.ToString(CultureInfo.InvariantCulture);
+		CallFlashI1("updateCareer", sCareer);
 	}
 	
 	public void goBackMainMenu()
@@ -1200,12 +1200,12 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getAchievementList()
 	{
-		string text = string.Empty;
+		string sAchievements = string.Empty;
 		for (int i = 0; i < 50; i++)
 		{
-			text = text + ((EArchievmentsType)(byte)i).ToString() + "," + ((!StaticInfo.m_pGameCenter.m_bSRArchievements[i]) ? "0" : "1") + ";";
+			sAchievements = sAchievements + ((EArchievmentsType)i).ToString() + "," + ((!StaticInfo.m_pGameCenter.m_bSRArchievements[i]) ? "0" : "1") + ";";
 		}
-		CallFlashI1("updateAchievementList", text);
+		CallFlashI1("updateAchievementList", sAchievements);
 	}
 	
 	public void moreGames()
@@ -1816,52 +1816,52 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (pProfile.ContainsKey("name"))
 		{
-			string text = pProfile["name"] as string;
-			if (text.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 1)
+			string sName = pProfile["name"] as string;
+			if (sName.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 1)
 			{
-				text = "未知玩家昵称";
+				sName = "未知玩家昵称";
 			}
-			else if (text.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 0)
+			else if (sName.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 0)
 			{
-				text = "Unknown Player";
+				sName = "Unknown Player";
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(sName))
 			{
-				text = StaticInfo.EscapeURL(text);
-				if (!string.IsNullOrEmpty(text))
+				sName = StaticInfo.EscapeURL(sName);
+				if (!string.IsNullOrEmpty(sName))
 				{
-					text = text.Replace(",", "%2C");
-					text = text.Replace(";", "%3B");
-					CallFlashI1("updateVSName", "1," + text);
+					sName = sName.Replace(",", "%2C");
+					sName = sName.Replace(";", "%3B");
+					CallFlashI1("updateVSName", "1," + sName);
 				}
 				else if (ODataManager.m_iLaunguage == 1)
 				{
-					text = "未知玩家昵称";
-					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+					sName = "未知玩家昵称";
+					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(sName));
 				}
 				else if (ODataManager.m_iLaunguage == 0)
 				{
-					text = "Unknown Player";
-					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+					sName = "Unknown Player";
+					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(sName));
 				}
 			}
 			else if (ODataManager.m_iLaunguage == 1)
 			{
-				text = "未知玩家昵称";
-				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+				sName = "未知玩家昵称";
+				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(sName));
 			}
 			else if (ODataManager.m_iLaunguage == 0)
 			{
-				text = "Unknown Player";
-				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+				sName = "Unknown Player";
+				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(sName));
 			}
 		}
 		if (pProfile.ContainsKey("maxscore"))
 		{
-			string text2 = pProfile["maxscore"] as string;
-			if (!string.IsNullOrEmpty(text2))
+			string sMaxScore = pProfile["maxscore"] as string;
+			if (!string.IsNullOrEmpty(sMaxScore))
 			{
-				CallFlashI1("updateVSHighestScore", "1," + text2);
+				CallFlashI1("updateVSHighestScore", "1," + sMaxScore);
 			}
 			else
 			{
@@ -1870,8 +1870,8 @@ public class ScaleFormMainMenu : Movie
 		}
 		if (pProfile.ContainsKey("device"))
 		{
-			string text3 = pProfile["device"] as string;
-			CallFlashI1("updateVSOS", "1," + text3);
+			string sDevice = pProfile["device"] as string;
+			CallFlashI1("updateVSOS", "1," + sDevice);
 		}
 	}
 	
@@ -1879,35 +1879,35 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (bPhoton)
 		{
-			string text = StaticInfo.EscapeURL(StaticInfo.m_pGameCenter.m_sLocalUserName);
+			string sName = StaticInfo.EscapeURL(StaticInfo.m_pGameCenter.m_sLocalUserName);
 			if (Application.platform == RuntimePlatform.Android && StaticInfo.m_pGameCenter.m_bNameSet)
 			{
-				text = StaticInfo.m_pGameCenter.m_sUserName;
+				sName = StaticInfo.m_pGameCenter.m_sUserName;
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(sName))
 			{
-				text = text.Replace(",", "%2C");
-				text = text.Replace(";", "%3B");
+				sName = sName.Replace(",", "%2C");
+				sName = sName.Replace(";", "%3B");
 			}
 			else
 			{
-				text = "Me";
+				sName = "Me";
 			}
-			string empty = string.Empty;
+			string sPlatform = string.Empty;
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				empty = "1,";
+				sPlatform = "1,";
 			}
 			else if (Application.platform == RuntimePlatform.IPhonePlayer)
 			{
-				empty = "2,";
+				sPlatform = "2,";
 			}
 			else
 			{
-				empty = "0,";
+				sPlatform = "0,";
 			}
-			CallFlashI1("photonConnected", empty + text + "," + ODataManager.m_iMaxScoreNetwork.ToString(CultureInfo.InvariantCulture));
-			StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+			CallFlashI1("photonConnected", sPlatform + sName + "," + ODataManager.m_iMaxScoreNetwork.ToString(CultureInfo.InvariantCulture));
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 		}
 		else
 		{
@@ -1962,14 +1962,14 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getCurrentScore()
 	{
-		int num = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
-		CallFlashI1("updateCurrentScore", num.ToString(CultureInfo.InvariantCulture));
+		int iScore = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
+		CallFlashI1("updateCurrentScore", iScore.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void getBestScore()
 	{
-		int num = (!StaticInfo.m_pGame.m_bMasterMode) ? ODataManager.m_iBestScore : ODataManager.m_iMasterBestScore;
-		CallFlashI1("updateBestScore", num.ToString(CultureInfo.InvariantCulture));
+		int iBestScore = (!StaticInfo.m_pGame.m_bMasterMode) ? ODataManager.m_iBestScore : ODataManager.m_iMasterBestScore;
+		CallFlashI1("updateBestScore", iBestScore.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void getMaxHp()
@@ -2286,9 +2286,9 @@ public class ScaleFormMainMenu : Movie
 	
 	public void saveMe(string sType)
 	{
-		int result = 0;
-		int.TryParse(sType, out result);
-		if (result == 1)
+		int iSaveType = 0;
+		int.TryParse(sType, out iSaveType);
+		if (iSaveType == 1)
 		{
 			StaticInfo.m_pPropManager.m_pAllProps[14].SubNumber(1);
 		}
@@ -2357,7 +2357,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getPiggyBankLevel()
 	{
-		CallFlashI1("updatePiggyBankLevel", StaticInfo.m_pPropManager.m_pAllProps[2].GetGrade().ToString(CultureInfo.InvariantCulture));
+		CallFlashI1("updatePiggyBankLevel", StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].GetGrade().ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void getGameResult()
@@ -2408,7 +2408,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void playAgain()
 	{
-		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_Button);
 		if (UnityEngine.Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
 		{
 			StaticInfo.m_pGame.RestartGameMasterMode();
@@ -2598,11 +2598,11 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (StaticInfo.m_pGame.m_bShouldTrainOverEndGame)
 		{
-			StaticInfo.m_pPropManager.m_pAllProps[5].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
-			StaticInfo.m_pPropManager.m_pAllProps[6].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
 		}
 		StaticInfo.m_pSocial.StopReplay();
-		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_Button);
 		StaticInfo.m_pGame.RestartGame(false, true);
 		StaticInfo.m_pMission.OnGameNotFinish();
 		EnterSound(3);
@@ -2612,12 +2612,12 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (StaticInfo.m_pGame.m_bShouldTrainOverEndGame)
 		{
-			StaticInfo.m_pPropManager.m_pAllProps[5].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
-			StaticInfo.m_pPropManager.m_pAllProps[6].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
 		}
 		StaticInfo.m_pSocial.StopReplay();
 		StaticInfo.m_pMission.OnGameNotFinish();
-		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_Button);
 		if (UnityEngine.Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
 		{
 			StaticInfo.m_pGame.RestartGameMasterMode();
@@ -2734,13 +2734,13 @@ public class ScaleFormMainMenu : Movie
 	public void tutorail()
 	{
 		EnterSound(2);
-		StaticInfo.m_pSound.PlayerUISound((EUISound)1);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_StartButton);
 		StaticInfo.m_pGame.m_bTrainningMode = true;
 		StaticInfo.m_pGame.m_fBeforeTrainTime = 0.5f;
 		StaticInfo.m_pGame.m_bShouldTrainOverEndGame = true;
 		StaticInfo.m_pGame.RestartGameTrain();
-		PropBase[] array = StaticInfo.m_pPropManager.ListAllEquipable();
-		foreach (PropBase propBase in array)
+		PropBase[] pProps = StaticInfo.m_pPropManager.ListAllEquipable();
+		foreach (PropBase propBase in pProps)
 		{
 			if (propBase.m_eType == EPropType.EIPT_Grenede_Fire)
 			{
@@ -2988,17 +2988,17 @@ public class ScaleFormMainMenu : Movie
 	
 	public void LikeResoult(int iResult)
 	{
-		int num = 0;
+		int iSocial = 0;
 		switch (m_eSocialType)
 		{
 		case ESocialType.EST_Facebook:
-			num = 2;
+			iSocial = 2;
 			break;
 		case ESocialType.EST_Twitter:
-			num = 1;
+			iSocial = 1;
 			break;
 		case ESocialType.EST_Sina:
-			num = 0;
+			iSocial = 0;
 			break;
 		}
 		switch (iResult)
@@ -3008,13 +3008,13 @@ public class ScaleFormMainMenu : Movie
 			CallFlashI1("showFreeCoinsResult", "1500");
 			break;
 		case 4:
-			CallFlashI1("noFreeCoinsCauseNoFollow", num.ToString(CultureInfo.InvariantCulture));
+			CallFlashI1("noFreeCoinsCauseNoFollow", iSocial.ToString(CultureInfo.InvariantCulture));
 			break;
 		case 7:
-			CallFlashI1("noFreeCoinsCauseHadGotten", num.ToString(CultureInfo.InvariantCulture));
+			CallFlashI1("noFreeCoinsCauseHadGotten", iSocial.ToString(CultureInfo.InvariantCulture));
 			break;
 		case 5:
-			CallFlashI1("socialUnknownError", num.ToString(CultureInfo.InvariantCulture));
+			CallFlashI1("socialUnknownError", iSocial.ToString(CultureInfo.InvariantCulture));
 			break;
 		}
 	}
@@ -3046,7 +3046,7 @@ public class ScaleFormMainMenu : Movie
 		{
 			m_eShareScoreType = ESocialType.EST_Facebook;
 			CallFlash0("socialConfirm");
-			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_PopWindow, 1);
 		}
 	}
 	
@@ -3060,7 +3060,7 @@ public class ScaleFormMainMenu : Movie
 		{
 			m_eShareScoreType = ESocialType.EST_Twitter;
 			CallFlash0("socialConfirm");
-			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_PopWindow, 1);
 		}
 	}
 	
@@ -3074,7 +3074,7 @@ public class ScaleFormMainMenu : Movie
 		{
 			m_eShareScoreType = ESocialType.EST_Sina;
 			CallFlash0("socialConfirm");
-			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_PopWindow, 1);
 		}
 	}
 	
