@@ -2003,19 +2003,19 @@ public class ScaleFormMainMenu : Movie
 		{
 			return;
 		}
-		Vector3 vector = StaticInfo.m_pCamera.Get3DTo2DPos(v3Pos);
-		float num = 50f / Mathf.Clamp(vector.z, 50f, 80f);
-		Vector2 vector2 = new Vector2(0f, 0f);
-		float num2 = OCanvasManger.m_fWidth / OCanvasManger.m_fHeight;
-		if ((float)Screen.width / (float)Screen.height > num2)
+		Vector3 v3Screen = StaticInfo.m_pCamera.Get3DTo2DPos(v3Pos);
+		float fScale = 50f / Mathf.Clamp(v3Screen.z, 50f, 80f);
+		Vector2 v2Offset = new Vector2(0f, 0f);
+		float fAspect = OCanvasManger.m_fWidth / OCanvasManger.m_fHeight;
+		if ((float)Screen.width / (float)Screen.height > fAspect)
 		{
-			vector2.x = ((float)Screen.width - (float)Screen.height * num2) * 0.5f;
+			v2Offset.x = ((float)Screen.width - (float)Screen.height * fAspect) * 0.5f;
 		}
 		else
 		{
-			vector2.y = ((float)Screen.height - (float)Screen.width / num2) * 0.5f;
+			v2Offset.y = ((float)Screen.height - (float)Screen.width / fAspect) * 0.5f;
 		}
-		CallFlashI1("showMyGamingScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + (vector.x - vector2.x).ToString(CultureInfo.InvariantCulture) + "," + (vector.y - vector2.y).ToString(CultureInfo.InvariantCulture) + "," + num.ToString(CultureInfo.InvariantCulture));
+		CallFlashI1("showMyGamingScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + (v3Screen.x - v2Offset.x).ToString(CultureInfo.InvariantCulture) + "," + (v3Screen.y - v2Offset.y).ToString(CultureInfo.InvariantCulture) + "," + fScale.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void ShowHighScore(int iScore, int iMode)
@@ -2037,14 +2037,14 @@ public class ScaleFormMainMenu : Movie
 		{
 			return;
 		}
-		string text = sName;
-		if (!string.IsNullOrEmpty(text))
+		string sShownName = sName;
+		if (!string.IsNullOrEmpty(sShownName))
 		{
-			text = StaticInfo.EscapeURL(text);
-			text = text.Replace(",", "%2C");
-			text = text.Replace(";", "%3B");
+			sShownName = StaticInfo.EscapeURL(sShownName);
+			sShownName = sShownName.Replace(",", "%2C");
+			sShownName = sShownName.Replace(";", "%3B");
 		}
-		CallFlashI1("showFriendHighestScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + text + "," + ((!text.Equals(StaticInfo.m_pGameCenter.m_sLocalUserName)) ? "0" : "1"));
+		CallFlashI1("showFriendHighestScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + sShownName + "," + ((!sShownName.Equals(StaticInfo.m_pGameCenter.m_sLocalUserName)) ? "0" : "1"));
 	}
 	
 	public void AddBulletHole()
@@ -2153,13 +2153,13 @@ public class ScaleFormMainMenu : Movie
 	
 	public void useGrenade(string sGrid)
 	{
-		int result = -1;
-		int.TryParse(sGrid, out result);
-		if (result >= 0 && result <= 2 && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[result] != null)
+		int iGrid = -1;
+		int.TryParse(sGrid, out iGrid);
+		if (iGrid >= 0 && iGrid <= 2 && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[iGrid] != null)
 		{
-			string text = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(result);
-			float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[result].m_fColdDownFull;
-			CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", result, fColdDownFull, text));
+			string sThrowResult = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(iGrid);
+			float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[iGrid].m_fColdDownFull;
+			CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", iGrid, fColdDownFull, sThrowResult));
 		}
 	}
 	
@@ -2232,25 +2232,25 @@ public class ScaleFormMainMenu : Movie
 		case EGameButton.EGB_Bomb0:
 			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0].m_eType != default(EPropType))
 			{
-				string text = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(0);
+				string sThrowResult = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(0);
 				float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0].m_fColdDownFull;
-				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 0, fColdDownFull, text));
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 0, fColdDownFull, sThrowResult));
 			}
 			break;
 		case EGameButton.EGB_Bomb1:
 			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1].m_eType != default(EPropType))
 			{
-				string text2 = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(1);
-				float fColdDownFull2 = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1].m_fColdDownFull;
-				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 1, fColdDownFull2, text2));
+				string sThrowResult = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(1);
+				float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1].m_fColdDownFull;
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 1, fColdDownFull, sThrowResult));
 			}
 			break;
 		case EGameButton.EGB_Bomb2:
 			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2].m_eType != default(EPropType))
 			{
-				string text3 = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(2);
-				float fColdDownFull3 = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2].m_fColdDownFull;
-				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 2, fColdDownFull3, text3));
+				string sThrowResult = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(2);
+				float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2].m_fColdDownFull;
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 2, fColdDownFull, sThrowResult));
 			}
 			break;
 		}
@@ -2264,7 +2264,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getScoreDetails()
 	{
-		string text = string.Empty;
+		string sScoreDetails = string.Empty;
 		for (int i = 0; i < 6; i++)
 		{
 			if (StaticInfo.m_pGame.m_iScoreTimes[i] > 0)
@@ -2272,16 +2272,16 @@ public class ScaleFormMainMenu : Movie
 				if (i == 0)
 				{
 					EScoreReson eScoreReson = (EScoreReson)i;
-					text = text + eScoreReson.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + "," + (StaticInfo.m_pGame.m_iCoinBeforePiggy - StaticInfo.m_pGame.m_iCoinBeforeDown).ToString(CultureInfo.InvariantCulture) + ";";
+					sScoreDetails = sScoreDetails + eScoreReson.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + "," + (StaticInfo.m_pGame.m_iCoinBeforePiggy - StaticInfo.m_pGame.m_iCoinBeforeDown).ToString(CultureInfo.InvariantCulture) + ";";
 				}
 				else
 				{
-					EScoreReson eScoreReson2 = (EScoreReson)i;
-					text = text + eScoreReson2.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + ",0;";
+					EScoreReson eScoreReson = (EScoreReson)i;
+					sScoreDetails = sScoreDetails + eScoreReson.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + ",0;";
 				}
 			}
 		}
-		CallFlashI1("updateScoreDetails", text);
+		CallFlashI1("updateScoreDetails", sScoreDetails);
 	}
 	
 	public void saveMe(string sType)
@@ -2792,46 +2792,46 @@ public class ScaleFormMainMenu : Movie
 			m_pOpenRoller.Initail();
 		}
 		m_pOpenRoller.ResetFreq();
-		int num = 0;
+		int iGoodThing = 0;
 		if (sMode.Equals("0"))
 		{
-			int num2 = PlayerPrefs.GetInt("luckbox_time", 0);
-			num2++;
-			PlayerPrefs.SetInt("luckbox_time", num2);
-			if (num2 == 1)
+			int iLuckBoxTime = PlayerPrefs.GetInt("luckbox_time", 0);
+			iLuckBoxTime++;
+			PlayerPrefs.SetInt("luckbox_time", iLuckBoxTime);
+			if (iLuckBoxTime == 1)
 			{
-				num = 1;
+				iGoodThing = 1;
 			}
-			else if (num2 == 2)
+			else if (iLuckBoxTime == 2)
 			{
-				num = 3;
+				iGoodThing = 3;
 			}
-			else if (num2 == 5)
+			else if (iLuckBoxTime == 5)
 			{
-				num = 3;
+				iGoodThing = 3;
 			}
-			else if (num2 == 10)
+			else if (iLuckBoxTime == 10)
 			{
-				num = 2;
+				iGoodThing = 2;
 			}
-			else if (num2 == 15)
+			else if (iLuckBoxTime == 15)
 			{
-				num = 3;
+				iGoodThing = 3;
 			}
 		}
-		m_pOpenRoller.Open(num);
-		StaticInfo.m_pSound.PlayerUISound((EUISound)22);
+		m_pOpenRoller.Open(iGoodThing);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpen);
 		if (m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_BigMoney || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_Egg || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeCloth || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeHP || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeHelmet || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradePiggy || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_Star)
 		{
-			StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 		}
-		int num3 = (m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iGrade <= 0) ? m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iNumber : m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iGrade;
+		int iRewardAmount = (m_pOpenRoller.m_pAllRewards[(int)m_pOpenRoller.m_eLastResult].m_iGrade <= 0) ? m_pOpenRoller.m_pAllRewards[(int)m_pOpenRoller.m_eLastResult].m_iNumber : m_pOpenRoller.m_pAllRewards[(int)m_pOpenRoller.m_eLastResult].m_iGrade;
 		EOpenBoxReward eLastResult = m_pOpenRoller.m_eLastResult;
 		m_pOpenRoller.Reward();
 		StaticInfo.m_pPropManager.Save();
 		ODataManager.Save();
 		StaticInfo.m_pCollect.SaveCollectionData();
-		CallFlashI1("updateCrateReward", eLastResult.ToString() + "," + num3.ToString(CultureInfo.InvariantCulture));
+		CallFlashI1("updateCrateReward", eLastResult.ToString() + "," + iRewardAmount.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void getSensitivity()
@@ -2952,8 +2952,7 @@ public class ScaleFormMainMenu : Movie
 			else if (iSubProgress == 9)
 			{
 				CallFlashI1("endTrainning", m_eOldState.ToString());
-				ETrainningState eTrainningState = ETrainningState.ETS_Over;
-				CallFlashI1("showTrainning", eTrainningState.ToString() + ",1");
+				CallFlashI1("showTrainning", ETrainningState.ETS_Over.ToString() + ",1");
 				m_iLastSubStep = 1;
 			}
 			break;
@@ -2968,8 +2967,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void TrainAlertThrowBomb()
 	{
-		ETrainningState eTrainningState = ETrainningState.ETS_Bomb;
-		CallFlashI1("updateTrainningAlert", eTrainningState.ToString() + ",1");
+		CallFlashI1("updateTrainningAlert", ETrainningState.ETS_Bomb.ToString() + ",1");
 	}
 	
 	public void showReplayList()
@@ -3189,13 +3187,13 @@ public class ScaleFormMainMenu : Movie
 	{
 		StaticInfo.m_pInput.m_fJoystickWidth = (float)((double)fJoyWidth * 0.0001f);
 		Debug.Log("=================Register UI Element==================");
-		Rect[] array = new Rect[4];
-		array[0] = new Rect((float)((double)fPauseX * 0.01f), (float)((double)fPauseY * 0.01f), (float)((double)fPauseW * 0.01f), (float)((double)fPauseH * 0.01f));
-		array[1] = new Rect((float)((double)fB1X * 0.01f), (float)((double)fB1Y * 0.01f), (float)((double)fB1W * 0.01f), (float)((double)fB1H * 0.01f));
-		array[2] = new Rect((float)((double)fB2X * 0.01f), (float)((double)fB2Y * 0.01f), (float)((double)fB2W * 0.01f), (float)((double)fB2H * 0.01f));
-		array[3] = new Rect((float)((double)fB3X * 0.01f), (float)((double)fB3Y * 0.01f), (float)((double)fB3W * 0.01f), (float)((double)fB3H * 0.01f));
+		Rect[] pRects = new Rect[4];
+		pRects[0] = new Rect((float)((double)fPauseX * 0.01f), (float)((double)fPauseY * 0.01f), (float)((double)fPauseW * 0.01f), (float)((double)fPauseH * 0.01f));
+		pRects[1] = new Rect((float)((double)fB1X * 0.01f), (float)((double)fB1Y * 0.01f), (float)((double)fB1W * 0.01f), (float)((double)fB1H * 0.01f));
+		pRects[2] = new Rect((float)((double)fB2X * 0.01f), (float)((double)fB2Y * 0.01f), (float)((double)fB2W * 0.01f), (float)((double)fB2H * 0.01f));
+		pRects[3] = new Rect((float)((double)fB3X * 0.01f), (float)((double)fB3Y * 0.01f), (float)((double)fB3W * 0.01f), (float)((double)fB3H * 0.01f));
 		string[] sNames = new string[4] { "pauseBtn", "s0", "s1", "s2" };
-		StaticInfo.m_pInput.RegisterGameButtonsInner(array, sNames);
+		StaticInfo.m_pInput.RegisterGameButtonsInner(pRects, sNames);
 		m_v2XMasPos = new Vector2((float)((double)fXBoxX * 0.0001f), 1f - (float)((double)fXBoxY * 0.0001f));
 		m_v2CoinPos = new Vector2((float)((double)fCoinX * 0.0001f), 1f - (float)((double)fCoinY * 0.0001f));
 		if (null != StaticInfo.m_pGame)
@@ -3208,38 +3206,38 @@ public class ScaleFormMainMenu : Movie
 	{
 		int iFullHP = ConstantValues.m_iPlayerFullHP;
 		int iXmasGiftNum = ConstantValues.m_iXmasGiftNum;
-		float num2 = 100f;
-		int currentGrade = StaticInfo.m_pMission.m_iCurrentGrade;
-		int num3 = 0;
+		float fMaxEnergy = 100f;
+		int iCurrentGrade = StaticInfo.m_pMission.m_iCurrentGrade;
+		int iGameMode = 0;
 		if (StaticInfo.m_pGame.m_bMasterMode)
 		{
-			num3 = 1;
+			iGameMode = 1;
 		}
 		else if (StaticInfo.m_pNetwork.m_bConnected)
 		{
-			num3 = 2;
+			iGameMode = 2;
 		}
 		else if (StaticInfo.m_pGame.m_bTrainningMode)
 		{
-			num3 = 3;
+			iGameMode = 3;
 		}
-		string[] array = new string[3]
+		string[] pEquipNames = new string[3]
 		{
 			EPropType.EIPT_None.ToString(),
 			EPropType.EIPT_None.ToString(),
 			EPropType.EIPT_None.ToString()
 		};
-		int[] array2 = new int[3] { 0, 0, 0 };
+		int[] pEquipNumbers = new int[3] { 0, 0, 0 };
 		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
 		{
 			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
 			if (propBase != null && propBase.m_iEquiptedGird >= 0 && propBase.m_iEquiptedGird <= 2)
 			{
-				array[propBase.m_iEquiptedGird] = propBase.m_eType.ToString();
-				array2[propBase.m_iEquiptedGird] = propBase.GetNumber();
+				pEquipNames[propBase.m_iEquiptedGird] = propBase.m_eType.ToString();
+				pEquipNumbers[propBase.m_iEquiptedGird] = propBase.GetNumber();
 			}
 		}
-		theMovie.Invoke("onEnterGamingTest", iFullHP, iXmasGiftNum, (double)num2, currentGrade, num3, array[0], array2[0], array[1], array2[1], array[2], array2[2]);
+		theMovie.Invoke("onEnterGamingTest", iFullHP, iXmasGiftNum, (double)fMaxEnergy, iCurrentGrade, iGameMode, pEquipNames[0], pEquipNumbers[0], pEquipNames[1], pEquipNumbers[1], pEquipNames[2], pEquipNumbers[2]);
 	}
 	
 	public void JumpToGameLocalCombineUpdate()
