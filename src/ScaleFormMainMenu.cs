@@ -105,42 +105,42 @@ public class ScaleFormMainMenu : Movie
 		base.SetFocus(true);
 		m_pSharedMenu = this;
 		m_pPropTable = new Hashtable();
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < (int)EPropType.EIPT_Max; i++)
 		{
-			EPropType ePropType = (EPropType)(byte)i;
+			EPropType ePropType = (EPropType)i;
 			m_pPropTable.Add(ePropType.ToString(), ePropType);
 		}
 		m_pUISoundTable = new Hashtable();
-		for (int j = 0; j < 30; j++)
+		for (int j = 0; j < (int)EUISound.EUIS_Max; j++)
 		{
-			EUISound eUISound = (EUISound)(byte)j;
+			EUISound eUISound = (EUISound)j;
 			m_pUISoundTable.Add(eUISound.ToString(), eUISound);
 		}
 		m_pIAPTable = new Hashtable();
-		for (int k = 0; k < 26; k++)
+		for (int k = 0; k < (int)EIAPType.EIAPT_Max; k++)
 		{
-			EIAPType eIAPType = (EIAPType)(byte)k;
+			EIAPType eIAPType = (EIAPType)k;
 			m_pIAPTable.Add(eIAPType.ToString(), eIAPType);
 		}
 		m_pNonCumsumableIAPTable = new Hashtable();
-		for (int l = 0; l < 1; l++)
+		for (int l = 0; l < (int)ENonConsumableIAP.ENCIAP_Max; l++)
 		{
 			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)l;
 			m_pNonCumsumableIAPTable.Add(eNonConsumableIAP.ToString(), eNonConsumableIAP);
 		}
 		m_pResearchTable = new Hashtable();
-		for (int m = 0; m < 11; m++)
+		for (int m = 0; m < (int)ECollectionType.ECT_Max; m++)
 		{
-			ECollectionType eCollectionType = (ECollectionType)(byte)m;
+			ECollectionType eCollectionType = (ECollectionType)m;
 			m_pResearchTable.Add(eCollectionType.ToString(), eCollectionType);
 		}
 		m_pLeaderboardTable = new Hashtable();
-		for (int n = 0; n < 5; n++)
+		for (int n = 0; n < (int)ELeaderBoard.ELB_Max; n++)
 		{
-			ELeaderBoard eLeaderBoard = (ELeaderBoard)(byte)n;
+			ELeaderBoard eLeaderBoard = (ELeaderBoard)n;
 			m_pLeaderboardTable.Add(eLeaderBoard.ToString(), eLeaderBoard);
 		}
-		m_iBombBought = new int[24];
+		m_iBombBought = new int[(int)EPropType.EIPT_Max];
 		m_pOpenRoller = new OOpenBoxManager();
 		m_pOpenRoller.Initail();
 		EnterSound(1);
@@ -1201,7 +1201,7 @@ public class ScaleFormMainMenu : Movie
 	public void getAchievementList()
 	{
 		string sAchievements = string.Empty;
-		for (int i = 0; i < 50; i++)
+		for (int i = 0; i < (int)EArchievmentsType.EAT_Max; i++)
 		{
 			sAchievements = sAchievements + ((EArchievmentsType)i).ToString() + "," + ((!StaticInfo.m_pGameCenter.m_bSRArchievements[i]) ? "0" : "1") + ";";
 		}
@@ -1471,7 +1471,7 @@ public class ScaleFormMainMenu : Movie
 				sShopList += "0;";
 			}
 		}
-		for (int j = 0; j < 11; j++)
+		for (int j = 0; j < (int)ECollectionType.ECT_Max; j++)
 		{
 			sShopList = sShopList + ((ECollectionType)j).ToString() + ",";
 			sShopList += "0,";
@@ -1482,7 +1482,7 @@ public class ScaleFormMainMenu : Movie
 			sShopList += "1,";
 			sShopList += "1;";
 		}
-		for (int k = 0; k < 26; k++)
+		for (int k = 0; k < (int)EIAPType.EIAPT_Max; k++)
 		{
 			if (StaticInfo.m_pIAPManager.m_iRewardQuantity[k] > 0)
 			{
@@ -1512,7 +1512,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void setArmory(string sParams)
 	{
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < (int)EPropType.EIPT_Max; i++)
 		{
 			if (StaticInfo.m_pPropManager.m_pAllProps[i] != null)
 			{
