@@ -105,42 +105,42 @@ public class ScaleFormMainMenu : Movie
 		base.SetFocus(true);
 		m_pSharedMenu = this;
 		m_pPropTable = new Hashtable();
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < (int)EPropType.EIPT_Max; i++)
 		{
-			EPropType ePropType = (EPropType)(byte)i;
+			EPropType ePropType = (EPropType)i;
 			m_pPropTable.Add(ePropType.ToString(), ePropType);
 		}
 		m_pUISoundTable = new Hashtable();
-		for (int j = 0; j < 30; j++)
+		for (int j = 0; j < (int)EUISound.EUIS_Max; j++)
 		{
-			EUISound eUISound = (EUISound)(byte)j;
+			EUISound eUISound = (EUISound)j;
 			m_pUISoundTable.Add(eUISound.ToString(), eUISound);
 		}
 		m_pIAPTable = new Hashtable();
-		for (int k = 0; k < 26; k++)
+		for (int k = 0; k < (int)EIAPType.EIAPT_Max; k++)
 		{
-			EIAPType eIAPType = (EIAPType)(byte)k;
+			EIAPType eIAPType = (EIAPType)k;
 			m_pIAPTable.Add(eIAPType.ToString(), eIAPType);
 		}
 		m_pNonCumsumableIAPTable = new Hashtable();
-		for (int l = 0; l < 1; l++)
+		for (int l = 0; l < (int)ENonConsumableIAP.ENCIAP_Max; l++)
 		{
 			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)l;
 			m_pNonCumsumableIAPTable.Add(eNonConsumableIAP.ToString(), eNonConsumableIAP);
 		}
 		m_pResearchTable = new Hashtable();
-		for (int m = 0; m < 11; m++)
+		for (int m = 0; m < (int)ECollectionType.ECT_Max; m++)
 		{
-			ECollectionType eCollectionType = (ECollectionType)(byte)m;
+			ECollectionType eCollectionType = (ECollectionType)m;
 			m_pResearchTable.Add(eCollectionType.ToString(), eCollectionType);
 		}
 		m_pLeaderboardTable = new Hashtable();
-		for (int n = 0; n < 5; n++)
+		for (int n = 0; n < (int)ELeaderBoard.ELB_Max; n++)
 		{
-			ELeaderBoard eLeaderBoard = (ELeaderBoard)(byte)n;
+			ELeaderBoard eLeaderBoard = (ELeaderBoard)n;
 			m_pLeaderboardTable.Add(eLeaderBoard.ToString(), eLeaderBoard);
 		}
-		m_iBombBought = new int[24];
+		m_iBombBought = new int[(int)EPropType.EIPT_Max];
 		m_pOpenRoller = new OOpenBoxManager();
 		m_pOpenRoller.Initail();
 		EnterSound(1);
@@ -164,49 +164,49 @@ public class ScaleFormMainMenu : Movie
 		if (m_pCheckRwardRewardHttp != null && m_pCheckRwardRewardHttp.isDone && m_iRewardResultSend == 0)
 		{
 			m_iRewardResultSend = 1;
-			int num = 0;
+			int iReward = 0;
 			if (m_pCheckRwardRewardHttp.error == null)
 			{
-				if (!int.TryParse(m_pCheckRwardRewardHttp.text, out num))
+				if (!int.TryParse(m_pCheckRwardRewardHttp.text, out iReward))
 				{
-					num = -1;
+					iReward = -1;
 				}
-				else if (num == 1)
+				else if (iReward == 1)
 				{
-					num = 1;
+					iReward = 1;
 				}
-				else if (num == 2)
+				else if (iReward == 2)
 				{
-					int @int = PlayerPrefs.GetInt("reward_last", 0);
-					@int++;
-					if (@int > 3)
+					int iRewardLast = PlayerPrefs.GetInt("reward_last", 0);
+					iRewardLast++;
+					if (iRewardLast > 3)
 					{
-						@int = 0;
+						iRewardLast = 0;
 					}
-					num = @int + 1;
+					iReward = iRewardLast + 1;
 				}
-				else if (num == 3)
+				else if (iReward == 3)
 				{
-					num = 0;
+					iReward = 0;
 				}
 				else
 				{
-					num = -1;
+					iReward = -1;
 				}
 				m_pCheckRwardRewardHttp = null;
 			}
 			else
 			{
-				num = -1;
+				iReward = -1;
 			}
-			m_iRewardShoudGet = num;
-			if (num > 0)
+			m_iRewardShoudGet = iReward;
+			if (iReward > 0)
 			{
-				CallFlashI1("updateBonus", "1," + num.ToString(CultureInfo.InvariantCulture));
+				CallFlashI1("updateBonus", "1," + iReward.ToString(CultureInfo.InvariantCulture));
 			}
 			else
 			{
-				CallFlashI1("updateBonus", num.ToString(CultureInfo.InvariantCulture));
+				CallFlashI1("updateBonus", iReward.ToString(CultureInfo.InvariantCulture));
 				StaticInfo.m_pNews.FetchNews();
 			}
 		}
@@ -231,10 +231,10 @@ public class ScaleFormMainMenu : Movie
 				ODataManager.m_iTotalCoin += 100;
 				ODataManager.AddCoin(100);
 				PlayerPrefs.SetInt("reward_last", 0);
-				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 				Jumpmaster_Flurry.Jumpmaster_Reward("500coins");
-				DateTime now = DateTime.Now;
-				PlayerPrefs.SetString("get_reward_time", now.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				DateTime dtNow = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", dtNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt("get_reward_push", 2);
 				PlayerPrefs.Save();
 			}
@@ -243,8 +243,8 @@ public class ScaleFormMainMenu : Movie
 				UpdateBonusResult(2);
 				PlayerPrefs.SetInt("reward_last", 1);
 				Jumpmaster_Flurry.Jumpmaster_Reward("SupplyCrate");
-				DateTime now2 = DateTime.Now;
-				PlayerPrefs.SetString("get_reward_time", now2.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				DateTime dtNow = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", dtNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt("get_reward_push", 3);
 				PlayerPrefs.Save();
 			}
@@ -252,11 +252,11 @@ public class ScaleFormMainMenu : Movie
 			{
 				UpdateBonusResult(3);
 				PlayerPrefs.SetInt("reward_last", 2);
-				StaticInfo.m_pPropManager.m_pAllProps[14].AddNumber(1);
-				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_ParidiseBird].AddNumber(1);
+				StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 				Jumpmaster_Flurry.Jumpmaster_Reward("paradisebird");
-				DateTime now3 = DateTime.Now;
-				PlayerPrefs.SetString("get_reward_time", now3.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				DateTime dtNow = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", dtNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt("get_reward_push", 4);
 				PlayerPrefs.Save();
 			}
@@ -266,10 +266,10 @@ public class ScaleFormMainMenu : Movie
 				ODataManager.m_iTotalCoin += 5000;
 				ODataManager.AddCoin(5000);
 				PlayerPrefs.SetInt("reward_last", 3);
-				StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+				StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 				Jumpmaster_Flurry.Jumpmaster_Reward("5000coins");
-				DateTime now4 = DateTime.Now;
-				PlayerPrefs.SetString("get_reward_time", now4.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
+				DateTime dtNow = DateTime.Now;
+				PlayerPrefs.SetString("get_reward_time", dtNow.ToFileTimeUtc().ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.SetInt("get_reward_push", 1);
 				PlayerPrefs.Save();
 			}
@@ -310,51 +310,51 @@ public class ScaleFormMainMenu : Movie
 			}
 			else
 			{
-				int[] array = new int[10];
+				int[] pInGameStatus = new int[10];
 				if (null != StaticInfo.m_pGame && null != StaticInfo.m_pGame.m_pPlayer && StaticInfo.m_pGame.GetState() == EGameState.EGS_Gaming)
 				{
 					if (ODataManager.m_iUseJoyStick == 0)
 					{
-						array[5] = -1;
-						array[6] = 0;
-						array[7] = 0;
-						array[8] = 0;
-						array[9] = 0;
+						pInGameStatus[5] = -1;
+						pInGameStatus[6] = 0;
+						pInGameStatus[7] = 0;
+						pInGameStatus[8] = 0;
+						pInGameStatus[9] = 0;
 					}
 					else if (!StaticInfo.m_pInput.m_bHasJoyStickTouch)
 					{
-						array[5] = 0;
-						array[6] = 0;
-						array[7] = 0;
-						array[8] = 0;
-						array[9] = 0;
+						pInGameStatus[5] = 0;
+						pInGameStatus[6] = 0;
+						pInGameStatus[7] = 0;
+						pInGameStatus[8] = 0;
+						pInGameStatus[9] = 0;
 					}
 					else
 					{
-						Vector2 vector = new Vector2(StaticInfo.m_pInput.m_vJoyStickAnche.x, StaticInfo.m_pInput.m_vJoyStickAnche.y);
-						Vector2 vector2 = new Vector2(StaticInfo.m_pInput.m_vJoyStickMid.x, StaticInfo.m_pInput.m_vJoyStickMid.y);
-						array[5] = 1;
-						array[6] = Mathf.RoundToInt(vector.x * 100f);
-						array[7] = Mathf.RoundToInt(vector.y * 100f);
-						array[8] = Mathf.RoundToInt(vector2.x * 100f);
-						array[9] = Mathf.RoundToInt(vector2.y * 100f);
+						Vector2 v2Anchor = new Vector2(StaticInfo.m_pInput.m_vJoyStickAnche.x, StaticInfo.m_pInput.m_vJoyStickAnche.y);
+						Vector2 v2Mid = new Vector2(StaticInfo.m_pInput.m_vJoyStickMid.x, StaticInfo.m_pInput.m_vJoyStickMid.y);
+						pInGameStatus[5] = 1;
+						pInGameStatus[6] = Mathf.RoundToInt(v2Anchor.x * 100f);
+						pInGameStatus[7] = Mathf.RoundToInt(v2Anchor.y * 100f);
+						pInGameStatus[8] = Mathf.RoundToInt(v2Mid.x * 100f);
+						pInGameStatus[9] = Mathf.RoundToInt(v2Mid.y * 100f);
 					}
-					array[0] = StaticInfo.m_pGame.m_pPlayer.GetHp();
-					array[1] = StaticInfo.m_pGame.m_iXmasBoxCount;
-					array[2] = Mathf.RoundToInt(StaticInfo.m_pGame.m_pPlayer.m_fPower * 100f);
-					array[3] = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
-					array[4] = StaticInfo.m_pGame.GetGainCoin();
-					CallFlashI10("updateInGameStatus", array);
+					pInGameStatus[0] = StaticInfo.m_pGame.m_pPlayer.GetHp();
+					pInGameStatus[1] = StaticInfo.m_pGame.m_iXmasBoxCount;
+					pInGameStatus[2] = Mathf.RoundToInt(StaticInfo.m_pGame.m_pPlayer.m_fPower * 100f);
+					pInGameStatus[3] = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
+					pInGameStatus[4] = StaticInfo.m_pGame.GetGainCoin();
+					CallFlashI10("updateInGameStatus", pInGameStatus);
 				}
 			}
 			if (m_bInCalibrate)
 			{
-				Vector2 vector3 = StaticInfo.m_pInput.m_v2ArrawAxe / 3f;
-				if (vector3.sqrMagnitude > 1f)
+				Vector2 v2Axis = StaticInfo.m_pInput.m_v2ArrawAxe / 3f;
+				if (v2Axis.sqrMagnitude > 1f)
 				{
-					vector3.Normalize();
+					v2Axis.Normalize();
 				}
-				CallFlashI2("updatePoint", Mathf.RoundToInt(vector3.x * 100f), Mathf.RoundToInt(vector3.y * 100f));
+				CallFlashI2("updatePoint", Mathf.RoundToInt(v2Axis.x * 100f), Mathf.RoundToInt(v2Axis.y * 100f));
 			}
 			if (m_bSendAxis && null != StaticInfo.m_pGame && StaticInfo.m_pGame.GetState() != EGameState.EGS_Gaming)
 			{
@@ -436,17 +436,17 @@ public class ScaleFormMainMenu : Movie
 	
 	public void playSound(string sSound)
 	{
-		string[] array = sSound.Split(',');
-		if (array.Length == 2 && m_pUISoundTable.ContainsKey(array[1]))
+		string[] pParams = sSound.Split(',');
+		if (pParams.Length == 2 && m_pUISoundTable.ContainsKey(pParams[1]))
 		{
-			EUISound eUISound = (EUISound)(byte)m_pUISoundTable[array[1]];
-			if ((byte)eUISound < 30)
+			EUISound eUISound = (EUISound)m_pUISoundTable[pParams[1]];
+			if (eUISound < EUISound.EUIS_Max)
 			{
-				int result = 0;
-				int.TryParse(array[0], out result);
-				if (result >= 0 && result <= 1)
+				int iChannel = 0;
+				int.TryParse(pParams[0], out iChannel);
+				if (iChannel >= 0 && iChannel <= 1)
 				{
-					StaticInfo.m_pSound.PlayerUISound(eUISound, result);
+					StaticInfo.m_pSound.PlayerUISound(eUISound, iChannel);
 				}
 			}
 		}
@@ -478,21 +478,21 @@ public class ScaleFormMainMenu : Movie
 	
 	public void changeMusic(string sParams)
 	{
-		int result = 0;
-		int.TryParse(sParams, out result);
-		if (result == 0)
+		int iMusic = 0;
+		int.TryParse(sParams, out iMusic);
+		if (iMusic == 0)
 		{
 			EnterSound(1);
 		}
-		else if (result == 1)
+		else if (iMusic == 1)
 		{
 			EnterSound(2);
 		}
-		else if (result == 2)
+		else if (iMusic == 2)
 		{
 			EnterSound(4);
 		}
-		else if (result == 3)
+		else if (iMusic == 3)
 		{
 			EnterSound(3);
 		}
@@ -545,8 +545,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getHidenIntegralWallList()
 	{
-		string text = "EIAPT_DOMOB,EIAPT_LIME";
-		CallFlashI1("updateHidenIntegralWallList", text);
+		CallFlashI1("updateHidenIntegralWallList", "EIAPT_DOMOB,EIAPT_LIME");
 	}
 	
 	public void getAndroidVersion()
@@ -558,7 +557,7 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (m_pLeaderboardTable.ContainsKey(sLeaderBoard))
 		{
-			ELeaderBoard eLeaderBoard = (ELeaderBoard)(byte)m_pLeaderboardTable[sLeaderBoard];
+			ELeaderBoard eLeaderBoard = (ELeaderBoard)m_pLeaderboardTable[sLeaderBoard];
 			m_iLeaderboardState = 1;
 			m_eBoard = eLeaderBoard;
 			string url = "http://rank.example/rank/showrank.php?nameid=" + StaticInfo.m_pGameCenter.m_sUserID + "&rank=" + StaticInfo.EscapeURL(eLeaderBoard.ToString()) + "&start=0&end=99";
@@ -572,35 +571,35 @@ public class ScaleFormMainMenu : Movie
 	
 	public void ParseLeaderBoard(string sText)
 	{
-		int num = sText.IndexOf("</sep>", StringComparison.Ordinal);
-		if (num < 1)
+		int iSepIndex = sText.IndexOf("</sep>", StringComparison.Ordinal);
+		if (iSepIndex < 1)
 		{
 			Debug.Log("1");
 			LeaderBoardReturnError();
 			return;
 		}
-		string sText2 = sText.Substring(0, num + 1);
-		string sText3 = sText.Substring(num);
-		string[] array = StaticInfo.XmlReader(sText2, "rnk");
-		string[] array2 = StaticInfo.XmlReader(sText2, "name");
-		string[] array3 = StaticInfo.XmlReader(sText2, "id");
-		string[] array4 = StaticInfo.XmlReader(sText2, "score");
-		string text = string.Empty;
-		if (array.Length > 0 && array.Length == array2.Length && array.Length == array4.Length && array.Length == array3.Length)
+		string sBoardPart = sText.Substring(0, iSepIndex + 1);
+		string sMyPart = sText.Substring(iSepIndex);
+		string[] pRanks = StaticInfo.XmlReader(sBoardPart, "rnk");
+		string[] pNames = StaticInfo.XmlReader(sBoardPart, "name");
+		string[] pIDs = StaticInfo.XmlReader(sBoardPart, "id");
+		string[] pScores = StaticInfo.XmlReader(sBoardPart, "score");
+		string sRankText = string.Empty;
+		if (pRanks.Length > 0 && pRanks.Length == pNames.Length && pRanks.Length == pScores.Length && pRanks.Length == pIDs.Length)
 		{
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < pRanks.Length; i++)
 			{
-				text = text + array[i] + ",";
-				text = text + WWW.UnEscapeURL(array2[i]) + ",";
-				if (array3[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				sRankText = sRankText + pRanks[i] + ",";
+				sRankText = sRankText + WWW.UnEscapeURL(pNames[i]) + ",";
+				if (pIDs[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
 				{
-					text += "1,";
+					sRankText += "1,";
 				}
 				else
 				{
-					text += "0,";
+					sRankText += "0,";
 				}
-				text = text + array4[i] + ";";
+				sRankText = sRankText + pScores[i] + ";";
 			}
 		}
 		else
@@ -609,42 +608,42 @@ public class ScaleFormMainMenu : Movie
 			LeaderBoardReturnError();
 			return;
 		}
-		string[] array5 = StaticInfo.XmlReader(sText3, "rnk");
-		string[] array6 = StaticInfo.XmlReader(sText3, "name");
-		string[] array7 = StaticInfo.XmlReader(sText3, "id");
-		string[] array8 = StaticInfo.XmlReader(sText3, "score");
-		string text2 = string.Empty;
-		bool flag = false;
-		if (array5.Length > 0 && array5.Length == array6.Length && array5.Length == array7.Length && array5.Length == array8.Length)
+		string[] pMyRanks = StaticInfo.XmlReader(sMyPart, "rnk");
+		string[] pMyNames = StaticInfo.XmlReader(sMyPart, "name");
+		string[] pMyIDs = StaticInfo.XmlReader(sMyPart, "id");
+		string[] pMyScores = StaticInfo.XmlReader(sMyPart, "score");
+		string sMyRankText = string.Empty;
+		bool bHasMyScore = false;
+		if (pMyRanks.Length > 0 && pMyRanks.Length == pMyNames.Length && pMyRanks.Length == pMyIDs.Length && pMyRanks.Length == pMyScores.Length)
 		{
-			for (int j = 0; j < array5.Length; j++)
+			for (int j = 0; j < pMyRanks.Length; j++)
 			{
-				text2 = text2 + array5[j] + ",";
-				text2 = text2 + WWW.UnEscapeURL(array6[j]) + ",";
-				if (array7[j].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				sMyRankText = sMyRankText + pMyRanks[j] + ",";
+				sMyRankText = sMyRankText + WWW.UnEscapeURL(pMyNames[j]) + ",";
+				if (pMyIDs[j].Equals(StaticInfo.m_pGameCenter.m_sUserID))
 				{
-					text2 += "1,";
-					int result = 0;
-					int.TryParse(array8[j], out result);
-					if (result > 0)
+					sMyRankText += "1,";
+					int iMyScore = 0;
+					int.TryParse(pMyScores[j], out iMyScore);
+					if (iMyScore > 0)
 					{
-						flag = true;
+						bHasMyScore = true;
 					}
 				}
 				else
 				{
-					text2 += "0,";
+					sMyRankText += "0,";
 				}
-				text2 = text2 + array8[j] + ";";
+				sMyRankText = sMyRankText + pMyScores[j] + ";";
 			}
 		}
-		if (!flag)
+		if (!bHasMyScore)
 		{
-			CallFlashI1("updateRankAndroid", text + "&&");
+			CallFlashI1("updateRankAndroid", sRankText + "&&");
 		}
 		else
 		{
-			CallFlashI1("updateRankAndroid", text + "&&" + text2);
+			CallFlashI1("updateRankAndroid", sRankText + "&&" + sMyRankText);
 		}
 	}
 	
@@ -662,28 +661,28 @@ public class ScaleFormMainMenu : Movie
 	
 	public void GameOverParseLeaderBoard(string sText)
 	{
-		string[] array = StaticInfo.XmlReader(sText, "rnk");
-		string[] array2 = StaticInfo.XmlReader(sText, "name");
-		string[] array3 = StaticInfo.XmlReader(sText, "id");
-		string[] array4 = StaticInfo.XmlReader(sText, "score");
-		string text = string.Empty;
-		if (array.Length > 0 && array.Length == array2.Length && array.Length == array4.Length && array.Length == array3.Length)
+		string[] pRanks = StaticInfo.XmlReader(sText, "rnk");
+		string[] pNames = StaticInfo.XmlReader(sText, "name");
+		string[] pIDs = StaticInfo.XmlReader(sText, "id");
+		string[] pScores = StaticInfo.XmlReader(sText, "score");
+		string sRankText = string.Empty;
+		if (pRanks.Length > 0 && pRanks.Length == pNames.Length && pRanks.Length == pScores.Length && pRanks.Length == pIDs.Length)
 		{
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < pRanks.Length; i++)
 			{
-				text = text + array[i] + ",";
-				text = text + WWW.UnEscapeURL(array2[i]) + ",";
-				text = text + array4[i] + ",";
-				if (array3[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
+				sRankText = sRankText + pRanks[i] + ",";
+				sRankText = sRankText + WWW.UnEscapeURL(pNames[i]) + ",";
+				sRankText = sRankText + pScores[i] + ",";
+				if (pIDs[i].Equals(StaticInfo.m_pGameCenter.m_sUserID))
 				{
-					text += "1;";
+					sRankText += "1;";
 				}
 				else
 				{
-					text += "0;";
+					sRankText += "0;";
 				}
 			}
-			CallFlashI1("updateLeaderBoard", text);
+			CallFlashI1("updateLeaderBoard", sRankText);
 		}
 		else
 		{
@@ -731,16 +730,16 @@ public class ScaleFormMainMenu : Movie
 	{
 		StaticInfo.m_pWeather.OnGameEnd();
 		EnterSound(3);
-		int @int = PlayerPrefs.GetInt("TrainningFirstIn", 0);
-		if (@int == 0)
+		int iTrainningFirstIn = PlayerPrefs.GetInt("TrainningFirstIn", 0);
+		if (iTrainningFirstIn == 0)
 		{
-			StaticInfo.m_pSound.PlayerUISound((EUISound)1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_StartButton);
 			StaticInfo.m_pGame.m_bTrainningMode = true;
 			StaticInfo.m_pGame.m_fBeforeTrainTime = 0.5f;
 			StaticInfo.m_pGame.m_bShouldTrainOverEndGame = false;
 			StaticInfo.m_pGame.RestartGameTrain();
-			PropBase[] array = StaticInfo.m_pPropManager.ListAllEquipable();
-			foreach (PropBase propBase in array)
+			PropBase[] pProps = StaticInfo.m_pPropManager.ListAllEquipable();
+			foreach (PropBase propBase in pProps)
 			{
 				if (propBase.m_eType == EPropType.EIPT_Grenede_Fire)
 				{
@@ -815,8 +814,8 @@ public class ScaleFormMainMenu : Movie
 		}
 		else
 		{
-			int int2 = PlayerPrefs.GetInt("first_in_equip1", 0);
-			if (int2 == 0)
+			int iFirstInEquip = PlayerPrefs.GetInt("first_in_equip1", 0);
+			if (iFirstInEquip == 0)
 			{
 				PlayerPrefs.SetInt("first_in_equip1", 1);
 				PlayerPrefs.Save();
@@ -878,7 +877,7 @@ public class ScaleFormMainMenu : Movie
 		{
 			return;
 		}
-		string text = string.Empty;
+		string sNews = string.Empty;
 		for (int i = 0; i < pNews.Length; i++)
 		{
 			if (pNews[i].m_bNativePush)
@@ -887,51 +886,51 @@ public class ScaleFormMainMenu : Movie
 				{
 					continue;
 				}
-				text = text + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
-				text += ((!pNews[i].m_bWithURL) ? "0," : "1,");
+				sNews = sNews + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
+				sNews += ((!pNews[i].m_bWithURL) ? "0," : "1,");
 				if (ODataManager.m_iLaunguage == 1)
 				{
-					text = text + pNews[i].m_sTitleCN + ",";
-					text = text + pNews[i].m_sContentCN + ",";
+					sNews = sNews + pNews[i].m_sTitleCN + ",";
+					sNews = sNews + pNews[i].m_sContentCN + ",";
 				}
 				else
 				{
-					text = text + pNews[i].m_sTitleEN + ",";
-					text = text + pNews[i].m_sContentEN + ",";
+					sNews = sNews + pNews[i].m_sTitleEN + ",";
+					sNews = sNews + pNews[i].m_sContentEN + ",";
 				}
-				text = text + pNews[i].m_sURL + ";";
+				sNews = sNews + pNews[i].m_sURL + ";";
 			}
 			else if (ALocalNotificationAndNews.IsNewsEverShow(pNews[i].m_iNewsID) == 0)
 			{
-				text = text + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
-				text += ((!pNews[i].m_bWithURL) ? "0," : "1,");
+				sNews = sNews + pNews[i].m_iNewsID.ToString(CultureInfo.InvariantCulture) + ",";
+				sNews += ((!pNews[i].m_bWithURL) ? "0," : "1,");
 				if (ODataManager.m_iLaunguage == 1)
 				{
-					text = text + pNews[i].m_sContentCN + ",";
+					sNews = sNews + pNews[i].m_sContentCN + ",";
 				}
 				else
 				{
-					text = text + pNews[i].m_sContentEN + ",";
+					sNews = sNews + pNews[i].m_sContentEN + ",";
 				}
-				text = text + pNews[i].m_sURL + ";";
+				sNews = sNews + pNews[i].m_sURL + ";";
 			}
 		}
-		if (!string.IsNullOrEmpty(text))
+		if (!string.IsNullOrEmpty(sNews))
 		{
-			CallFlashI1("showNews", text);
+			CallFlashI1("showNews", sNews);
 		}
 	}
 	
 	public void readNews(string sNewsID)
 	{
-		string[] array = sNewsID.Split(',');
-		int result = -1;
-		for (int i = 0; i < array.Length; i++)
+		string[] pNewsIDs = sNewsID.Split(',');
+		int iNewsID = -1;
+		for (int i = 0; i < pNewsIDs.Length; i++)
 		{
-			int.TryParse(array[i], out result);
-			if (result >= 0)
+			int.TryParse(pNewsIDs[i], out iNewsID);
+			if (iNewsID >= 0)
 			{
-				PlayerPrefs.SetInt("news_state_" + result.ToString(CultureInfo.InvariantCulture), 1);
+				PlayerPrefs.SetInt("news_state_" + iNewsID.ToString(CultureInfo.InvariantCulture), 1);
 			}
 		}
 		PlayerPrefs.Save();
@@ -954,12 +953,12 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getCurrentMission()
 	{
-		string text = string.Empty;
+		string sMissions = string.Empty;
 		if (StaticInfo.m_pMission.m_iCurrentGrade > 30)
 		{
 			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 			{
-				text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
+				sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
 			}
 		}
 		else
@@ -968,34 +967,34 @@ public class ScaleFormMainMenu : Movie
 			{
 				if (StaticInfo.m_pMission.m_pCurrentMissions[i] != null)
 				{
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ",0;";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ",0;";
 				}
 			}
 		}
-		CallFlashI1("updateCurrentMission", text);
+		CallFlashI1("updateCurrentMission", sMissions);
 	}
 	
 	public void getCurrentMissionGameOver()
 	{
-		bool lashHasAllMissionFinished = StaticInfo.m_pMission.m_bLashHasAllMissionFinished;
-		string text = string.Empty;
-		string text2 = ",1;";
-		string text3 = ",0;";
-		if (!lashHasAllMissionFinished)
+		bool bAllMissionFinished = StaticInfo.m_pMission.m_bLashHasAllMissionFinished;
+		string sMissions = string.Empty;
+		string sFinished = ",1;";
+		string sUnfinished = ",0;";
+		if (!bAllMissionFinished)
 		{
 			if (StaticInfo.m_pMission.m_iCurrentGrade > 30)
 			{
 				if (StaticInfo.m_pMission.m_pOldMissions[0] != null && StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 				{
-					text = text + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + text3;
-					text += "&&";
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+					sMissions = sMissions + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + sUnfinished;
+					sMissions += "&&";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
 				}
 				else
 				{
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
-					text += "&&";
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
+					sMissions += "&&";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
 				}
 			}
 			else
@@ -1004,88 +1003,88 @@ public class ScaleFormMainMenu : Movie
 				{
 					if (StaticInfo.m_pMission.m_pCurrentMissions[i] != null)
 					{
-						text = text + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[i]) ? text3 : text2);
+						sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[i].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[i]) ? sUnfinished : sFinished);
 					}
 				}
 			}
-			CallFlashI1("updateCurrentMission", text);
+			CallFlashI1("updateCurrentMission", sMissions);
 		}
 		else if (StaticInfo.m_pMission.m_bJustFinish1M)
 		{
-			string text4 = string.Empty;
-			string text5 = string.Empty;
+			string sOldMissions = string.Empty;
+			string sNewMissions = string.Empty;
 			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
 			{
-				text4 = text4 + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + text2;
+				sOldMissions = sOldMissions + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + sFinished;
 			}
 			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 			{
-				text5 = text5 + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+				sNewMissions = sNewMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
 			}
-			CallFlashI1("onMillionComplete", text4 + "&&" + text5);
+			CallFlashI1("onMillionComplete", sOldMissions + "&&" + sNewMissions);
 		}
 		else
 		{
-			string text6 = string.Empty;
-			string text7 = string.Empty;
+			string sOldMissions = string.Empty;
+			string sNewMissions = string.Empty;
 			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
 			{
-				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[0]) ? text3 : text2);
+				sOldMissions = sOldMissions + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[0]) ? sUnfinished : sFinished);
 			}
 			if (StaticInfo.m_pMission.m_pOldMissions[1] != null && StaticInfo.m_pMission.m_iCurrentGrade < 32)
 			{
-				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[1].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[1]) ? text3 : text2);
+				sOldMissions = sOldMissions + StaticInfo.m_pMission.m_pOldMissions[1].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[1]) ? sUnfinished : sFinished);
 			}
 			if (StaticInfo.m_pMission.m_pOldMissions[2] != null && StaticInfo.m_pMission.m_iCurrentGrade < 32)
 			{
-				text6 = text6 + StaticInfo.m_pMission.m_pOldMissions[2].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[2]) ? text3 : text2);
+				sOldMissions = sOldMissions + StaticInfo.m_pMission.m_pOldMissions[2].GetMissionFlashString() + ((!StaticInfo.m_pMission.m_bLastMissionFinished[2]) ? sUnfinished : sFinished);
 			}
 			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 			{
-				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + text3;
+				sNewMissions = sNewMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + sUnfinished;
 			}
 			if (StaticInfo.m_pMission.m_pCurrentMissions[1] != null && StaticInfo.m_pMission.m_iCurrentGrade < 31)
 			{
-				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[1].GetMissionFlashString() + text3;
+				sNewMissions = sNewMissions + StaticInfo.m_pMission.m_pCurrentMissions[1].GetMissionFlashString() + sUnfinished;
 			}
 			if (StaticInfo.m_pMission.m_pCurrentMissions[2] != null && StaticInfo.m_pMission.m_iCurrentGrade < 31)
 			{
-				text7 = text7 + StaticInfo.m_pMission.m_pCurrentMissions[2].GetMissionFlashString() + text3;
+				sNewMissions = sNewMissions + StaticInfo.m_pMission.m_pCurrentMissions[2].GetMissionFlashString() + sUnfinished;
 			}
-			CallFlashI1("updateCurrentMission", text6 + "&&" + text7);
+			CallFlashI1("updateCurrentMission", sOldMissions + "&&" + sNewMissions);
 		}
 	}
 	
 	public void skipMission(string sParams)
 	{
-		string[] array = sParams.Split(',');
-		int result = 0;
-		int result2 = 0;
-		if (array.Length != 2 || !int.TryParse(array[0], out result) || !int.TryParse(array[1], out result2))
+		string[] pParams = sParams.Split(',');
+		int iPriceUnit = 0;
+		int iPrice = 0;
+		if (pParams.Length != 2 || !int.TryParse(pParams[0], out iPriceUnit) || !int.TryParse(pParams[1], out iPrice))
 		{
 			return;
 		}
-		if (result == 0)
+		if (iPriceUnit == 0)
 		{
-			if (ODataManager.GetCoin() >= result2)
+			if (ODataManager.GetCoin() >= iPrice)
 			{
-				ODataManager.SubCoin(result2);
+				ODataManager.SubCoin(iPrice);
 			}
 			else
 			{
 				return;
 			}
 		}
-		else if (ODataManager.GetStar() >= result2)
+		else if (ODataManager.GetStar() >= iPrice)
 		{
 			ODataManager.SetCoin(0);
-			ODataManager.SubStar(result2);
+			ODataManager.SubStar(iPrice);
 		}
 		else
 		{
 			return;
 		}
-		string text = string.Empty;
+		string sMissions = string.Empty;
 		StaticInfo.m_pMission.RefreshNoCompleteMission();
 		ODataManager.Save();
 		StaticInfo.m_pMission.Save();
@@ -1095,12 +1094,12 @@ public class ScaleFormMainMenu : Movie
 		{
 			if (StaticInfo.m_pMission.m_pOldMissions[0] != null)
 			{
-				text = text + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ",0;";
+				sMissions = sMissions + StaticInfo.m_pMission.m_pOldMissions[0].GetMissionFlashString() + ",0;";
 			}
-			text += "&&";
+			sMissions += "&&";
 			if (StaticInfo.m_pMission.m_pCurrentMissions[0] != null)
 			{
-				text = text + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
+				sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[0].GetMissionFlashString() + ",0;";
 			}
 		}
 		else
@@ -1109,19 +1108,19 @@ public class ScaleFormMainMenu : Movie
 			{
 				if (StaticInfo.m_pMission.m_pOldMissions[i] != null)
 				{
-					text = text + StaticInfo.m_pMission.m_pOldMissions[i].GetMissionFlashString() + ",0;";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pOldMissions[i].GetMissionFlashString() + ",0;";
 				}
 			}
-			text += "&&";
+			sMissions += "&&";
 			for (int j = 0; j < 3; j++)
 			{
 				if (StaticInfo.m_pMission.m_pCurrentMissions[j] != null)
 				{
-					text = text + StaticInfo.m_pMission.m_pCurrentMissions[j].GetMissionFlashString() + ",0;";
+					sMissions = sMissions + StaticInfo.m_pMission.m_pCurrentMissions[j].GetMissionFlashString() + ",0;";
 				}
 			}
 		}
-		CallFlashI1("refreshMission", text);
+		CallFlashI1("refreshMission", sMissions);
 		getUserCoins();
 	}
 	
@@ -1154,31 +1153,31 @@ public class ScaleFormMainMenu : Movie
 	
 	public void startGame(string sMode)
 	{
-		int result = 0;
-		int.TryParse(sMode, out result);
-		if (result == 1)
+		int iMode = 0;
+		int.TryParse(sMode, out iMode);
+		if (iMode == 1)
 		{
 			StaticInfo.m_pGame.m_bNativeDeul = false;
 			ConstantValues.m_iPlayerFullHP = 4;
-			if (StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() > 0)
+			if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() > 0)
 			{
-				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() * 2 + 4;
+				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() * 2 + 4;
 			}
 			StaticInfo.m_pGame.SetState(EGameState.EGS_StartMovie);
 			StaticInfo.m_pGame.m_bJump = true;
 		}
-		else if (result == 2)
+		else if (iMode == 2)
 		{
 			StaticInfo.m_pGame.m_bNativeDeul = false;
 			ConstantValues.m_iPlayerFullHP = 4;
-			if (StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() > 0)
+			if (StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() > 0)
 			{
-				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[1].GetGrade() * 2 + 4;
+				ConstantValues.m_iPlayerFullHP = StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradeHP].GetGrade() * 2 + 4;
 			}
 			StaticInfo.m_pGame.SetState(EGameState.EGS_StartMovie);
 			StaticInfo.m_pGame.m_bJump = true;
 		}
-		else if (result == 3)
+		else if (iMode == 3)
 		{
 			StaticInfo.m_pGame.m_bNativeDeul = true;
 			ConstantValues.m_iPlayerFullHP = 10;
@@ -1189,8 +1188,8 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getCareer()
 	{
-		string text = ODataManager.m_iBestScore.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iJumpTime.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iCoinOneRun.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iPlaySecond.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iTotalCoin.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iItemUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iGrenadeUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSuperPowerUSe.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSencondUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iWarPlaneUse.ToString(CultureInfo.InvariantCulture);
-		CallFlashI1("updateCareer", text);
+		string sCareer = ODataManager.m_iBestScore.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iJumpTime.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iCoinOneRun.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iPlaySecond.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iTotalCoin.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iItemUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iGrenadeUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSuperPowerUSe.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iSencondUse.ToString(CultureInfo.InvariantCulture) + "," + ODataManager.m_iWarPlaneUse.ToString(CultureInfo.InvariantCulture);
+		CallFlashI1("updateCareer", sCareer);
 	}
 	
 	public void goBackMainMenu()
@@ -1201,12 +1200,12 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getAchievementList()
 	{
-		string text = string.Empty;
-		for (int i = 0; i < 50; i++)
+		string sAchievements = string.Empty;
+		for (int i = 0; i < (int)EArchievmentsType.EAT_Max; i++)
 		{
-			text = text + ((EArchievmentsType)(byte)i).ToString() + "," + ((!StaticInfo.m_pGameCenter.m_bSRArchievements[i]) ? "0" : "1") + ";";
+			sAchievements = sAchievements + ((EArchievmentsType)i).ToString() + "," + ((!StaticInfo.m_pGameCenter.m_bSRArchievements[i]) ? "0" : "1") + ";";
 		}
-		CallFlashI1("updateAchievementList", text);
+		CallFlashI1("updateAchievementList", sAchievements);
 	}
 	
 	public void moreGames()
@@ -1226,45 +1225,45 @@ public class ScaleFormMainMenu : Movie
 	
 	public void buy(string sParams)
 	{
-		string[] array = sParams.Split(',');
-		if (array.Length == 4)
+		string[] pParams = sParams.Split(',');
+		if (pParams.Length == 4)
 		{
-			int result = -1;
-			int.TryParse(array[1], out result);
-			if (result == 0)
+			int iBuyType = -1;
+			int.TryParse(pParams[1], out iBuyType);
+			if (iBuyType == 0)
 			{
-				if (m_pPropTable.ContainsKey(array[0]))
+				if (m_pPropTable.ContainsKey(pParams[0]))
 				{
-					EPropType eCell = (EPropType)(byte)m_pPropTable[array[0]];
-					bool flag = !(eCell == EPropType.EIPT_UpgradePiggyBank && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank));
-					flag = (flag && !(eCell == EPropType.EIPT_Magnet && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)));
-					int result2 = -1;
-					int result3 = -1;
-					flag = (flag && int.TryParse(array[2], out result3));
-					flag = (flag && int.TryParse(array[3], out result2));
-					if (StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].CanRealyBuy(result2, (result3 != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin) && flag)
+					EPropType eCell = (EPropType)(byte)m_pPropTable[pParams[0]];
+					bool bCanBuy = !(eCell == EPropType.EIPT_UpgradePiggyBank && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank));
+					bCanBuy = (bCanBuy && !(eCell == EPropType.EIPT_Magnet && !StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)));
+					int iPrice = -1;
+					int iPriceUnit = -1;
+					bCanBuy = (bCanBuy && int.TryParse(pParams[2], out iPriceUnit));
+					bCanBuy = (bCanBuy && int.TryParse(pParams[3], out iPrice));
+					if (StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].CanRealyBuy(iPrice, (iPriceUnit != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin) && bCanBuy)
 					{
 						SOneBuy sData = new SOneBuy();
 						sData.m_iMoney = ODataManager.GetCoin();
-						sData.m_iMoneySpend = ((result3 != 0) ? (-result2) : result2);
+						sData.m_iMoneySpend = ((iPriceUnit != 0) ? (-iPrice) : iPrice);
 						sData.m_sBoughtIitemName = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].m_sName;
 						sData.m_iGrade = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].GetGrade();
 						StaticInfo.m_pOnlineStatics.CommitBuyData(sData);
 						m_iBombBought[(int)(byte)eCell]++;
 						m_iTotalSpend += StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].GetPriceNow();
 						StaticInfo.m_pSound.PlayerUISound((EUISound)6);
-						StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].Buy(result2, (result3 != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin);
+						StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].Buy(iPrice, (iPriceUnit != 0) ? EPriceUnit.EPU_Star : EPriceUnit.EPU_Coin);
 						StaticInfo.m_pPropManager.Save();
 						ODataManager.Save();
 						StaticInfo.m_pCollect.SaveCollectionData();
 					}
 				}
 			}
-			else if (result == 1)
+			else if (iBuyType == 1)
 			{
-				if (m_pResearchTable.ContainsKey(array[0]))
+				if (m_pResearchTable.ContainsKey(pParams[0]))
 				{
-					ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[array[0]];
+					ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[pParams[0]];
 					if (StaticInfo.m_pCollect.Unlock(eType))
 					{
 						StaticInfo.m_pSound.PlayerUISound((EUISound)11);
@@ -1275,13 +1274,13 @@ public class ScaleFormMainMenu : Movie
 					}
 				}
 			}
-			else if (result == 2)
+			else if (iBuyType == 2)
 			{
-				Debug.Log("receive flash call buy" + array);
-				if (m_pIAPTable.ContainsKey(array[0]))
+				Debug.Log("receive flash call buy" + pParams);
+				if (m_pIAPTable.ContainsKey(pParams[0]))
 				{
-					m_sIAPLast = array[0];
-					StaticInfo.m_pIAPManager.BuyIAP((EIAPType)(byte)m_pIAPTable[array[0]]);
+					m_sIAPLast = pParams[0];
+					StaticInfo.m_pIAPManager.BuyIAP((EIAPType)(byte)m_pIAPTable[pParams[0]]);
 					return;
 				}
 			}
@@ -1312,14 +1311,14 @@ public class ScaleFormMainMenu : Movie
 		}
 		if (!m_bGameCenterBombLoverSend)
 		{
-			int num = 0;
-			num += m_iBombBought[5];
-			num += m_iBombBought[6];
-			num += m_iBombBought[7];
-			num += m_iBombBought[9];
-			num += m_iBombBought[8];
-			num += m_iBombBought[10];
-			if (num >= 10)
+			int iGrenadesBought = 0;
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Fire];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Ice];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Flash];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Poison];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Confuse];
+			iGrenadesBought += m_iBombBought[(int)EPropType.EIPT_Grenede_Stum];
+			if (iGrenadesBought >= 10)
 			{
 				m_bGameCenterBombLoverSend = true;
 				StaticInfo.m_pGameCenter.ReportArchivement(EArchievmentsType.EAT_grenades_lover);
@@ -1329,7 +1328,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getUserArmory()
 	{
-		string text = string.Empty;
+		string sArmory = string.Empty;
 		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
 		{
 			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
@@ -1337,66 +1336,66 @@ public class ScaleFormMainMenu : Movie
 			{
 				if (propBase.m_eType == EPropType.EIPT_UpgradeCloth || propBase.m_eType == EPropType.EIPT_UpgradeHP || propBase.m_eType == EPropType.EIPT_UpgradePiggyBank || propBase.m_eType == EPropType.EIPT_UpgradeHelmet)
 				{
-					text = text + propBase.m_eType.ToString() + ",";
-					text = text + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
-					text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
-					text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
-					text += "0,";
+					sArmory = sArmory + propBase.m_eType.ToString() + ",";
+					sArmory = sArmory + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory = sArmory + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory = sArmory + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory += "0,";
 					if (propBase.m_eType == EPropType.EIPT_Magnet)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
 					}
 					else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
 					}
 					else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
 					}
 					else
 					{
-						text += "1;";
+						sArmory += "1;";
 					}
 				}
 				else
 				{
-					text = text + propBase.m_eType.ToString() + ",";
-					text = text + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
-					text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
-					text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
-					text += "0,";
+					sArmory = sArmory + propBase.m_eType.ToString() + ",";
+					sArmory = sArmory + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory = sArmory + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory = sArmory + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+					sArmory += "0,";
 					if (propBase.m_eType == EPropType.EIPT_Magnet)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0;" : "1;");
 					}
 					else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0;" : "1;");
 					}
 					else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
 					{
-						text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
+						sArmory += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0;" : "1;");
 					}
 					else
 					{
-						text += "1;";
+						sArmory += "1;";
 					}
 				}
 			}
 		}
-		CallFlashI1("updateUserArmory", text);
+		CallFlashI1("updateUserArmory", sArmory);
 	}
 	
 	public void getItemCount(object iCollum, string sItems)
 	{
-		int num = 0;
-		string[] array = sItems.Split(',');
-		foreach (string text in array)
+		int iCount = 0;
+		string[] pItems = sItems.Split(',');
+		foreach (string sItem in pItems)
 		{
-			if (m_pPropTable.ContainsKey(text))
+			if (m_pPropTable.ContainsKey(sItem))
 			{
-				EPropType eProp = (EPropType)(byte)m_pPropTable[text];
+				EPropType eProp = (EPropType)(byte)m_pPropTable[sItem];
 				PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eProp];
 				if (propBase != null && propBase.GetPriceNow() > 0 && propBase.CanBuy() && propBase.CanGet())
 				{
@@ -1404,133 +1403,133 @@ public class ScaleFormMainMenu : Movie
 					{
 						if (StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank))
 						{
-							num++;
+							iCount++;
 						}
 					}
 					else if (eProp == EPropType.EIPT_Magnet)
 					{
 						if (StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet))
 						{
-							num++;
+							iCount++;
 						}
 					}
 					else
 					{
-						num++;
+						iCount++;
 					}
 				}
 			}
-			else if (m_pResearchTable.ContainsKey(text))
+			else if (m_pResearchTable.ContainsKey(sItem))
 			{
-				ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[text];
+				ECollectionType eType = (ECollectionType)(byte)m_pResearchTable[sItem];
 				if (!StaticInfo.m_pCollect.IsUnlocked(eType) && StaticInfo.m_pCollect.m_iUnlockStarNumber[(int)(byte)eType] <= ODataManager.GetStar())
 				{
-					num++;
+					iCount++;
 				}
 			}
 		}
-		CallFlashI1("updateItemCount", string.Format("{0},{1}", iCollum, num));
+		CallFlashI1("updateItemCount", string.Format("{0},{1}", iCollum, iCount));
 	}
 	
 	public void getShopItemList()
 	{
-		string text = string.Empty;
+		string sShopList = string.Empty;
 		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
 		{
 			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
 			if (propBase != null)
 			{
-				text = text + propBase.m_eType.ToString() + ",";
+				sShopList = sShopList + propBase.m_eType.ToString() + ",";
 				if (propBase.m_eType == EPropType.EIPT_UpgradeCloth || propBase.m_eType == EPropType.EIPT_UpgradeHP || propBase.m_eType == EPropType.EIPT_UpgradePiggyBank || propBase.m_eType == EPropType.EIPT_UpgradeHelmet)
 				{
-					text = text + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
+					sShopList = sShopList + propBase.GetGrade().ToString(CultureInfo.InvariantCulture) + ",";
 				}
 				else
 				{
-					text = text + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
+					sShopList = sShopList + propBase.GetNumber().ToString(CultureInfo.InvariantCulture) + ",";
 				}
-				text = text + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
-				text = text + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
-				text += "0,";
+				sShopList = sShopList + propBase.GetPriceNow().ToString(CultureInfo.InvariantCulture) + ",";
+				sShopList = sShopList + propBase.m_iEquiptedGird.ToString(CultureInfo.InvariantCulture) + ",";
+				sShopList += "0,";
 				if (propBase.m_eType == EPropType.EIPT_Magnet)
 				{
-					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0," : "1,");
+					sShopList += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BigMagnet)) ? "0," : "1,");
 				}
 				else if (propBase.m_eType == EPropType.EIPT_UpgradePiggyBank)
 				{
-					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0," : "1,");
+					sShopList += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_PiggyBank)) ? "0," : "1,");
 				}
 				else if (propBase.m_eType == EPropType.EIPT_SmallCase || propBase.m_eType == EPropType.EIPT_BigCase)
 				{
-					text += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0," : "1,");
+					sShopList += ((!StaticInfo.m_pCollect.IsUnlocked(ECollectionType.ECT_BombFire)) ? "0," : "1,");
 				}
 				else
 				{
-					text += "1,";
+					sShopList += "1,";
 				}
-				text += ((propBase.GetPriceUnit() != default(EPriceUnit)) ? "1," : "0,");
-				text += "0;";
+				sShopList += ((propBase.GetPriceUnit() != default(EPriceUnit)) ? "1," : "0,");
+				sShopList += "0;";
 			}
 		}
-		for (int j = 0; j < 11; j++)
+		for (int j = 0; j < (int)ECollectionType.ECT_Max; j++)
 		{
-			text = text + ((ECollectionType)(byte)j).ToString() + ",";
-			text += "0,";
-			text = text + StaticInfo.m_pCollect.m_iUnlockStarNumber[j].ToString(CultureInfo.InvariantCulture) + ",";
-			text += "-1,";
-			text += "0,";
-			text += ((!StaticInfo.m_pCollect.IsUnlocked((ECollectionType)(byte)j)) ? "0," : "1,");
-			text += "1,";
-			text += "1;";
+			sShopList = sShopList + ((ECollectionType)j).ToString() + ",";
+			sShopList += "0,";
+			sShopList = sShopList + StaticInfo.m_pCollect.m_iUnlockStarNumber[j].ToString(CultureInfo.InvariantCulture) + ",";
+			sShopList += "-1,";
+			sShopList += "0,";
+			sShopList += ((!StaticInfo.m_pCollect.IsUnlocked((ECollectionType)j)) ? "0," : "1,");
+			sShopList += "1,";
+			sShopList += "1;";
 		}
-		for (int k = 0; k < 26; k++)
+		for (int k = 0; k < (int)EIAPType.EIAPT_Max; k++)
 		{
 			if (StaticInfo.m_pIAPManager.m_iRewardQuantity[k] > 0)
 			{
-				text = text + ((EIAPType)(byte)k).ToString() + ",";
-				text = text + StaticInfo.m_pIAPManager.m_iRewardQuantity[k].ToString(CultureInfo.InvariantCulture) + ",";
-				text = text + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_fPrices[k]) : GetPriceString(StaticInfo.m_pIAPManager.m_fPricesCN[k])) + ",";
-				text += "-1,";
-				text = text + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
-				text += "0,";
-				text += "2,";
-				text += "2;";
+				sShopList = sShopList + ((EIAPType)k).ToString() + ",";
+				sShopList = sShopList + StaticInfo.m_pIAPManager.m_iRewardQuantity[k].ToString(CultureInfo.InvariantCulture) + ",";
+				sShopList = sShopList + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_fPrices[k]) : GetPriceString(StaticInfo.m_pIAPManager.m_fPricesCN[k])) + ",";
+				sShopList += "-1,";
+				sShopList = sShopList + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
+				sShopList += "0,";
+				sShopList += "2,";
+				sShopList += "2;";
 			}
 		}
 		for (int l = 0; l < StaticInfo.m_pIAPManager.m_sAllNonCusumable.Length; l++)
 		{
-			text = text + StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_eType.ToString() + ",";
-			text += ((!StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_bObtained) ? "0," : "1,");
-			text = text + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPrice) : GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPriceCN)) + ",";
-			text += "-1,";
-			text = text + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
-			text += "0,";
-			text += "2,";
-			text += "2;";
+			sShopList = sShopList + StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_eType.ToString() + ",";
+			sShopList += ((!StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_bObtained) ? "0," : "1,");
+			sShopList = sShopList + ((ODataManager.m_iLaunguage != 1) ? GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPrice) : GetPriceString(StaticInfo.m_pIAPManager.m_sAllNonCusumable[l].m_fPriceCN)) + ",";
+			sShopList += "-1,";
+			sShopList = sShopList + (StaticInfo.m_pIAPManager.m_iOnSale + 1).ToString(CultureInfo.InvariantCulture) + ",";
+			sShopList += "0,";
+			sShopList += "2,";
+			sShopList += "2;";
 		}
-		CallFlashI1("updateShopItemList", text);
+		CallFlashI1("updateShopItemList", sShopList);
 	}
 	
 	public void setArmory(string sParams)
 	{
-		for (int i = 0; i < 24; i++)
+		for (int i = 0; i < (int)EPropType.EIPT_Max; i++)
 		{
 			if (StaticInfo.m_pPropManager.m_pAllProps[i] != null)
 			{
 				StaticInfo.m_pPropManager.m_pAllProps[i].m_iEquiptedGird = -1;
 			}
 		}
-		string[] array = sParams.Split(',');
-		if (array.Length == 3)
+		string[] pItems = sParams.Split(',');
+		if (pItems.Length == 3)
 		{
 			for (int j = 0; j < 3; j++)
 			{
-				if (!string.IsNullOrEmpty(array[j]) && m_pPropTable.ContainsKey(array[j]))
+				if (!string.IsNullOrEmpty(pItems[j]) && m_pPropTable.ContainsKey(pItems[j]))
 				{
-					EPropType eCell = (EPropType)(byte)m_pPropTable[array[j]];
-					if (StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell] != null)
+					EPropType eCell = (EPropType)m_pPropTable[pItems[j]];
+					if (StaticInfo.m_pPropManager.m_pAllProps[(int)eCell] != null)
 					{
-						StaticInfo.m_pPropManager.m_pAllProps[(int)(byte)eCell].m_iEquiptedGird = j;
+						StaticInfo.m_pPropManager.m_pAllProps[(int)eCell].m_iEquiptedGird = j;
 					}
 				}
 			}
@@ -1544,10 +1543,10 @@ public class ScaleFormMainMenu : Movie
 	
 	public static string GetPriceString(float fPrice)
 	{
-		int num = Mathf.RoundToInt(fPrice * 100f);
-		int num2 = Mathf.FloorToInt(fPrice);
-		num -= num2 * 100;
-		return string.Format("{0}.{1}", num2, num);
+		int iCents = Mathf.RoundToInt(fPrice * 100f);
+		int iWhole = Mathf.FloorToInt(fPrice);
+		iCents -= iWhole * 100;
+		return string.Format("{0}.{1}", iWhole, iCents);
 	}
 	
 	public void OnIAPDone(EIAPType eIAP, bool bDone, int iMode)
@@ -1555,57 +1554,57 @@ public class ScaleFormMainMenu : Movie
 		Debug.Log("Call Flash IAP Done");
 		if (eIAP == EIAPType.EIAPT_Star01)
 		{
-			DateTime now = DateTime.Now;
-			string text = (now.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text = text.Substring(1, 4);
-			string text2 = (now.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text2 = text2.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text + text2 + "1");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "1");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star03)
 		{
-			DateTime now2 = DateTime.Now;
-			string text3 = (now2.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text3 = text3.Substring(1, 4);
-			string text4 = (now2.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text4 = text4.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text3 + text4 + "2");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "2");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star05)
 		{
-			DateTime now3 = DateTime.Now;
-			string text5 = (now3.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text5 = text5.Substring(1, 4);
-			string text6 = (now3.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text6 = text6.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text5 + text6 + "3");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "3");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star09)
 		{
-			DateTime now4 = DateTime.Now;
-			string text7 = (now4.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text7 = text7.Substring(1, 4);
-			string text8 = (now4.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text8 = text8.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text7 + text8 + "4");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "4");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star15)
 		{
-			DateTime now5 = DateTime.Now;
-			string text9 = (now5.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text9 = text9.Substring(1, 4);
-			string text10 = (now5.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text10 = text10.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text9 + text10 + "5");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "5");
 		}
 		else if (eIAP == EIAPType.EIAPT_Star20)
 		{
-			DateTime now6 = DateTime.Now;
-			string text11 = (now6.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text11 = text11.Substring(1, 4);
-			string text12 = (now6.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text12 = text12.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text11 + text12 + "6");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "6");
 		}
 		CallFlashI1("onBuyIAPItemComplete", ((!bDone) ? "0" : "1") + "," + eIAP.ToString() + "," + iMode.ToString(CultureInfo.InvariantCulture));
 		getUserCoins();
@@ -1625,8 +1624,8 @@ public class ScaleFormMainMenu : Movie
 		if (m_pNonCumsumableIAPTable.ContainsKey(sType))
 		{
 			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)(int)m_pNonCumsumableIAPTable[sType];
-			int num = StaticInfo.m_pIAPManager.BuyNonConsumable(eNonConsumableIAP);
-			switch (num)
+			int iBuyResult = StaticInfo.m_pIAPManager.BuyNonConsumable(eNonConsumableIAP);
+			switch (iBuyResult)
 			{
 			case 0:
 				OnBuyNonCumsumableResult(eNonConsumableIAP, 2);
@@ -1643,8 +1642,8 @@ public class ScaleFormMainMenu : Movie
 		if (m_pNonCumsumableIAPTable.ContainsKey(sType))
 		{
 			ENonConsumableIAP eNonConsumableIAP = (ENonConsumableIAP)(int)m_pNonCumsumableIAPTable[sType];
-			int num = StaticInfo.m_pIAPManager.AskForRestore(eNonConsumableIAP);
-			switch (num)
+			int iRestoreResult = StaticInfo.m_pIAPManager.AskForRestore(eNonConsumableIAP);
+			switch (iRestoreResult)
 			{
 			case 0:
 				OnRestoreResult(eNonConsumableIAP, true, 0);
@@ -1694,12 +1693,12 @@ public class ScaleFormMainMenu : Movie
 		if (iType == 0)
 		{
 			CallFlash0("onActivationSucceed");
-			DateTime now = DateTime.Now;
-			string text = (now.Year + 10000).ToString(CultureInfo.InvariantCulture);
-			text = text.Substring(1, 4);
-			string text2 = (now.Month + 100).ToString(CultureInfo.InvariantCulture);
-			text2 = text2.Substring(1, 2);
-			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + text + text2 + "0");
+			DateTime dtNow = DateTime.Now;
+			string sYear = (dtNow.Year + 10000).ToString(CultureInfo.InvariantCulture);
+			sYear = sYear.Substring(1, 4);
+			string sMonth = (dtNow.Month + 100).ToString(CultureInfo.InvariantCulture);
+			sMonth = sMonth.Substring(1, 2);
+			m_pReporter = new WWW("http://rank.example/counter/addcounter.php?name=c" + sYear + sMonth + "0");
 		}
 		else if (Application.internetReachability == NetworkReachability.NotReachable)
 		{
@@ -1724,32 +1723,32 @@ public class ScaleFormMainMenu : Movie
 	public void buyIAPAndroid(string sParams)
 	{
 		Debug.Log(string.Format("===============================buyIAPAndroid==============:sParams{0}", sParams));
-		string[] array = sParams.Split(',');
-		if (array.Length != 2)
+		string[] pParams = sParams.Split(',');
+		if (pParams.Length != 2)
 		{
 			return;
 		}
-		int result = -1;
-		int num = -1;
-		if (!int.TryParse(array[0], out result) || !int.TryParse(array[1], out num))
+		int iIAP = -1;
+		int iParam = -1;
+		if (!int.TryParse(pParams[0], out iIAP) || !int.TryParse(pParams[1], out iParam))
 		{
 			return;
 		}
 		if (AndroidWarper.m_sChannelID.Equals("999998"))
 		{
-			if (result == 0)
+			if (iIAP == 0)
 			{
 				AInitializer.ActivateDone();
 			}
 			else
 			{
-				StaticInfo.m_pIAPManager.AndroidIAPResult(0, result);
+				StaticInfo.m_pIAPManager.AndroidIAPResult(0, iIAP);
 			}
 		}
 		else
 		{
-			m_sIAPLast = ((EIAPType)(byte)((int)EIAPType.EIAPT_Star01 + result - 1)).ToString();
-			AndroidWarper.CallIAP(result, num);
+			m_sIAPLast = ((EIAPType)(byte)((int)EIAPType.EIAPT_Star01 + iIAP - 1)).ToString();
+			AndroidWarper.CallIAP(iIAP, iParam);
 		}
 	}
 	
@@ -1817,52 +1816,52 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (pProfile.ContainsKey("name"))
 		{
-			string text = pProfile["name"] as string;
-			if (text.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 1)
+			string sName = pProfile["name"] as string;
+			if (sName.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 1)
 			{
-				text = "未知玩家昵称";
+				sName = "未知玩家昵称";
 			}
-			else if (text.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 0)
+			else if (sName.Equals("Not in Gamecenter") && ODataManager.m_iLaunguage == 0)
 			{
-				text = "Unknown Player";
+				sName = "Unknown Player";
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(sName))
 			{
-				text = StaticInfo.EscapeURL(text);
-				if (!string.IsNullOrEmpty(text))
+				sName = StaticInfo.EscapeURL(sName);
+				if (!string.IsNullOrEmpty(sName))
 				{
-					text = text.Replace(",", "%2C");
-					text = text.Replace(";", "%3B");
-					CallFlashI1("updateVSName", "1," + text);
+					sName = sName.Replace(",", "%2C");
+					sName = sName.Replace(";", "%3B");
+					CallFlashI1("updateVSName", "1," + sName);
 				}
 				else if (ODataManager.m_iLaunguage == 1)
 				{
-					text = "未知玩家昵称";
-					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+					sName = "未知玩家昵称";
+					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(sName));
 				}
 				else if (ODataManager.m_iLaunguage == 0)
 				{
-					text = "Unknown Player";
-					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+					sName = "Unknown Player";
+					CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(sName));
 				}
 			}
 			else if (ODataManager.m_iLaunguage == 1)
 			{
-				text = "未知玩家昵称";
-				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+				sName = "未知玩家昵称";
+				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(sName));
 			}
 			else if (ODataManager.m_iLaunguage == 0)
 			{
-				text = "Unknown Player";
-				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(text));
+				sName = "Unknown Player";
+				CallFlashI1("updateVSName", "1," + StaticInfo.EscapeURL(sName));
 			}
 		}
 		if (pProfile.ContainsKey("maxscore"))
 		{
-			string text2 = pProfile["maxscore"] as string;
-			if (!string.IsNullOrEmpty(text2))
+			string sMaxScore = pProfile["maxscore"] as string;
+			if (!string.IsNullOrEmpty(sMaxScore))
 			{
-				CallFlashI1("updateVSHighestScore", "1," + text2);
+				CallFlashI1("updateVSHighestScore", "1," + sMaxScore);
 			}
 			else
 			{
@@ -1871,8 +1870,8 @@ public class ScaleFormMainMenu : Movie
 		}
 		if (pProfile.ContainsKey("device"))
 		{
-			string text3 = pProfile["device"] as string;
-			CallFlashI1("updateVSOS", "1," + text3);
+			string sDevice = pProfile["device"] as string;
+			CallFlashI1("updateVSOS", "1," + sDevice);
 		}
 	}
 	
@@ -1880,35 +1879,35 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (bPhoton)
 		{
-			string text = StaticInfo.EscapeURL(StaticInfo.m_pGameCenter.m_sLocalUserName);
+			string sName = StaticInfo.EscapeURL(StaticInfo.m_pGameCenter.m_sLocalUserName);
 			if (Application.platform == RuntimePlatform.Android && StaticInfo.m_pGameCenter.m_bNameSet)
 			{
-				text = StaticInfo.m_pGameCenter.m_sUserName;
+				sName = StaticInfo.m_pGameCenter.m_sUserName;
 			}
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(sName))
 			{
-				text = text.Replace(",", "%2C");
-				text = text.Replace(";", "%3B");
+				sName = sName.Replace(",", "%2C");
+				sName = sName.Replace(";", "%3B");
 			}
 			else
 			{
-				text = "Me";
+				sName = "Me";
 			}
-			string empty = string.Empty;
+			string sPlatform = string.Empty;
 			if (Application.platform == RuntimePlatform.Android)
 			{
-				empty = "1,";
+				sPlatform = "1,";
 			}
 			else if (Application.platform == RuntimePlatform.IPhonePlayer)
 			{
-				empty = "2,";
+				sPlatform = "2,";
 			}
 			else
 			{
-				empty = "0,";
+				sPlatform = "0,";
 			}
-			CallFlashI1("photonConnected", empty + text + "," + ODataManager.m_iMaxScoreNetwork.ToString(CultureInfo.InvariantCulture));
-			StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+			CallFlashI1("photonConnected", sPlatform + sName + "," + ODataManager.m_iMaxScoreNetwork.ToString(CultureInfo.InvariantCulture));
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 		}
 		else
 		{
@@ -1963,14 +1962,14 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getCurrentScore()
 	{
-		int num = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
-		CallFlashI1("updateCurrentScore", num.ToString(CultureInfo.InvariantCulture));
+		int iScore = Mathf.FloorToInt(StaticInfo.m_pGame.GetLevelScore());
+		CallFlashI1("updateCurrentScore", iScore.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void getBestScore()
 	{
-		int num = (!StaticInfo.m_pGame.m_bMasterMode) ? ODataManager.m_iBestScore : ODataManager.m_iMasterBestScore;
-		CallFlashI1("updateBestScore", num.ToString(CultureInfo.InvariantCulture));
+		int iBestScore = (!StaticInfo.m_pGame.m_bMasterMode) ? ODataManager.m_iBestScore : ODataManager.m_iMasterBestScore;
+		CallFlashI1("updateBestScore", iBestScore.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void getMaxHp()
@@ -2004,19 +2003,19 @@ public class ScaleFormMainMenu : Movie
 		{
 			return;
 		}
-		Vector3 vector = StaticInfo.m_pCamera.Get3DTo2DPos(v3Pos);
-		float num = 50f / Mathf.Clamp(vector.z, 50f, 80f);
-		Vector2 vector2 = new Vector2(0f, 0f);
-		float num2 = OCanvasManger.m_fWidth / OCanvasManger.m_fHeight;
-		if ((float)Screen.width / (float)Screen.height > num2)
+		Vector3 v3Screen = StaticInfo.m_pCamera.Get3DTo2DPos(v3Pos);
+		float fScale = 50f / Mathf.Clamp(v3Screen.z, 50f, 80f);
+		Vector2 v2Offset = new Vector2(0f, 0f);
+		float fAspect = OCanvasManger.m_fWidth / OCanvasManger.m_fHeight;
+		if ((float)Screen.width / (float)Screen.height > fAspect)
 		{
-			vector2.x = ((float)Screen.width - (float)Screen.height * num2) * 0.5f;
+			v2Offset.x = ((float)Screen.width - (float)Screen.height * fAspect) * 0.5f;
 		}
 		else
 		{
-			vector2.y = ((float)Screen.height - (float)Screen.width / num2) * 0.5f;
+			v2Offset.y = ((float)Screen.height - (float)Screen.width / fAspect) * 0.5f;
 		}
-		CallFlashI1("showMyGamingScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + (vector.x - vector2.x).ToString(CultureInfo.InvariantCulture) + "," + (vector.y - vector2.y).ToString(CultureInfo.InvariantCulture) + "," + num.ToString(CultureInfo.InvariantCulture));
+		CallFlashI1("showMyGamingScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + (v3Screen.x - v2Offset.x).ToString(CultureInfo.InvariantCulture) + "," + (v3Screen.y - v2Offset.y).ToString(CultureInfo.InvariantCulture) + "," + fScale.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void ShowHighScore(int iScore, int iMode)
@@ -2038,14 +2037,14 @@ public class ScaleFormMainMenu : Movie
 		{
 			return;
 		}
-		string text = sName;
-		if (!string.IsNullOrEmpty(text))
+		string sShownName = sName;
+		if (!string.IsNullOrEmpty(sShownName))
 		{
-			text = StaticInfo.EscapeURL(text);
-			text = text.Replace(",", "%2C");
-			text = text.Replace(";", "%3B");
+			sShownName = StaticInfo.EscapeURL(sShownName);
+			sShownName = sShownName.Replace(",", "%2C");
+			sShownName = sShownName.Replace(";", "%3B");
 		}
-		CallFlashI1("showFriendHighestScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + text + "," + ((!text.Equals(StaticInfo.m_pGameCenter.m_sLocalUserName)) ? "0" : "1"));
+		CallFlashI1("showFriendHighestScore", iScore.ToString(CultureInfo.InvariantCulture) + "," + sShownName + "," + ((!sShownName.Equals(StaticInfo.m_pGameCenter.m_sLocalUserName)) ? "0" : "1"));
 	}
 	
 	public void AddBulletHole()
@@ -2154,13 +2153,13 @@ public class ScaleFormMainMenu : Movie
 	
 	public void useGrenade(string sGrid)
 	{
-		int result = -1;
-		int.TryParse(sGrid, out result);
-		if (result >= 0 && result <= 2 && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[result] != null)
+		int iGrid = -1;
+		int.TryParse(sGrid, out iGrid);
+		if (iGrid >= 0 && iGrid <= 2 && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[iGrid] != null)
 		{
-			string text = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(result);
-			float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[result].m_fColdDownFull;
-			CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", result, fColdDownFull, text));
+			string sThrowResult = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(iGrid);
+			float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[iGrid].m_fColdDownFull;
+			CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", iGrid, fColdDownFull, sThrowResult));
 		}
 	}
 	
@@ -2233,25 +2232,25 @@ public class ScaleFormMainMenu : Movie
 		case EGameButton.EGB_Bomb0:
 			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0].m_eType != default(EPropType))
 			{
-				string text = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(0);
+				string sThrowResult = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(0);
 				float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[0].m_fColdDownFull;
-				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 0, fColdDownFull, text));
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 0, fColdDownFull, sThrowResult));
 			}
 			break;
 		case EGameButton.EGB_Bomb1:
 			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1].m_eType != default(EPropType))
 			{
-				string text2 = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(1);
-				float fColdDownFull2 = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1].m_fColdDownFull;
-				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 1, fColdDownFull2, text2));
+				string sThrowResult = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(1);
+				float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[1].m_fColdDownFull;
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 1, fColdDownFull, sThrowResult));
 			}
 			break;
 		case EGameButton.EGB_Bomb2:
 			if (StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2] != null && StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2].m_eType != default(EPropType))
 			{
-				string text3 = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(2);
-				float fColdDownFull3 = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2].m_fColdDownFull;
-				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 2, fColdDownFull3, text3));
+				string sThrowResult = StaticInfo.m_pGame.m_pPlayer.FlashLauncherBomb(2);
+				float fColdDownFull = StaticInfo.m_pGame.m_pPlayer.m_pEquipedProps[2].m_fColdDownFull;
+				CallFlashI1("refreshGrenade", string.Format("{0},{1},{2}", 2, fColdDownFull, sThrowResult));
 			}
 			break;
 		}
@@ -2265,7 +2264,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getScoreDetails()
 	{
-		string text = string.Empty;
+		string sScoreDetails = string.Empty;
 		for (int i = 0; i < 6; i++)
 		{
 			if (StaticInfo.m_pGame.m_iScoreTimes[i] > 0)
@@ -2273,23 +2272,23 @@ public class ScaleFormMainMenu : Movie
 				if (i == 0)
 				{
 					EScoreReson eScoreReson = (EScoreReson)i;
-					text = text + eScoreReson.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + "," + (StaticInfo.m_pGame.m_iCoinBeforePiggy - StaticInfo.m_pGame.m_iCoinBeforeDown).ToString(CultureInfo.InvariantCulture) + ";";
+					sScoreDetails = sScoreDetails + eScoreReson.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + "," + (StaticInfo.m_pGame.m_iCoinBeforePiggy - StaticInfo.m_pGame.m_iCoinBeforeDown).ToString(CultureInfo.InvariantCulture) + ";";
 				}
 				else
 				{
-					EScoreReson eScoreReson2 = (EScoreReson)i;
-					text = text + eScoreReson2.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + ",0;";
+					EScoreReson eScoreReson = (EScoreReson)i;
+					sScoreDetails = sScoreDetails + eScoreReson.ToString() + "," + StaticInfo.m_pGame.m_iScoreTimes[i].ToString(CultureInfo.InvariantCulture) + "," + StaticInfo.m_pGame.m_iScoreScores[i].ToString(CultureInfo.InvariantCulture) + ",0;";
 				}
 			}
 		}
-		CallFlashI1("updateScoreDetails", text);
+		CallFlashI1("updateScoreDetails", sScoreDetails);
 	}
 	
 	public void saveMe(string sType)
 	{
-		int result = 0;
-		int.TryParse(sType, out result);
-		if (result == 1)
+		int iSaveType = 0;
+		int.TryParse(sType, out iSaveType);
+		if (iSaveType == 1)
 		{
 			StaticInfo.m_pPropManager.m_pAllProps[14].SubNumber(1);
 		}
@@ -2358,7 +2357,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getPiggyBankLevel()
 	{
-		CallFlashI1("updatePiggyBankLevel", StaticInfo.m_pPropManager.m_pAllProps[2].GetGrade().ToString(CultureInfo.InvariantCulture));
+		CallFlashI1("updatePiggyBankLevel", StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_UpgradePiggyBank].GetGrade().ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void getGameResult()
@@ -2409,7 +2408,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void playAgain()
 	{
-		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_Button);
 		if (UnityEngine.Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
 		{
 			StaticInfo.m_pGame.RestartGameMasterMode();
@@ -2455,31 +2454,31 @@ public class ScaleFormMainMenu : Movie
 			}
 			return;
 		}
-		string text = string.Empty;
+		string sRankText = string.Empty;
 		for (int i = 0; i < StaticInfo.m_pGame.m_pShowUserScore.Length; i++)
 		{
 			if (StaticInfo.m_pGame.m_pShowUserScore[i].m_bHasScore)
 			{
-				string text2 = StaticInfo.m_pGame.m_pShowUserScore[i].m_sID;
-				if (!string.IsNullOrEmpty(text2))
+				string sID = StaticInfo.m_pGame.m_pShowUserScore[i].m_sID;
+				if (!string.IsNullOrEmpty(sID))
 				{
-					text2 = StaticInfo.EscapeURL(text2);
-					text2 = text2.Replace(";", "%3B");
-					text2 = text2.Replace(",", "%2C");
+					sID = StaticInfo.EscapeURL(sID);
+					sID = sID.Replace(";", "%3B");
+					sID = sID.Replace(",", "%2C");
 				}
-				string text3 = StaticInfo.m_pGame.m_pShowUserScore[i].m_sName;
-				if (!string.IsNullOrEmpty(text3))
+				string sName = StaticInfo.m_pGame.m_pShowUserScore[i].m_sName;
+				if (!string.IsNullOrEmpty(sName))
 				{
-					text3 = StaticInfo.EscapeURL(text3);
-					text3 = text3.Replace(";", "%3B");
-					text3 = text3.Replace(",", "%2C");
+					sName = StaticInfo.EscapeURL(sName);
+					sName = sName.Replace(";", "%3B");
+					sName = sName.Replace(",", "%2C");
 				}
-				text = text + text2 + "," + text3 + ",";
-				text += StaticInfo.m_pGame.m_pShowUserScore[i].m_iScore.ToString(CultureInfo.InvariantCulture);
-				text += ((!StaticInfo.m_pGame.m_pShowUserScore[i].m_bIsPlayer) ? ",0;" : ",1;");
+				sRankText = sRankText + sID + "," + sName + ",";
+				sRankText += StaticInfo.m_pGame.m_pShowUserScore[i].m_iScore.ToString(CultureInfo.InvariantCulture);
+				sRankText += ((!StaticInfo.m_pGame.m_pShowUserScore[i].m_bIsPlayer) ? ",0;" : ",1;");
 			}
 		}
-		CallFlashI1("updateLeaderBoard", text);
+		CallFlashI1("updateLeaderBoard", sRankText);
 	}
 	
 	public void enterScore()
@@ -2599,11 +2598,11 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (StaticInfo.m_pGame.m_bShouldTrainOverEndGame)
 		{
-			StaticInfo.m_pPropManager.m_pAllProps[5].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
-			StaticInfo.m_pPropManager.m_pAllProps[6].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
 		}
 		StaticInfo.m_pSocial.StopReplay();
-		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_Button);
 		StaticInfo.m_pGame.RestartGame(false, true);
 		StaticInfo.m_pMission.OnGameNotFinish();
 		EnterSound(3);
@@ -2613,12 +2612,12 @@ public class ScaleFormMainMenu : Movie
 	{
 		if (StaticInfo.m_pGame.m_bShouldTrainOverEndGame)
 		{
-			StaticInfo.m_pPropManager.m_pAllProps[5].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
-			StaticInfo.m_pPropManager.m_pAllProps[6].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Fire].SetNumber(StaticInfo.m_pGame.m_iOldFireBombNumber);
+			StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_Grenede_Ice].SetNumber(StaticInfo.m_pGame.m_iOldIceBombNumber);
 		}
 		StaticInfo.m_pSocial.StopReplay();
 		StaticInfo.m_pMission.OnGameNotFinish();
-		StaticInfo.m_pSound.PlayerUISound((EUISound)0);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_Button);
 		if (UnityEngine.Random.Range(0f, 1f) < 0.05f && !StaticInfo.m_pGame.m_bNativeDeul)
 		{
 			StaticInfo.m_pGame.RestartGameMasterMode();
@@ -2632,86 +2631,86 @@ public class ScaleFormMainMenu : Movie
 	
 	public void getSettings()
 	{
-		int num = (byte)StaticInfo.m_pNetwork.m_eSettingServer;
-		string text = string.Concat(new string[]
+		int iServer = (byte)StaticInfo.m_pNetwork.m_eSettingServer;
+		string sSettings = string.Concat(new string[]
 		{
 			ODataManager.m_iLaunguage.ToString(CultureInfo.InvariantCulture),
 			ODataManager.m_iMusicOn.ToString(CultureInfo.InvariantCulture),
 			ODataManager.m_iUseJoyStick.ToString(CultureInfo.InvariantCulture),
 			ODataManager.m_iSoundOn.ToString(CultureInfo.InvariantCulture),
 			ODataManager.m_iShouldReplay.ToString(CultureInfo.InvariantCulture),
-			num.ToString(CultureInfo.InvariantCulture)
+			iServer.ToString(CultureInfo.InvariantCulture)
 		});
-		CallFlashI1("updateSettings", text);
+		CallFlashI1("updateSettings", sSettings);
 	}
 	
 	public void music(string sOn)
 	{
-		int result = 0;
-		int.TryParse(sOn, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iMusicOn = result;
+		int iOn = 0;
+		int.TryParse(sOn, out iOn);
+		iOn = Mathf.Clamp(iOn, 0, 1);
+		ODataManager.m_iMusicOn = iOn;
 		ODataManager.Save();
 	}
 	
 	public void joystick(string sOn)
 	{
-		int result = 0;
-		int.TryParse(sOn, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iUseJoyStick = result;
+		int iOn = 0;
+		int.TryParse(sOn, out iOn);
+		iOn = Mathf.Clamp(iOn, 0, 1);
+		ODataManager.m_iUseJoyStick = iOn;
 		ODataManager.Save();
 	}
 	
 	public void sound(string sOn)
 	{
-		int result = 0;
-		int.TryParse(sOn, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iSoundOn = result;
+		int iOn = 0;
+		int.TryParse(sOn, out iOn);
+		iOn = Mathf.Clamp(iOn, 0, 1);
+		ODataManager.m_iSoundOn = iOn;
 		ODataManager.Save();
 	}
 	
 	public void replay(string sOn)
 	{
 		Debug.Log(sOn);
-		int result = 0;
-		int.TryParse(sOn, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iShouldReplay = result;
+		int iOn = 0;
+		int.TryParse(sOn, out iOn);
+		iOn = Mathf.Clamp(iOn, 0, 1);
+		ODataManager.m_iShouldReplay = iOn;
 		ODataManager.Save();
 	}
 	
 	public void server(string sServer)
 	{
-		int result = 0;
-		int.TryParse(sServer, out result);
-		result = Mathf.Clamp(result, 0, 2);
-		StaticInfo.m_pNetwork.m_eSettingServer = (EServerChoose)(byte)result;
-		PlayerPrefs.SetInt("server_choose", result);
+		int iServer = 0;
+		int.TryParse(sServer, out iServer);
+		iServer = Mathf.Clamp(iServer, 0, 2);
+		StaticInfo.m_pNetwork.m_eSettingServer = (EServerChoose)iServer;
+		PlayerPrefs.SetInt("server_choose", iServer);
 		PlayerPrefs.Save();
 	}
 	
 	public void language(string sLanguage)
 	{
-		int result = 0;
-		int.TryParse(sLanguage, out result);
-		result = Mathf.Clamp(result, 0, 1);
-		ODataManager.m_iLaunguage = result;
+		int iLanguage = 0;
+		int.TryParse(sLanguage, out iLanguage);
+		iLanguage = Mathf.Clamp(iLanguage, 0, 1);
+		ODataManager.m_iLaunguage = iLanguage;
 		ODataManager.Save();
 	}
 	
 	public void feedback()
 	{
-		string text = string.Empty;
-		text += Application.platform.ToString();
-		text += "OS Language:" + Application.systemLanguage + "; ";
-		text = text + "Client Language:" + ((ODataManager.m_iLaunguage != 1) ? "EN" : "CN") + "\n";
-		text = text + "Model:" + SystemInfo.deviceModel + "\n";
-		text = text + "OS:" + SystemInfo.operatingSystem + "\n";
-		text = text + "Mem size:" + SystemInfo.systemMemorySize + "\n";
-		text = text + "GPU:" + SystemInfo.graphicsDeviceName + "\n";
-		text = text + "Version:" + ConstantValues.VERSION + "." + ConstantValues.SUBVERSION.ToString(CultureInfo.InvariantCulture);
+		string sClientInfo = string.Empty;
+		sClientInfo += Application.platform.ToString();
+		sClientInfo += "OS Language:" + Application.systemLanguage + "; ";
+		sClientInfo = sClientInfo + "Client Language:" + ((ODataManager.m_iLaunguage != 1) ? "EN" : "CN") + "\n";
+		sClientInfo = sClientInfo + "Model:" + SystemInfo.deviceModel + "\n";
+		sClientInfo = sClientInfo + "OS:" + SystemInfo.operatingSystem + "\n";
+		sClientInfo = sClientInfo + "Mem size:" + SystemInfo.systemMemorySize + "\n";
+		sClientInfo = sClientInfo + "GPU:" + SystemInfo.graphicsDeviceName + "\n";
+		sClientInfo = sClientInfo + "Version:" + ConstantValues.VERSION + "." + ConstantValues.SUBVERSION.ToString(CultureInfo.InvariantCulture);
 		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 		}
@@ -2719,11 +2718,11 @@ public class ScaleFormMainMenu : Movie
 		{
 			if (ODataManager.m_iLaunguage == 0)
 			{
-				AndroidWarper.SendEmailMessage("Feedback", "Please write your comments and suggestions below:\n\n\nClient Info:\n" + text, "feedback@studio.example");
+				AndroidWarper.SendEmailMessage("Feedback", "Please write your comments and suggestions below:\n\n\nClient Info:\n" + sClientInfo, "feedback@studio.example");
 			}
 			else
 			{
-				AndroidWarper.SendEmailMessage("反馈", "请您留下宝贵的建议和意见\n\n\n版本信息:\n" + text, "feedback@studio.example");
+				AndroidWarper.SendEmailMessage("反馈", "请您留下宝贵的建议和意见\n\n\n版本信息:\n" + sClientInfo, "feedback@studio.example");
 			}
 		}
 		else
@@ -2735,13 +2734,13 @@ public class ScaleFormMainMenu : Movie
 	public void tutorail()
 	{
 		EnterSound(2);
-		StaticInfo.m_pSound.PlayerUISound((EUISound)1);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_StartButton);
 		StaticInfo.m_pGame.m_bTrainningMode = true;
 		StaticInfo.m_pGame.m_fBeforeTrainTime = 0.5f;
 		StaticInfo.m_pGame.m_bShouldTrainOverEndGame = true;
 		StaticInfo.m_pGame.RestartGameTrain();
-		PropBase[] array = StaticInfo.m_pPropManager.ListAllEquipable();
-		foreach (PropBase propBase in array)
+		PropBase[] pProps = StaticInfo.m_pPropManager.ListAllEquipable();
+		foreach (PropBase propBase in pProps)
 		{
 			if (propBase.m_eType == EPropType.EIPT_Grenede_Fire)
 			{
@@ -2793,46 +2792,46 @@ public class ScaleFormMainMenu : Movie
 			m_pOpenRoller.Initail();
 		}
 		m_pOpenRoller.ResetFreq();
-		int num = 0;
+		int iGoodThing = 0;
 		if (sMode.Equals("0"))
 		{
-			int num2 = PlayerPrefs.GetInt("luckbox_time", 0);
-			num2++;
-			PlayerPrefs.SetInt("luckbox_time", num2);
-			if (num2 == 1)
+			int iLuckBoxTime = PlayerPrefs.GetInt("luckbox_time", 0);
+			iLuckBoxTime++;
+			PlayerPrefs.SetInt("luckbox_time", iLuckBoxTime);
+			if (iLuckBoxTime == 1)
 			{
-				num = 1;
+				iGoodThing = 1;
 			}
-			else if (num2 == 2)
+			else if (iLuckBoxTime == 2)
 			{
-				num = 3;
+				iGoodThing = 3;
 			}
-			else if (num2 == 5)
+			else if (iLuckBoxTime == 5)
 			{
-				num = 3;
+				iGoodThing = 3;
 			}
-			else if (num2 == 10)
+			else if (iLuckBoxTime == 10)
 			{
-				num = 2;
+				iGoodThing = 2;
 			}
-			else if (num2 == 15)
+			else if (iLuckBoxTime == 15)
 			{
-				num = 3;
+				iGoodThing = 3;
 			}
 		}
-		m_pOpenRoller.Open(num);
-		StaticInfo.m_pSound.PlayerUISound((EUISound)22);
+		m_pOpenRoller.Open(iGoodThing);
+		StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpen);
 		if (m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_BigMoney || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_Egg || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeCloth || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeHP || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradeHelmet || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_UpgradePiggy || m_pOpenRoller.m_eLastResult == EOpenBoxReward.EOBR_Star)
 		{
-			StaticInfo.m_pSound.PlayerUISound((EUISound)23, 1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_LuckBoxOpenGood, 1);
 		}
-		int num3 = (m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iGrade <= 0) ? m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iNumber : m_pOpenRoller.m_pAllRewards[(int)(byte)m_pOpenRoller.m_eLastResult].m_iGrade;
+		int iRewardAmount = (m_pOpenRoller.m_pAllRewards[(int)m_pOpenRoller.m_eLastResult].m_iGrade <= 0) ? m_pOpenRoller.m_pAllRewards[(int)m_pOpenRoller.m_eLastResult].m_iNumber : m_pOpenRoller.m_pAllRewards[(int)m_pOpenRoller.m_eLastResult].m_iGrade;
 		EOpenBoxReward eLastResult = m_pOpenRoller.m_eLastResult;
 		m_pOpenRoller.Reward();
 		StaticInfo.m_pPropManager.Save();
 		ODataManager.Save();
 		StaticInfo.m_pCollect.SaveCollectionData();
-		CallFlashI1("updateCrateReward", eLastResult.ToString() + "," + num3.ToString(CultureInfo.InvariantCulture));
+		CallFlashI1("updateCrateReward", eLastResult.ToString() + "," + iRewardAmount.ToString(CultureInfo.InvariantCulture));
 	}
 	
 	public void getSensitivity()
@@ -2842,12 +2841,12 @@ public class ScaleFormMainMenu : Movie
 	
 	public void sensitivity(string sSensitivy)
 	{
-		float result = StaticInfo.m_pInput.m_fSensitivity;
-		if (!float.TryParse(sSensitivy, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+		float fSensitivity = StaticInfo.m_pInput.m_fSensitivity;
+		if (!float.TryParse(sSensitivy, NumberStyles.Float, CultureInfo.InvariantCulture, out fSensitivity))
 		{
-			result = StaticInfo.m_pInput.m_fSensitivity;
+			fSensitivity = StaticInfo.m_pInput.m_fSensitivity;
 		}
-		StaticInfo.m_pInput.SetSensivity(result);
+		StaticInfo.m_pInput.SetSensivity(fSensitivity);
 	}
 	
 	public void resetPoint()
@@ -2953,8 +2952,7 @@ public class ScaleFormMainMenu : Movie
 			else if (iSubProgress == 9)
 			{
 				CallFlashI1("endTrainning", m_eOldState.ToString());
-				ETrainningState eTrainningState = ETrainningState.ETS_Over;
-				CallFlashI1("showTrainning", eTrainningState.ToString() + ",1");
+				CallFlashI1("showTrainning", ETrainningState.ETS_Over.ToString() + ",1");
 				m_iLastSubStep = 1;
 			}
 			break;
@@ -2969,8 +2967,7 @@ public class ScaleFormMainMenu : Movie
 	
 	public void TrainAlertThrowBomb()
 	{
-		ETrainningState eTrainningState = ETrainningState.ETS_Bomb;
-		CallFlashI1("updateTrainningAlert", eTrainningState.ToString() + ",1");
+		CallFlashI1("updateTrainningAlert", ETrainningState.ETS_Bomb.ToString() + ",1");
 	}
 	
 	public void showReplayList()
@@ -2989,17 +2986,17 @@ public class ScaleFormMainMenu : Movie
 	
 	public void LikeResoult(int iResult)
 	{
-		int num = 0;
+		int iSocial = 0;
 		switch (m_eSocialType)
 		{
 		case ESocialType.EST_Facebook:
-			num = 2;
+			iSocial = 2;
 			break;
 		case ESocialType.EST_Twitter:
-			num = 1;
+			iSocial = 1;
 			break;
 		case ESocialType.EST_Sina:
-			num = 0;
+			iSocial = 0;
 			break;
 		}
 		switch (iResult)
@@ -3009,13 +3006,13 @@ public class ScaleFormMainMenu : Movie
 			CallFlashI1("showFreeCoinsResult", "1500");
 			break;
 		case 4:
-			CallFlashI1("noFreeCoinsCauseNoFollow", num.ToString(CultureInfo.InvariantCulture));
+			CallFlashI1("noFreeCoinsCauseNoFollow", iSocial.ToString(CultureInfo.InvariantCulture));
 			break;
 		case 7:
-			CallFlashI1("noFreeCoinsCauseHadGotten", num.ToString(CultureInfo.InvariantCulture));
+			CallFlashI1("noFreeCoinsCauseHadGotten", iSocial.ToString(CultureInfo.InvariantCulture));
 			break;
 		case 5:
-			CallFlashI1("socialUnknownError", num.ToString(CultureInfo.InvariantCulture));
+			CallFlashI1("socialUnknownError", iSocial.ToString(CultureInfo.InvariantCulture));
 			break;
 		}
 	}
@@ -3047,7 +3044,7 @@ public class ScaleFormMainMenu : Movie
 		{
 			m_eShareScoreType = ESocialType.EST_Facebook;
 			CallFlash0("socialConfirm");
-			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_PopWindow, 1);
 		}
 	}
 	
@@ -3061,7 +3058,7 @@ public class ScaleFormMainMenu : Movie
 		{
 			m_eShareScoreType = ESocialType.EST_Twitter;
 			CallFlash0("socialConfirm");
-			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_PopWindow, 1);
 		}
 	}
 	
@@ -3075,7 +3072,7 @@ public class ScaleFormMainMenu : Movie
 		{
 			m_eShareScoreType = ESocialType.EST_Sina;
 			CallFlash0("socialConfirm");
-			StaticInfo.m_pSound.PlayerUISound((EUISound)8, 1);
+			StaticInfo.m_pSound.PlayerUISound(EUISound.EUIS_PopWindow, 1);
 		}
 	}
 	
@@ -3190,13 +3187,13 @@ public class ScaleFormMainMenu : Movie
 	{
 		StaticInfo.m_pInput.m_fJoystickWidth = (float)((double)fJoyWidth * 0.0001f);
 		Debug.Log("=================Register UI Element==================");
-		Rect[] array = new Rect[4];
-		array[0] = new Rect((float)((double)fPauseX * 0.01f), (float)((double)fPauseY * 0.01f), (float)((double)fPauseW * 0.01f), (float)((double)fPauseH * 0.01f));
-		array[1] = new Rect((float)((double)fB1X * 0.01f), (float)((double)fB1Y * 0.01f), (float)((double)fB1W * 0.01f), (float)((double)fB1H * 0.01f));
-		array[2] = new Rect((float)((double)fB2X * 0.01f), (float)((double)fB2Y * 0.01f), (float)((double)fB2W * 0.01f), (float)((double)fB2H * 0.01f));
-		array[3] = new Rect((float)((double)fB3X * 0.01f), (float)((double)fB3Y * 0.01f), (float)((double)fB3W * 0.01f), (float)((double)fB3H * 0.01f));
+		Rect[] pRects = new Rect[4];
+		pRects[0] = new Rect((float)((double)fPauseX * 0.01f), (float)((double)fPauseY * 0.01f), (float)((double)fPauseW * 0.01f), (float)((double)fPauseH * 0.01f));
+		pRects[1] = new Rect((float)((double)fB1X * 0.01f), (float)((double)fB1Y * 0.01f), (float)((double)fB1W * 0.01f), (float)((double)fB1H * 0.01f));
+		pRects[2] = new Rect((float)((double)fB2X * 0.01f), (float)((double)fB2Y * 0.01f), (float)((double)fB2W * 0.01f), (float)((double)fB2H * 0.01f));
+		pRects[3] = new Rect((float)((double)fB3X * 0.01f), (float)((double)fB3Y * 0.01f), (float)((double)fB3W * 0.01f), (float)((double)fB3H * 0.01f));
 		string[] sNames = new string[4] { "pauseBtn", "s0", "s1", "s2" };
-		StaticInfo.m_pInput.RegisterGameButtonsInner(array, sNames);
+		StaticInfo.m_pInput.RegisterGameButtonsInner(pRects, sNames);
 		m_v2XMasPos = new Vector2((float)((double)fXBoxX * 0.0001f), 1f - (float)((double)fXBoxY * 0.0001f));
 		m_v2CoinPos = new Vector2((float)((double)fCoinX * 0.0001f), 1f - (float)((double)fCoinY * 0.0001f));
 		if (null != StaticInfo.m_pGame)
@@ -3209,38 +3206,38 @@ public class ScaleFormMainMenu : Movie
 	{
 		int iFullHP = ConstantValues.m_iPlayerFullHP;
 		int iXmasGiftNum = ConstantValues.m_iXmasGiftNum;
-		float num2 = 100f;
-		int currentGrade = StaticInfo.m_pMission.m_iCurrentGrade;
-		int num3 = 0;
+		float fMaxEnergy = 100f;
+		int iCurrentGrade = StaticInfo.m_pMission.m_iCurrentGrade;
+		int iGameMode = 0;
 		if (StaticInfo.m_pGame.m_bMasterMode)
 		{
-			num3 = 1;
+			iGameMode = 1;
 		}
 		else if (StaticInfo.m_pNetwork.m_bConnected)
 		{
-			num3 = 2;
+			iGameMode = 2;
 		}
 		else if (StaticInfo.m_pGame.m_bTrainningMode)
 		{
-			num3 = 3;
+			iGameMode = 3;
 		}
-		string[] array = new string[3]
+		string[] pEquipNames = new string[3]
 		{
 			EPropType.EIPT_None.ToString(),
 			EPropType.EIPT_None.ToString(),
 			EPropType.EIPT_None.ToString()
 		};
-		int[] array2 = new int[3] { 0, 0, 0 };
+		int[] pEquipNumbers = new int[3] { 0, 0, 0 };
 		for (int i = 0; i < StaticInfo.m_pPropManager.m_pAllProps.Length; i++)
 		{
 			PropBase propBase = StaticInfo.m_pPropManager.m_pAllProps[i];
 			if (propBase != null && propBase.m_iEquiptedGird >= 0 && propBase.m_iEquiptedGird <= 2)
 			{
-				array[propBase.m_iEquiptedGird] = propBase.m_eType.ToString();
-				array2[propBase.m_iEquiptedGird] = propBase.GetNumber();
+				pEquipNames[propBase.m_iEquiptedGird] = propBase.m_eType.ToString();
+				pEquipNumbers[propBase.m_iEquiptedGird] = propBase.GetNumber();
 			}
 		}
-		theMovie.Invoke("onEnterGamingTest", iFullHP, iXmasGiftNum, (double)num2, currentGrade, num3, array[0], array2[0], array[1], array2[1], array[2], array2[2]);
+		theMovie.Invoke("onEnterGamingTest", iFullHP, iXmasGiftNum, (double)fMaxEnergy, iCurrentGrade, iGameMode, pEquipNames[0], pEquipNumbers[0], pEquipNames[1], pEquipNumbers[1], pEquipNames[2], pEquipNumbers[2]);
 	}
 	
 	public void JumpToGameLocalCombineUpdate()
