@@ -175,6 +175,8 @@ public class OCameraManager : MonoBehaviour
 		    m_pSpeedLine.maxEmission = Mathf.Clamp( m_pSpeedLine.maxEmission, m_pSpeedLine.minEmission, 60.0f );
 			
 			TickGameCamera( fDeltaTime );
+			// TickGameCamera decays the ring blend itself during play, so the faster decay below is skipped.
+			return;
 			
 		}
         else
@@ -182,9 +184,7 @@ public class OCameraManager : MonoBehaviour
             FadeDownEffect(fDeltaTime);
         }
 		
-		if(m_fInRing > 0.0f && StaticInfo.m_pGame.GetState() != EGameState.EGS_Gaming
-            && StaticInfo.m_pGame.GetState() != EGameState.EGS_BeforeQuit
-            && StaticInfo.m_pGame.GetState() != EGameState.EGS_GameOver)
+		if(m_fInRing > 0.0f)
 			m_fInRing -= fDeltaTime;
 	}
 	
