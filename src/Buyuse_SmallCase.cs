@@ -21,6 +21,8 @@ public class Buyuse_SmallCase : BuyUsePropBase
 
 	public override EPropUseResult Use ()
 	{
+		StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_ParidiseBird].AddNumber (2);
+		StaticInfo.m_pPropManager.m_pAllProps[(int)EPropType.EIPT_SupperNature].AddNumber (5);
 		// Once ECT_BombFire is unlocked, each grenade type gets 40 instead of 20.
 		if( StaticInfo.m_pCollect.IsUnlocked (ECollectionType.ECT_BombFire) )
 		{

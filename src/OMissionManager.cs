@@ -105,8 +105,8 @@ public class OMissionManager
             }
         } // end for each.
 
-        // Current slots were all set to null above, so this clears the slot index of every
-        // mission. Only missions chosen by a later refresh keep one.
+        // Each mission's Load put it back into its saved slot; one whose slot a later mission
+        // took has its index cleared here.
         for (int i = 0; i < 16; ++ i)
         {
             if (m_pAllMissions[i] != null && m_pAllMissions[i].m_iMissionIndex == 0
@@ -290,8 +290,8 @@ public class OMissionManager
                     }
                 }
             }
-            // The new pick can be the same instance as the old one; that instance is still set to
-            // -1 here, after it took slot 0.
+            // The new pick is never the old instance: GenerateMission refuses a mission that holds
+            // a slot or shares the old one's type.
             if (m_pOldMissions[0] != null)
                 m_pOldMissions[0].m_iMissionIndex = -1;
         }

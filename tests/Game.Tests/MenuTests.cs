@@ -56,6 +56,20 @@ public class MenuTests
     }
 
     [Fact]
+    public void Shop_TheVeteranFieldPackBoughtWithStarsGivesBirdsShieldsAndGrenades()
+    {
+        using var g = new GameRun();
+        ODataManager.SetStar(12);
+        g.Run("enterShop", "buy EIPT_SmallCase,0,1,12", "leaveShop");
+        string[][] pArmory = Armory(g);
+        // The first launch's kit (5 birds, 2 shields, 20 of each grenade) and the pack.
+        Assert.Equal("7", pArmory.Single(p => p[0] == "EIPT_ParidiseBird")[1]);
+        Assert.Equal("7", pArmory.Single(p => p[0] == "EIPT_SupperNature")[1]);
+        Assert.Equal("40", pArmory.Single(p => p[0] == "EIPT_Grenede_Poison")[1]);
+        Assert.Equal(0, ODataManager.GetStar());
+    }
+
+    [Fact]
     public void ConsolePause_PausesALocalDuel()
     {
         using var g = new GameRun();
